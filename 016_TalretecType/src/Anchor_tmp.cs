@@ -1,0 +1,1 @@
+namespace Talretec.Type { public static class Debug { public static void X() {} } }
