@@ -1,1 +1,0 @@
-namespace Talretec.Type { public static class Debug { public static void X() {} } }

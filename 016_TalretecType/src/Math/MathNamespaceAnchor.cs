@@ -1,0 +1,10 @@
+namespace Talretec.Type.Math {
+    /// <summary>
+    /// 数学関連の型を置く名前空間を存在させるためのクラス
+    /// </summary>
+    /// <remarks>
+    /// この名前空間をusingで参照するファイルがあるため、型を一つ置きます。
+    /// </remarks>
+    internal static class MathNamespaceAnchor {
+    }
+}
