@@ -17,14 +17,14 @@ namespace Talretec.Filter.Drawing
 
             switch (brush.Type)
             {
-            case eBrushType.Empty:          WriteEmptyBrush(); break;
+            case eBrushType.empty:          WriteEmptyBrush(); break;
             // Each cast uses "as", so a brush whose Type disagrees with its class reaches the
             // helper as null and the helper writes nothing.
-            case eBrushType.Gradient:       WriteGradientBrush(brush as GradientBrush); break;
-            case eBrushType.Groups:         WriteGroupBrush(); break;
-            case eBrushType.Hatch:          WriteHatchBrush(brush as HatchBrush); break;
-            case eBrushType.Image:          WriteImageBrush(brush as ImageBrush, dpi); break;
-            case eBrushType.Solid:          WriteSolidBrush(brush as SolidBrush); break;
+            case eBrushType.gradient:       WriteGradientBrush(brush as GradientBrush); break;
+            case eBrushType.group:         WriteGroupBrush(); break;
+            case eBrushType.hatch:          WriteHatchBrush(brush as HatchBrush); break;
+            case eBrushType.image:          WriteImageBrush(brush as ImageBrush, dpi); break;
+            case eBrushType.solid:          WriteSolidBrush(brush as SolidBrush); break;
             }
         }
 
@@ -48,7 +48,7 @@ namespace Talretec.Filter.Drawing
             {
                 // Scale is a tiling mode for image fills and has no meaning as a gradient flip, so
                 // it is rejected here.
-                Debug.AssertThrow(brush.TileStyle != eTileStyle.Scale, eErrorCode.InvalidCode);
+                Debug.AssertThrow(brush.TileStyle != eTileStyle.stretch, eErrorCode.InvalidCode);
                 Writer.Attrib("flip", TypeConverter.ToString(brush.TileStyle.Value));
             }
 
@@ -77,7 +77,7 @@ namespace Talretec.Filter.Drawing
             {
                 // Any style other than Linear is written as a path gradient, with the style itself
                 // as the path kind.
-                if (eGradientStyle.Linear == brush.Style)
+                if (eGradientStyle.linear == brush.Style)
                 {
                     Writer.StartElement(DrawingMLPrefix, "lin");
 
@@ -152,17 +152,17 @@ namespace Talretec.Filter.Drawing
             if (null != brush.Style)
                 Writer.Attrib("prst", TypeConverter.ToString(brush.Style.Value));
 
-            if (null != brush.BackColor)
-            {
-                Writer.StartElement(DrawingMLPrefix, "bgClr");
-                ColorWriter.Write(Writer, DrawingMLPrefix, brush.BackColor);
-                Writer.EndElement();
-            }
-
             if(null!= brush.ForeColor)
             {
                 Writer.StartElement(DrawingMLPrefix, "fgClr");
                 ColorWriter.Write(Writer, DrawingMLPrefix, brush.ForeColor);
+                Writer.EndElement();
+            }
+
+            if (null != brush.BackColor)
+            {
+                Writer.StartElement(DrawingMLPrefix, "bgClr");
+                ColorWriter.Write(Writer, DrawingMLPrefix, brush.BackColor);
                 Writer.EndElement();
             }
 
@@ -239,7 +239,7 @@ namespace Talretec.Filter.Drawing
             // written again as the flip value.
             if (null != brush.Style)
             {
-                if (eTileStyle.Scale == brush.Style)
+                if (eTileStyle.stretch == brush.Style)
                 {
                     Writer.StartElement(DrawingMLPrefix, "stretch");
                     

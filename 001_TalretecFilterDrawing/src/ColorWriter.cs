@@ -31,7 +31,7 @@ namespace Talretec.Filter.Drawing
                     break;
                         
                         // HSL 색형
-                        case eColorType.Hsl:
+                        case eColorType.hslClr:
                             // Hue goes through the degree conversion, while luminance and
                             // saturation go through the ratio conversion.
                             writer.StartElement(drawingMLPrefix, "hslClr",
@@ -43,7 +43,7 @@ namespace Talretec.Filter.Drawing
                             break;
 
                         // 미리 정의된 색형
-                        case eColorType.Preset:
+                        case eColorType.prstClr:
                             writer.StartElement(drawingMLPrefix, "prstClr",
 							Attrib.Create("val", TypeConverter.ToString(color.PresetValue.Value)));
                             ColorWriter.WriteColorEffect(writer, drawingMLPrefix, color.ColorEffect);
@@ -51,7 +51,7 @@ namespace Talretec.Filter.Drawing
                             break;
 					
 					// 스킴색형
-                        case eColorType.Scheme:
+                        case eColorType.schemeClr:
                             writer.StartElement(drawingMLPrefix, "schemeClr",
 							Attrib.Create("val", TypeConverter.ToString(color.SchemeValue.Value)));
                             ColorWriter.WriteColorEffect(writer, drawingMLPrefix, color.ColorEffect);
@@ -59,7 +59,7 @@ namespace Talretec.Filter.Drawing
                             break;
 
 						// 프로덕션 RGB 색형
-                        case eColorType.ProductionRgb:
+                        case eColorType.scrgbClr:
                             // scrgbClr components use the ratio conversion, the same as HSL
                             // luminance and saturation.
                             writer.StartElement(drawingMLPrefix, "scrgbClr",
@@ -71,7 +71,7 @@ namespace Talretec.Filter.Drawing
                             break;
                             
                         // 범용 RGB formattype
-                        case eColorType.Rgb:
+                        case eColorType.srgbClr:
                             writer.StartElement(drawingMLPrefix, "srgbClr",
 							Attrib.Create("val", TypeConverter.ToString(color.R.Value, color.G.Value, color.B.Value)));
                             ColorWriter.WriteColorEffect(writer, drawingMLPrefix, color.ColorEffect);
@@ -79,7 +79,7 @@ namespace Talretec.Filter.Drawing
                             break;
                             
                         // 시스템색 formattype
-                        case eColorType.System:
+                        case eColorType.sysClr:
                             writer.StartElement(drawingMLPrefix, "sysClr",
 							Attrib.Create("val", TypeConverter.ToString(color.SystemValue.Value)));
                             ColorWriter.WriteColorEffect(writer, drawingMLPrefix, color.ColorEffect);
@@ -110,28 +110,28 @@ namespace Talretec.Filter.Drawing
                 switch (effect.Key)
                 {
                     // 비율 값을 갖는 색효과
-                    case eColorEffectType.Tint:
-                    case eColorEffectType.Shade:
-                    case eColorEffectType.Alpha:
-                    case eColorEffectType.AlphaOffset:
-                    case eColorEffectType.AlphaModulation:
-                    case eColorEffectType.HueOffset:
-                    case eColorEffectType.HueModulation:
-                    case eColorEffectType.Saturation:
-                    case eColorEffectType.SaturationOffset:
-                    case eColorEffectType.SaturationModulation:
-                    case eColorEffectType.Luminance:
-                    case eColorEffectType.LuminanceOffset:
-                    case eColorEffectType.LuminanceModulation:
-                    case eColorEffectType.Red:
-                    case eColorEffectType.RedOffset:
-                    case eColorEffectType.RedModulation:
-                    case eColorEffectType.Green:
-                    case eColorEffectType.GreenOffset:
-                    case eColorEffectType.GreenModulation:
-                    case eColorEffectType.Blue:
-                    case eColorEffectType.BlueOffset:
-                    case eColorEffectType.BlueModulation:
+                    case eColorEffectType.tint:
+                    case eColorEffectType.shade:
+                    case eColorEffectType.alpha:
+                    case eColorEffectType.alphaOff:
+                    case eColorEffectType.alphaMod:
+                    case eColorEffectType.hueOff:
+                    case eColorEffectType.hueMod:
+                    case eColorEffectType.sat:
+                    case eColorEffectType.satOff:
+                    case eColorEffectType.satMod:
+                    case eColorEffectType.lum:
+                    case eColorEffectType.lumOff:
+                    case eColorEffectType.lumMod:
+                    case eColorEffectType.red:
+                    case eColorEffectType.redOff:
+                    case eColorEffectType.redMod:
+                    case eColorEffectType.green:
+                    case eColorEffectType.greenOff:
+                    case eColorEffectType.greenMod:
+                    case eColorEffectType.blue:
+                    case eColorEffectType.blueOff:
+                    case eColorEffectType.blueMod:
                         // Ratio effects are scaled with the same conversion as HSL and scRGB
                         // ratios.
                         writer.StartElement(drawingMLPrefix, TypeConverter.ToString(effect.Key),
@@ -140,7 +140,7 @@ namespace Talretec.Filter.Drawing
                         break;
 
                     // 각도 값을 갖는 색효과
-                    case eColorEffectType.Hue:
+                    case eColorEffectType.hue:
                         // Hue is the only effect scaled as an angle.
                         writer.StartElement(drawingMLPrefix, TypeConverter.ToString(effect.Key),
 						Attrib.Create("val", TypeConverter.ToString(UnitConverter.DegreeToEmu(effect.Value))));
@@ -148,11 +148,11 @@ namespace Talretec.Filter.Drawing
                         break;
 
                     // 값이 없는 색효과
-                    case eColorEffectType.Compliment:
-                    case eColorEffectType.Invert:
-                    case eColorEffectType.Gray:
-                    case eColorEffectType.Gamma:
-                    case eColorEffectType.InverseGamma:
+                    case eColorEffectType.comp:
+                    case eColorEffectType.inv:
+                    case eColorEffectType.gray:
+                    case eColorEffectType.gamma:
+                    case eColorEffectType.invGamma:
                         // For flag-like effects the value acts as an on switch: only exactly 1
                         // writes the empty element, and any other value writes nothing.
                         if (effect.Value == 1f)

@@ -142,9 +142,19 @@ namespace Talretec.Filter.Drawing
                 // 잠금 플래그
                 this.WriteLocks(connection.Locks);
 
-				// The Last end is written before the Start end, so in the output endCxn comes
-				// ahead of stCxn.
-				if (connection.Last != null)
+				// The Start end is written before the Last end, so in the output stCxn comes
+				// ahead of endCxn, as the schema requires.
+				if (connection.Start != null)
+                {
+					this.Writer.StartElement(this.DrawingMLPrefix, "stCxn",
+                        //stCxn.id
+                        Attrib.Create("id", TypeConverter.ToString(connection.Start.Id)),
+                        //stCxn.idx
+                        Attrib.Create("idx", TypeConverter.ToString(connection.Start.Index)));
+                    this.Writer.EndElement();
+                }
+
+                if (connection.Last != null)
                 {
 					// The referenced shape's Id and its connection point Index go out as id and
 					// idx.
@@ -153,16 +163,6 @@ namespace Talretec.Filter.Drawing
                         Attrib.Create("id", TypeConverter.ToString(connection.Last.Id)),
 						//endCxn.idx
 						Attrib.Create("idx", TypeConverter.ToString(connection.Last.Index)));
-                    this.Writer.EndElement();
-                }
-
-                if (connection.Start != null)
-                {
-					this.Writer.StartElement(this.DrawingMLPrefix, "stCxn",
-                        //stCxn.id
-                        Attrib.Create("id", TypeConverter.ToString(connection.Start.Id)),
-                        //stCxn.idx
-                        Attrib.Create("idx", TypeConverter.ToString(connection.Start.Index)));
                     this.Writer.EndElement();
                 }
             }
@@ -183,43 +183,43 @@ namespace Talretec.Filter.Drawing
             this.Writer.StartElement(this.DrawingMLPrefix, "cxnSpLocks");
             {
                 // noAdjustHandles
-                if (locks[eLockType.NoAdjustPoint] == true)
+                if (locks[eLockType.noAdjustHandles] == true)
                     this.Writer.Attrib("noAdjustHandles", "true");
 
                     // noChangeArrowheads
-                if (locks[eLockType.NoChangeArrowHead] == true)
+                if (locks[eLockType.noChangeArrowheads] == true)
                     this.Writer.Attrib("noChangeArrowheads", "true");
 
                     // noChangeAspect
-                if (locks[eLockType.NoChangeAspect] == true)
+                if (locks[eLockType.noChangeAspect] == true)
                     this.Writer.Attrib("noChangeAspect", "true");
 
                     // noChangeShapeType
-                if (locks[eLockType.NoChangeShape] == true)
+                if (locks[eLockType.noChangeShapeType] == true)
                     this.Writer.Attrib("noChangeShapeType", "true");
 
                     // noEditPoints
-                if (locks[eLockType.NoEditPoint] == true)
+                if (locks[eLockType.noEditPoints] == true)
                     this.Writer.Attrib("noEditPoints", "true");
 
                     // noGrp
-                if (locks[eLockType.NoGrp] == true)
+                if (locks[eLockType.noGrp] == true)
                     this.Writer.Attrib("noGrp", "true");
 
                     // noMove
-                if (locks[eLockType.NoMove] == true)
+                if (locks[eLockType.noMove] == true)
                     this.Writer.Attrib("noMove", "true");
 
                     // noResize
-                if (locks[eLockType.NoResize] == true)
+                if (locks[eLockType.noResize] == true)
                     this.Writer.Attrib("noResize", "true");
 
                     // noRot
-                if (locks[eLockType.NoRot] == true)
+                if (locks[eLockType.noRot] == true)
                     this.Writer.Attrib("noRot", "true");
 
                     // noSelect
-                if (locks[eLockType.NoSelect] == true)
+                if (locks[eLockType.noSelect] == true)
                     this.Writer.Attrib("noSelect", "true");
             }
             this.Writer.EndElement();

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Talretec.IO;
 using Talretec.Model.Drawing;
 using Talretec.Type;
@@ -73,9 +75,15 @@ namespace Talretec.Filter.Drawing
         }
         
         /// <summary>
-        /// Elements are written in the collection's order. Keys outside the six shape-effect types
-        /// are skipped. A value that does not match its key's class becomes null through "as", and
-        /// its writer then emits nothing.
+        /// The schema order of the effectLst children that WriteEffects writes.
+        /// </summary>
+        private static readonly eEffectType[] EffectListOrder = { eEffectType.fillOverlay, eEffectType.glow,
+            eEffectType.innerShdw, eEffectType.outerShdw, eEffectType.reflection, eEffectType.softEdge };
+
+        /// <summary>
+        /// Elements are written in the schema order, not the collection's. Keys outside the six
+        /// shape-effect types are skipped. A value that does not match its key's class becomes
+        /// null through "as", and its writer then emits nothing.
         /// </summary>
         public void WriteEffects(Effects effects, int dpi)
         {
@@ -87,31 +95,31 @@ namespace Talretec.Filter.Drawing
             // collection still writes an empty effectLst.
             this.Writer.StartElement(this.DrawingMLPrefix, "effectLst");
 
-            foreach (MapPair<eEffectType, Effect> item in effects.Collection)
+            foreach (MapPair<eEffectType, Effect> item in effects.Collection.OrderBy(x => Array.IndexOf(EffectListOrder, x.Key)))
             {
                 switch (item.Key)
                 {
-                    case eEffectType.FillOverlay:
+                    case eEffectType.fillOverlay:
                         WriteFillOverlay(
                             item.Value as FillOverlay, dpi);
                         break;
-                    case eEffectType.Glow:
+                    case eEffectType.glow:
                         WriteGlow(
                             item.Value as Glow, dpi);
                         break;
-                    case eEffectType.InnerShadow:
+                    case eEffectType.innerShdw:
                         WriteInnerShadow(
                             item.Value as InnerShadow, dpi);
                         break;
-                    case eEffectType.OuterShadow:
+                    case eEffectType.outerShdw:
                         WriteOuterShadow(
                             item.Value as OuterShadow, dpi);
                         break;
-                    case eEffectType.Reflection:
+                    case eEffectType.reflection:
                         WriteReflection(
                             item.Value as Reflection, dpi);
                         break;
-                    case eEffectType.SoftEdge:
+                    case eEffectType.softEdge:
                         WriteSoftEdge(
                             item.Value as SoftEdge, dpi);
                         break;
@@ -137,31 +145,31 @@ namespace Talretec.Filter.Drawing
             {
                 switch (item.Key)
                 {
-                    case eEffectType.AlphaModFix:
+                    case eEffectType.alphaModFix:
                         WriteAlphaModFix(
                             item.Value as AlphaModFix);
                         break;
-                    case eEffectType.BiLevel:
+                    case eEffectType.biLevel:
                         WriteBiLevel(
                             item.Value as BiLevel);
                         break;
-                    case eEffectType.ColorChange:
+                    case eEffectType.clrChange:
                         WriteColorChange(
                             item.Value as ColorChange);
                         break;
-                    case eEffectType.Duotone:
+                    case eEffectType.duotone:
                         WriteDuotone(
                             item.Value as Duotone);
                         break;
-                    case eEffectType.FillOverlay:
+                    case eEffectType.fillOverlay:
                         WriteFillOverlay(
                             item.Value as FillOverlay, dpi);
                         break;
-                    case eEffectType.Grayscale:
+                    case eEffectType.grayscl:
                         WriteGrayscale(
                             item.Value as Grayscale);
                         break;
-                    case eEffectType.Luminance:
+                    case eEffectType.lum:
                         WriteLuminance(
                             item.Value as Luminance);
                         break;

@@ -135,8 +135,8 @@ namespace Talretec.Filter.Drawing
         }
 
         /// <summary>
-        /// A null lock set writes no spLocks element at all. A set with no flags writes an empty
-        /// spLocks. Only locks that are set are written, as "true"; a missing attribute means the
+        /// A null lock set writes no grpSpLocks element at all. A set with no flags writes an empty
+        /// grpSpLocks. Only locks that are set are written, as "true"; a missing attribute means the
         /// lock is off.
         /// </summary>
         private void WriteLocks(Flag<eLockType> locks)
@@ -144,24 +144,24 @@ namespace Talretec.Filter.Drawing
             if (locks == null)
                 return;
 
-            Writer.StartElement(DrawingMLPrefix, "spLocks");
+            Writer.StartElement(DrawingMLPrefix, "grpSpLocks");
 
-            if (locks[eLockType.AspectRatio])
+            if (locks[eLockType.noChangeAspect])
                 Writer.Attrib("noChangeAspect", "true");
-            if (locks[eLockType.Grouping])
+            if (locks[eLockType.noGrp])
                 Writer.Attrib("noGrp", "true");
-            if (locks[eLockType.Movement])
+            if (locks[eLockType.noMove])
                 Writer.Attrib("noMove", "true");
-            if (locks[eLockType.Resizing])
+            if (locks[eLockType.noResize])
                 Writer.Attrib("noResize", "true");
-            if (locks[eLockType.Rotation])
+            if (locks[eLockType.noRot])
                 Writer.Attrib("noRot", "true");
-            if (locks[eLockType.Selection])
+            if (locks[eLockType.noSelect])
                 Writer.Attrib("noSelect", "true");
-            if (locks[eLockType.Ungrouping])
+            if (locks[eLockType.noUngrp])
                 Writer.Attrib("noUngrp", "true");
 
-            Writer.EndElement(); // spLocks
+            Writer.EndElement(); // grpSpLocks
         }
     }
 }

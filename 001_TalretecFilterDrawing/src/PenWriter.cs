@@ -69,6 +69,16 @@ namespace Talretec.Filter.Drawing
                 BrushWriter brushWriter = BrushWriter.Create(this.Writer, this.DrawingMLPrefix, this.DrawingMLPrefix);
                 brushWriter.Write(pen.Brush,dpi);
 
+                // ln.DashStyle 실선, 점선 설정
+                if (pen.DashStyle != null)
+                {
+                    // The child order is fill, dash, join, head and tail.
+                    this.Writer.StartElement(this.DrawingMLPrefix, "prstDash");
+					// ln.prstDash.val
+                    this.Writer.Attrib("val", TypeConverter.ToString(pen.DashStyle.Value));
+                    this.Writer.EndElement();
+                }
+                
                 // ln.LineJoinStyle
                 if (pen.LineJoinStyle != null)
                 {
@@ -76,13 +86,13 @@ namespace Talretec.Filter.Drawing
                     switch (pen.LineJoinStyle)
                     {
                         // Bevel 형식
-                        case eLineJoinStyle.Bevel:
+                        case eLineJoinStyle.bevel:
                             this.Writer.StartElement(this.DrawingMLPrefix, "bevel");
                             this.Writer.EndElement();
                             break;
                     
                         // Miter 형식
-                        case eLineJoinStyle.Miter:
+                        case eLineJoinStyle.miter:
                             this.Writer.StartElement(this.DrawingMLPrefix, "miter");
 							// ln.miter.lim
                             if (pen.MiterLimit != null)
@@ -91,7 +101,7 @@ namespace Talretec.Filter.Drawing
                             break;
 
                         // Rounded 형식
-                        case eLineJoinStyle.Round:
+                        case eLineJoinStyle.round:
                             this.Writer.StartElement(this.DrawingMLPrefix, "round");
                             this.Writer.EndElement();
                             break;
@@ -101,16 +111,6 @@ namespace Talretec.Filter.Drawing
                     }
                 }
 
-                // ln.DashStyle 실선, 점선 설정
-                if (pen.DashStyle != null)
-                {
-                    // The child order is fill, join, dash, head and tail.
-                    this.Writer.StartElement(this.DrawingMLPrefix, "prstDash");
-					// ln.prstDash.val
-                    this.Writer.Attrib("val", TypeConverter.ToString(pen.DashStyle.Value));
-                    this.Writer.EndElement();
-                }
-                
                 // ln.StartArrowStyle 시작 화살표 설정
                 if (pen.StartArrowStyle != null)
                 {

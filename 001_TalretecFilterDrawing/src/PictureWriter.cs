@@ -145,7 +145,7 @@ namespace Talretec.Filter.Drawing
             {
                 // 모양의 상대적 크기 조정 기능을 설정하지 않으면 하나의 계층 안에 있는 모든 모양의 전체적인 비율이 달라질 수 있다
                 if (picture.RelativeSize != null)
-                    this.Writer.Attrib(this.DrawingMLPrefix, "preferRelativeResize", TypeConverter.ToString(picture.RelativeSize.Value));
+                    this.Writer.Attrib("preferRelativeResize", TypeConverter.ToString(picture.RelativeSize.Value));
 
                 // 모양의 속성
                 this.WriteLocks(picture.Locks);
@@ -154,7 +154,7 @@ namespace Talretec.Filter.Drawing
         }
 
         /// <summary>
-        /// Picture locks go in spLocks and, unlike connector locks, also carry noCrop; a null set
+        /// Picture locks go in picLocks and, unlike connector locks, also carry noCrop; a null set
         /// writes nothing.
         /// </summary>
         private void WriteLocks(Flag<eLockType> locks)
@@ -163,51 +163,51 @@ namespace Talretec.Filter.Drawing
                 return;
 
             // Only set flags become attributes, always with "true"; an empty flag set still writes
-            // a bare spLocks.
-            this.Writer.StartElement(this.DrawingMLPrefix, "spLocks");
+            // a bare picLocks.
+            this.Writer.StartElement(this.DrawingMLPrefix, "picLocks");
             {
                 // noAdjustHandles
-                if (locks[eLockType.NoAdjustPoint] == true)
+                if (locks[eLockType.noAdjustHandles] == true)
                     this.Writer.Attrib("noAdjustHandles", "true");
 
                 // noChangeArrowheads
-                if (locks[eLockType.NoChangeArrowHead] == true)
+                if (locks[eLockType.noChangeArrowheads] == true)
                     this.Writer.Attrib("noChangeArrowheads", "true");
 
                 // noChangeAspect
-                if (locks[eLockType.NoChangeAspect] == true)
+                if (locks[eLockType.noChangeAspect] == true)
                     this.Writer.Attrib("noChangeAspect", "true");
 
                 // noChangeShapeType
-                if (locks[eLockType.NoChangeShape] == true)
+                if (locks[eLockType.noChangeShapeType] == true)
                     this.Writer.Attrib("noChangeShapeType", "true");
 
                 // noCrop
-                if (locks[eLockType.NoCrop] == true)
+                if (locks[eLockType.noCrop] == true)
                     this.Writer.Attrib("noCrop", "true");
 
                 // noEditPoints
-                if (locks[eLockType.NoEditPoint] == true)
+                if (locks[eLockType.noEditPoints] == true)
                     this.Writer.Attrib("noEditPoints", "true");
 
                 // noGrp
-                if (locks[eLockType.NoGrp] == true)
+                if (locks[eLockType.noGrp] == true)
                     this.Writer.Attrib("noGrp", "true");
 
                 // noMove
-                if (locks[eLockType.NoMove] == true)
+                if (locks[eLockType.noMove] == true)
                     this.Writer.Attrib("noMove", "true");
 
                 // noResize
-                if (locks[eLockType.NoResize] == true)
+                if (locks[eLockType.noResize] == true)
                     this.Writer.Attrib("noResize", "true");
 
                 // noRot
-                if (locks[eLockType.NoRot] == true)
+                if (locks[eLockType.noRot] == true)
                     this.Writer.Attrib("noRot", "true");
 
                 // noSelect
-                if (locks[eLockType.NoSelect] == true)
+                if (locks[eLockType.noSelect] == true)
                     this.Writer.Attrib("noSelect", "true");
             }
             this.Writer.EndElement();

@@ -126,7 +126,7 @@ namespace Talretec.Filter.Drawing
             if (geometry == null)
                 return;
 
-            if (geometry.Type != eShapeType.Unknown)
+            if (geometry.Type != eShapeType.none)
             {
                 Writer.StartElement(DrawingMLPrefix, "prstGeom", Attrib.Create("prst", TypeConverter.ToString(geometry.Type)));
                 WriteAvList(geometry.Guides);
@@ -134,15 +134,15 @@ namespace Talretec.Filter.Drawing
             }
             else
             {
-                // The custGeom children must stay in this order: ahLst, avLst, cxnLst... The
-                // schema order is avLst, gdLst, ahLst, cxnLst, rect, pathLst.
+                // The custGeom children must stay in the schema order: avLst, gdLst, ahLst,
+                // cxnLst, rect, pathLst.
                 Writer.StartElement(DrawingMLPrefix, "custGeom");
-                WriteAhList(geometry.Adjusts);
                 WriteAvList(geometry.Guides);
-                WriteCxnList(geometry.ConnectionSites);
                 WriteGdList(geometry.Guides);
-                WritePathList(geometry.Paths);
+                WriteAhList(geometry.Adjusts);
+                WriteCxnList(geometry.ConnectionSites);
                 WriteRect(geometry.ContentsPos);
+                WritePathList(geometry.Paths);
                 Writer.EndElement();
             }
         }
@@ -163,7 +163,7 @@ namespace Talretec.Filter.Drawing
             {
                 Debug.AssertThrow(guide != null);
 
-                if (guide.Type == eGuideType.Normal)
+                if (guide.Type == eGuideType.avLst)
                 {
                     Writer.StartElement(DrawingMLPrefix, "gd", Attrib.Create("name", guide.Name), Attrib.Create("fmla", guide.Formula));
                     Writer.EndElement();
@@ -188,7 +188,7 @@ namespace Talretec.Filter.Drawing
             {
                 Debug.AssertThrow(guide != null);
 
-                if (guide.Type == eGuideType.Calc)
+                if (guide.Type == eGuideType.gdLst)
                 {
                     Writer.StartElement(DrawingMLPrefix, "gd", Attrib.Create("name", guide.Name), Attrib.Create("fmla", guide.Formula));
                     Writer.EndElement();
@@ -214,7 +214,7 @@ namespace Talretec.Filter.Drawing
                 Debug.AssertThrow(adjust != null);
                 switch (adjust.Type)
                 {
-                    case eAdjustType.Polar:
+                    case eAdjustType.ahPolar:
                         {
                             PolarAdjust polarAdjust = adjust as PolarAdjust;
                             Writer.StartElement(DrawingMLPrefix, "ahPolar");
@@ -236,7 +236,7 @@ namespace Talretec.Filter.Drawing
                             Writer.EndElement(); // ahPolar
                         }
                         break;
-                    case eAdjustType.XY:
+                    case eAdjustType.ahXY:
                         {
                             XYAdjust xyAdjust = adjust as XYAdjust;
                             Writer.StartElement(DrawingMLPrefix, "ahXY");
@@ -352,7 +352,7 @@ namespace Talretec.Filter.Drawing
             {
                 switch (segment.Type)
                 {
-                    case eSegmentType.ArcTo:
+                    case eSegmentType.arc:
                         Writer.StartElement(DrawingMLPrefix, "arcTo",
                             Attrib.Create("hR", TypeConverter.ToString(segment.Height)),
                             Attrib.Create("stAng", TypeConverter.ToString(segment.StartAngle)),
@@ -360,23 +360,23 @@ namespace Talretec.Filter.Drawing
                             Attrib.Create("wR", TypeConverter.ToString(segment.Width)));
                         Writer.EndElement();
                         break;
-                    case eSegmentType.CubicBezierTo:
+                    case eSegmentType.bezier:
                         Writer.StartElement(DrawingMLPrefix, "cubicBezTo");
                         WritePosition(segment.Cp1, "pt");
                         WritePosition(segment.Cp2, "pt");
                         WritePosition(segment.Last, "pt");
                         Writer.EndElement();
                         break;
-                    case eSegmentType.Close:
+                    case eSegmentType.close:
                         Writer.StartElement(DrawingMLPrefix, "close");
                         Writer.EndElement();
                         break;
-                    case eSegmentType.LineTo:
+                    case eSegmentType.line:
                         Writer.StartElement(DrawingMLPrefix, "lnTo");
                         WritePosition(segment.Pos, "pt");
                         Writer.EndElement();
                         break;
-                    case eSegmentType.MoveTo:
+                    case eSegmentType.start:
                         Writer.StartElement(DrawingMLPrefix, "moveTo");
                         WritePosition(segment.Pos, "pt");
                         Writer.EndElement();

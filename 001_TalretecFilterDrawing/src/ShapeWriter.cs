@@ -223,27 +223,27 @@ namespace Talretec.Filter.Drawing {
             // Each lock bit maps to a "no..." attribute that is written only as "true". Cleared
             // bits are left out rather than written as "false", so an unset lock and an explicit
             // false look the same in the output.
-            if( locks[eLockType.AdjustHandles] )
+            if( locks[eLockType.noAdjustHandles] )
                 Writer.Attrib("noAdjustHandles", "true");
-            if( locks[eLockType.ChangeArrowheads] )
+            if( locks[eLockType.noChangeArrowheads] )
                 Writer.Attrib("noChangeArrowheads", "true");
-            if( locks[eLockType.ChangeAspect] )
+            if( locks[eLockType.noChangeAspect] )
                 Writer.Attrib("noChangeAspect", "true");
-            if( locks[eLockType.ChangeShapeType] )
+            if( locks[eLockType.noChangeShapeType] )
                 Writer.Attrib("noChangeShapeType", "true");
-            if( locks[eLockType.EditPoints] )
+            if( locks[eLockType.noEditPoints] )
                 Writer.Attrib("noEditPoints", "true");
-            if( locks[eLockType.Group] )
+            if( locks[eLockType.noGrp] )
                 Writer.Attrib("noGrp", "true");
-            if( locks[eLockType.Move] )
+            if( locks[eLockType.noMove] )
                 Writer.Attrib("noMove", "true");
-            if( locks[eLockType.Resize] )
+            if( locks[eLockType.noResize] )
                 Writer.Attrib("noResize", "true");
-            if( locks[eLockType.Rotation] )
+            if( locks[eLockType.noRot] )
                 Writer.Attrib("noRot", "true");
-            if( locks[eLockType.Select] )
+            if( locks[eLockType.noSelect] )
                 Writer.Attrib("noSelect", "true");
-            if( locks[eLockType.TextEdit] )
+            if( locks[eLockType.noTextEdit] )
                 Writer.Attrib("noTextEdit", "true");
 
             Writer.EndElement();

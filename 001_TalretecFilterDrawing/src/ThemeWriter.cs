@@ -125,12 +125,11 @@ namespace Talretec.Filter.Drawing {
             if( theme.Name != null )
                 Writer.Attrib("name", theme.Name);
 
-            // objectDefaults is written before themeElements. This is the opposite of the schema
-            // order for a:theme, and callers reading the output see it in this order.
-            WriteObjectDefaults(theme.ObjectDefaults);
             // The arguments are passed as colour, format, font, but WriteThemeElements writes
             // colour, font, format. That written order is what ends up in the output.
             WriteThemeElements(theme.ColorScheme, theme.FormatScheme, theme.FontScheme);
+            // objectDefaults follows themeElements, as the schema order for a:theme requires.
+            WriteObjectDefaults(theme.ObjectDefaults);
 
             Writer.EndElement();
         }
@@ -161,12 +160,16 @@ namespace Talretec.Filter.Drawing {
             if( objectDefaults == null )
                 return;
 
-            // The default shapes are written in the order line, text, shape, and missing ones are
-            // skipped. Each element name comes from TypeConverter, so the model's enum and the XML
-            // name stay tied together.
-            WriteDefaultShapeDefinition(objectDefaults[eDefaultType.Line], TypeConverter.ToString(eDefaultType.Line));
-            WriteDefaultShapeDefinition(objectDefaults[eDefaultType.Text], TypeConverter.ToString(eDefaultType.Text));
-            WriteDefaultShapeDefinition(objectDefaults[eDefaultType.Shape], TypeConverter.ToString(eDefaultType.Shape));
+            Writer.StartElement(DrawingMLPrefix, "objectDefaults");
+
+            // The default shapes are written in the schema order shape, line, text, and missing
+            // ones are skipped. Each element name comes from TypeConverter, so the model's enum and
+            // the XML name stay tied together.
+            WriteDefaultShapeDefinition(objectDefaults[eDefaultType.spDef], TypeConverter.ToString(eDefaultType.spDef));
+            WriteDefaultShapeDefinition(objectDefaults[eDefaultType.lnDef], TypeConverter.ToString(eDefaultType.lnDef));
+            WriteDefaultShapeDefinition(objectDefaults[eDefaultType.txDef], TypeConverter.ToString(eDefaultType.txDef));
+
+            Writer.EndElement();
         }
 
         /// <summary>
@@ -182,19 +185,19 @@ namespace Talretec.Filter.Drawing {
 
             Writer.StartElement(DrawingMLPrefix, elementName);
 
-            // Empty bodyPr and lstStyle are always written before spPr. The default shape
-            // definition only carries shape properties and style, so the text parts have nothing
-            // to hold.
+            // The shape property writer gets the DrawingML prefix for both prefixes, because
+            // inside a theme every element is in the a: namespace.
+            ShapePropertyWriter writer = ShapePropertyWriter.Create(Writer, DrawingMLPrefix, DrawingMLPrefix, RelationPrefix, Relationships, ImageSaveManager, Dpi);
+            writer.Write(def.ShapeProperty);
+
+            // Empty bodyPr and lstStyle are always written between spPr and style. The default
+            // shape definition only carries shape properties and style, so the text parts have
+            // nothing to hold.
             Writer.StartElement(DrawingMLPrefix, "bodyPr");
             Writer.EndElement();
 
             Writer.StartElement(DrawingMLPrefix, "lstStyle");
             Writer.EndElement();
-
-            // The shape property writer gets the DrawingML prefix for both prefixes, because
-            // inside a theme every element is in the a: namespace.
-            ShapePropertyWriter writer = ShapePropertyWriter.Create(Writer, DrawingMLPrefix, DrawingMLPrefix, RelationPrefix, Relationships, ImageSaveManager, Dpi);
-            writer.Write(def.ShapeProperty);
 
             StyleWriter.Write(Writer, DrawingMLPrefix, DrawingMLPrefix, def.Style);
 
@@ -234,21 +237,21 @@ namespace Talretec.Filter.Drawing {
             // scheme names. Here it is expected to be present.
             Writer.Attrib("name", colorScheme.Name);
 
-            // All twelve slots are written in a fixed order, ending with the followed hyperlink
-            // colour before the hyperlink colour. Each slot must hold a colour, because
+            // All twelve slots are written in the schema's fixed order, ending with the hyperlink
+            // colour before the followed hyperlink colour. Each slot must hold a colour, because
             // WriteSchemeColor asserts on null.
-            WriteSchemeColor(colorScheme[eColorSchemeType.Dark1], TypeConverter.ToString(eColorSchemeType.Dark1));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Light1], TypeConverter.ToString(eColorSchemeType.Light1));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Dark2], TypeConverter.ToString(eColorSchemeType.Dark2));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Light2], TypeConverter.ToString(eColorSchemeType.Light2));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Accent1], TypeConverter.ToString(eColorSchemeType.Accent1));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Accent2], TypeConverter.ToString(eColorSchemeType.Accent2));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Accent3], TypeConverter.ToString(eColorSchemeType.Accent3));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Accent4], TypeConverter.ToString(eColorSchemeType.Accent4));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Accent5], TypeConverter.ToString(eColorSchemeType.Accent5));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Accent6], TypeConverter.ToString(eColorSchemeType.Accent6));
-            WriteSchemeColor(colorScheme[eColorSchemeType.FollowedHyperlink], TypeConverter.ToString(eColorSchemeType.FollowedHyperlink));
-            WriteSchemeColor(colorScheme[eColorSchemeType.Hyperlink], TypeConverter.ToString(eColorSchemeType.Hyperlink));
+            WriteSchemeColor(colorScheme[eColorSchemeType.dk1], TypeConverter.ToString(eColorSchemeType.dk1));
+            WriteSchemeColor(colorScheme[eColorSchemeType.lt1], TypeConverter.ToString(eColorSchemeType.lt1));
+            WriteSchemeColor(colorScheme[eColorSchemeType.dk2], TypeConverter.ToString(eColorSchemeType.dk2));
+            WriteSchemeColor(colorScheme[eColorSchemeType.lt2], TypeConverter.ToString(eColorSchemeType.lt2));
+            WriteSchemeColor(colorScheme[eColorSchemeType.accent1], TypeConverter.ToString(eColorSchemeType.accent1));
+            WriteSchemeColor(colorScheme[eColorSchemeType.accent2], TypeConverter.ToString(eColorSchemeType.accent2));
+            WriteSchemeColor(colorScheme[eColorSchemeType.accent3], TypeConverter.ToString(eColorSchemeType.accent3));
+            WriteSchemeColor(colorScheme[eColorSchemeType.accent4], TypeConverter.ToString(eColorSchemeType.accent4));
+            WriteSchemeColor(colorScheme[eColorSchemeType.accent5], TypeConverter.ToString(eColorSchemeType.accent5));
+            WriteSchemeColor(colorScheme[eColorSchemeType.accent6], TypeConverter.ToString(eColorSchemeType.accent6));
+            WriteSchemeColor(colorScheme[eColorSchemeType.hlink], TypeConverter.ToString(eColorSchemeType.hlink));
+            WriteSchemeColor(colorScheme[eColorSchemeType.folHlink], TypeConverter.ToString(eColorSchemeType.folHlink));
 
             Writer.EndElement();
         }
@@ -276,18 +279,18 @@ namespace Talretec.Filter.Drawing {
 
             // These checks use the Ignorable error code. A missing style is flagged, but the write
             // continues, and the later writers receive the null.
-            Debug.AssertThrow(formatScheme.BrushStyles[eFormatSchemeType.Subtle] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.BrushStyles[eFormatSchemeType.Moderate] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.BrushStyles[eFormatSchemeType.Intense] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.PenStyles[eFormatSchemeType.Subtle] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.PenStyles[eFormatSchemeType.Moderate] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.PenStyles[eFormatSchemeType.Intense] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.EffectStyles[eFormatSchemeType.Subtle] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.EffectStyles[eFormatSchemeType.Moderate] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.EffectStyles[eFormatSchemeType.Intense] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.BackgroundStyles[eFormatSchemeType.Subtle] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.BackgroundStyles[eFormatSchemeType.Moderate] != null, eErrorCode.Ignorable);
-            Debug.AssertThrow(formatScheme.BackgroundStyles[eFormatSchemeType.Intense] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.BrushStyles[eFormatSchemeType.subtle] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.BrushStyles[eFormatSchemeType.moderate] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.BrushStyles[eFormatSchemeType.intense] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.PenStyles[eFormatSchemeType.subtle] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.PenStyles[eFormatSchemeType.moderate] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.PenStyles[eFormatSchemeType.intense] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.EffectStyles[eFormatSchemeType.subtle] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.EffectStyles[eFormatSchemeType.moderate] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.EffectStyles[eFormatSchemeType.intense] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.BackgroundStyles[eFormatSchemeType.subtle] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.BackgroundStyles[eFormatSchemeType.moderate] != null, eErrorCode.Ignorable);
+            Debug.AssertThrow(formatScheme.BackgroundStyles[eFormatSchemeType.intense] != null, eErrorCode.Ignorable);
 
             Writer.StartElement(DrawingMLPrefix, "fmtScheme");
 
@@ -298,22 +301,22 @@ namespace Talretec.Filter.Drawing {
             // position is what style indexes in shapes refer to, so the order must not change.
             Writer.StartElement(DrawingMLPrefix, "fillStyleLst");
             BrushWriter brushWriter = BrushWriter.Create(Writer, DrawingMLPrefix, DrawingMLPrefix, RelationPrefix, Relationships, ImageSaveManager);
-            brushWriter.Write(formatScheme.BrushStyles[eFormatSchemeType.Subtle], Dpi);
-            brushWriter.Write(formatScheme.BrushStyles[eFormatSchemeType.Moderate], Dpi);
-            brushWriter.Write(formatScheme.BrushStyles[eFormatSchemeType.Intense], Dpi);
+            brushWriter.Write(formatScheme.BrushStyles[eFormatSchemeType.subtle], Dpi);
+            brushWriter.Write(formatScheme.BrushStyles[eFormatSchemeType.moderate], Dpi);
+            brushWriter.Write(formatScheme.BrushStyles[eFormatSchemeType.intense], Dpi);
             Writer.EndElement();
 
             Writer.StartElement(DrawingMLPrefix, "lnStyleLst");
             PenWriter penWriter = PenWriter.Create(Writer, DrawingMLPrefix);
-            penWriter.Write(formatScheme.PenStyles[eFormatSchemeType.Subtle], Dpi);
-            penWriter.Write(formatScheme.PenStyles[eFormatSchemeType.Moderate], Dpi);
-            penWriter.Write(formatScheme.PenStyles[eFormatSchemeType.Intense], Dpi);
+            penWriter.Write(formatScheme.PenStyles[eFormatSchemeType.subtle], Dpi);
+            penWriter.Write(formatScheme.PenStyles[eFormatSchemeType.moderate], Dpi);
+            penWriter.Write(formatScheme.PenStyles[eFormatSchemeType.intense], Dpi);
             Writer.EndElement();
 
             Writer.StartElement(DrawingMLPrefix, "effectStyleLst");
-            WriteEffectStyle(formatScheme.EffectStyles[eFormatSchemeType.Subtle]);
-            WriteEffectStyle(formatScheme.EffectStyles[eFormatSchemeType.Moderate]);
-            WriteEffectStyle(formatScheme.EffectStyles[eFormatSchemeType.Intense]);
+            WriteEffectStyle(formatScheme.EffectStyles[eFormatSchemeType.subtle]);
+            WriteEffectStyle(formatScheme.EffectStyles[eFormatSchemeType.moderate]);
+            WriteEffectStyle(formatScheme.EffectStyles[eFormatSchemeType.intense]);
             Writer.EndElement();
 
             Writer.StartElement(DrawingMLPrefix, "bgFillStyleLst");
@@ -321,9 +324,9 @@ namespace Talretec.Filter.Drawing {
             // arguments as the fill writer, so images resolve through the same relationships and
             // image manager.
             BrushWriter backgroundBrushWriter = BrushWriter.Create(Writer, DrawingMLPrefix, DrawingMLPrefix, RelationPrefix, Relationships, ImageSaveManager);
-            backgroundBrushWriter.Write(formatScheme.BackgroundStyles[eFormatSchemeType.Subtle], Dpi);
-            backgroundBrushWriter.Write(formatScheme.BackgroundStyles[eFormatSchemeType.Moderate], Dpi);
-            backgroundBrushWriter.Write(formatScheme.BackgroundStyles[eFormatSchemeType.Intense], Dpi);
+            backgroundBrushWriter.Write(formatScheme.BackgroundStyles[eFormatSchemeType.subtle], Dpi);
+            backgroundBrushWriter.Write(formatScheme.BackgroundStyles[eFormatSchemeType.moderate], Dpi);
+            backgroundBrushWriter.Write(formatScheme.BackgroundStyles[eFormatSchemeType.intense], Dpi);
             Writer.EndElement();
 
             Writer.EndElement();

@@ -198,7 +198,11 @@ namespace Talretec.Filter.Drawing
         /// <returns>문자열로 변환된 값</returns>
         public static string ToString(eBlendType val)
         {
-            return val.ToString();
+            // normal is not a DrawingML blend mode; its plain blend is written as "over".
+            if (val == eBlendType.normal)
+                return "over";
+            else
+                return val.ToString();
         }
 
         /// <summary>
@@ -208,8 +212,8 @@ namespace Talretec.Filter.Drawing
         /// <returns>문자열로 변환된 값</returns>
         public static string ToString(ePenAlignStyle val)
         {
-            // Inset is written as "in"; every other value uses its member name.
-            if (val == ePenAlignStyle.Inset)
+            // inner is written as "in"; every other value uses its member name.
+            if (val == ePenAlignStyle.inner)
                 return "in";
             else
                 return val.ToString();
@@ -283,22 +287,22 @@ namespace Talretec.Filter.Drawing
         public static string ToString(eFormatSchemeType val)
         {
             // Written as numeric codes rather than names. Any value not listed falls back to "0",
-            // the same code as NamedDefaultType.
+            // the same code as none.
             switch (val)
             {
-                case eFormatSchemeType.NamedDefaultType:
+                case eFormatSchemeType.none:
                     return "0";
-                case eFormatSchemeType.NamedSubtleType:
+                case eFormatSchemeType.subtle:
                     return "1";
-                case eFormatSchemeType.NamedModerateType:
+                case eFormatSchemeType.moderate:
                     return "2";
-                case eFormatSchemeType.NamedIntenseType:
+                case eFormatSchemeType.intense:
                     return "3";
-                case eFormatSchemeType.CustomDefaultType:
+                case eFormatSchemeType.bgSubtle:
                     return "1001";
-                case eFormatSchemeType.CustomSubtleType:
+                case eFormatSchemeType.bgModerate:
                     return "1002";
-                case eFormatSchemeType.CustomIntenseType:
+                case eFormatSchemeType.bgIntense:
                     return "1003";
                 default:
                     return "0";

@@ -6,9 +6,9 @@ using Talretec.Type.OpenXml.Preset;
 namespace Talretec.Model.Drawing
 {
     /// <summary>
-    /// Fills three entries in each of the brush, pen, effect and background lists, keyed Callout,
-    /// Effect and Font. Styles pick an entry by that key, so a missing key leaves nothing for them
-    /// to resolve.
+    /// Fills three entries in each of the brush, pen, effect and background lists, keyed subtle,
+    /// moderate and intense. Styles pick an entry by that key, so a missing key leaves nothing for
+    /// them to resolve.
     /// </summary>
     static class PresetFormatScheme
     {
@@ -20,11 +20,11 @@ namespace Talretec.Model.Drawing
             {
                 // PhClr is the DrawingML placeholder color. Whatever style refers to this entry
                 // supplies the actual color.
-                scheme.BrushStyles[eFormatSchemeType.Callout] = SolidBrush.Create(Color.PhClr);
+                scheme.BrushStyles[eFormatSchemeType.subtle] = SolidBrush.Create(Color.PhClr);
 
                 var b = GradientBrush.Create();
                 b.RotationStyle = true;
-                b.Style = eGradientStyle.Linear;
+                b.Style = eGradientStyle.linear;
                 b.Angle = Degree.Create(270f);
                 b.Scaled = true;
                 GradientBrush gBg1 = b;
@@ -32,60 +32,60 @@ namespace Talretec.Model.Drawing
                 // Stop positions run from 0 to 1 and must stay ascending. Each stop darkens the
                 // placeholder color with Shade and raises its saturation.
                 gBg1.Stops = GradientStops.Create(new [] {
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,
-                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.Shade, 0.5f),
-                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.Saturation, 3.0f)), 0f),
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,
-                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.Shade, 0.37f),
-                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.Saturation, 3.0f)), 0.35f),
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,
-                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.Shade, 0.15f),
-                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.Saturation, 3.5f)), 1f)});
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,
+                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.shade, 0.5f),
+                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.satMod, 3.0f)), 0f),
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,
+                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.shade, 0.37f),
+                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.satMod, 3.0f)), 0.35f),
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,
+                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.shade, 0.15f),
+                                   MapPair<eColorEffectType, float>.Create(eColorEffectType.satMod, 3.5f)), 1f)});
                 
-                scheme.BrushStyles[eFormatSchemeType.Effect] = gBg1;
+                scheme.BrushStyles[eFormatSchemeType.moderate] = gBg1;
 
                 var c = GradientBrush.Create();
                 c.RotationStyle = true;
-                c.Style = eGradientStyle.Linear;
+                c.Style = eGradientStyle.linear;
                 c.Angle = Degree.Create(270f);
                 // Unlike the gradient above, this one is not scaled with the shape.
                 c.Scaled = false;
                 GradientBrush gBg2 = c;
 
                 gBg2.Stops = GradientStops.Create(new [] {
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,      
-                                    MapPair<eColorEffectType, float>.Create(eColorEffectType.Tint, 0.51f),
-                                    MapPair<eColorEffectType, float>.Create(eColorEffectType.Saturation, 1.30f)
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,      
+                                    MapPair<eColorEffectType, float>.Create(eColorEffectType.tint, 0.51f),
+                                    MapPair<eColorEffectType, float>.Create(eColorEffectType.satMod, 1.30f)
                                     ), 0f),
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,      
-                                    MapPair<eColorEffectType, float>.Create(eColorEffectType.Tint, 0.93f),
-                                    MapPair<eColorEffectType, float>.Create(eColorEffectType.Saturation, 1.30f)
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,      
+                                    MapPair<eColorEffectType, float>.Create(eColorEffectType.tint, 0.93f),
+                                    MapPair<eColorEffectType, float>.Create(eColorEffectType.satMod, 1.30f)
                         ), 0.8f),
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,      
-                        MapPair<eColorEffectType, float>.Create(eColorEffectType.Tint, 0.94f),
-        				MapPair<eColorEffectType, float>.Create(eColorEffectType.Saturation, 1.35f)
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,      
+                        MapPair<eColorEffectType, float>.Create(eColorEffectType.tint, 0.94f),
+        				MapPair<eColorEffectType, float>.Create(eColorEffectType.satMod, 1.35f)
                         ), 1f)
                 });
                 
-                scheme.BrushStyles[eFormatSchemeType.Font] = gBg2;
+                scheme.BrushStyles[eFormatSchemeType.intense] = gBg2;
 
                 // Widths are in EMU, which is 12700 per point. They go through EmuToLogical with
                 // dpi so the lines scale with resolution: 12700 is 1 pt, 19050 is 1.5 pt and 38100
                 // is 3 pt. At 96 dpi, 1 pt is 96/72 ≈ 1.33 units before conversion to int.
-                scheme.PenStyles[eFormatSchemeType.Callout]
+                scheme.PenStyles[eFormatSchemeType.subtle]
                     = PresetPen.Solid(SolidBrush.Create(Color.CreateFromScheme(
-                        eSchemeType.PhClr,
-                        MapPair<eColorEffectType, float>.Create(eColorEffectType.Saturation, 1.05f))),
+                        eSchemeType.phClr,
+                        MapPair<eColorEffectType, float>.Create(eColorEffectType.satMod, 1.05f))),
                         UnitConverter.EmuToLogical(12700, dpi));
 
-                scheme.PenStyles[eFormatSchemeType.Effect]
+                scheme.PenStyles[eFormatSchemeType.moderate]
                     = PresetPen.Solid(SolidBrush.Create(Color.PhClr), UnitConverter.EmuToLogical(19050, dpi));
-                scheme.PenStyles[eFormatSchemeType.Font]
+                scheme.PenStyles[eFormatSchemeType.intense]
                     = PresetPen.Solid(SolidBrush.Create(Color.PhClr), UnitConverter.EmuToLogical(38100, dpi));
 
                 // A black shadow at 0.75 alpha, with a 3 pt blur, a 2 pt offset and a 90°
                 // direction.
-                var e1 = OuterShadow.Create(Color.CreateFromRgb(0x00, 0x00, 0x00, MapPair<eColorEffectType, float>.Create(eColorEffectType.Alpha, 0.75f)));
+                var e1 = OuterShadow.Create(Color.CreateFromRgb(0x00, 0x00, 0x00, MapPair<eColorEffectType, float>.Create(eColorEffectType.alpha, 0.75f)));
                 e1.BlurRadius = UnitConverter.EmuToLogical(38100, dpi);
                 e1.Distance = UnitConverter.EmuToLogical(25400, dpi);
                 e1.Direction = Degree.Create(90f);
@@ -93,7 +93,7 @@ namespace Talretec.Model.Drawing
 
                 // This is a separate instance with the same settings as e1, so it can be changed
                 // without altering the lighter style.
-                var e2 = OuterShadow.Create(Color.CreateFromRgb(0x00, 0x00, 0x00, MapPair<eColorEffectType, float>.Create(eColorEffectType.Alpha, 0.75f)));
+                var e2 = OuterShadow.Create(Color.CreateFromRgb(0x00, 0x00, 0x00, MapPair<eColorEffectType, float>.Create(eColorEffectType.alpha, 0.75f)));
                 e2.BlurRadius = UnitConverter.EmuToLogical(38100, dpi);
                 e2.Distance = UnitConverter.EmuToLogical(25400, dpi);
                 e2.Direction = Degree.Create(90f);
@@ -112,47 +112,47 @@ namespace Talretec.Model.Drawing
                 Reflection reflection = e3;
                 
 
-                scheme.EffectStyles[eFormatSchemeType.Callout] = EffectStyle.Create(Effects.Create(eLightShadow));
-                scheme.EffectStyles[eFormatSchemeType.Effect] = EffectStyle.Create(Effects.Create(eStrongShadow));
-                scheme.EffectStyles[eFormatSchemeType.Font]   = EffectStyle.Create(Effects.Create(reflection));
+                scheme.EffectStyles[eFormatSchemeType.subtle] = EffectStyle.Create(Effects.Create(eLightShadow));
+                scheme.EffectStyles[eFormatSchemeType.moderate] = EffectStyle.Create(Effects.Create(eStrongShadow));
+                scheme.EffectStyles[eFormatSchemeType.intense]   = EffectStyle.Create(Effects.Create(reflection));
                 
-                scheme.BackgroundStyles[eFormatSchemeType.Callout] = SolidBrush.Create(Color.PhClr);
+                scheme.BackgroundStyles[eFormatSchemeType.subtle] = SolidBrush.Create(Color.PhClr);
 
                 var b1 = GradientBrush.Create();
                 b1.RotationStyle = true;
-                b1.Style = eGradientStyle.FromCenter;
+                b1.Style = eGradientStyle.circle;
                 b1.FillRect = OffsetRect.Create(0.5f, -0.8f, 0.5f, 1.8f );
                 GradientBrush gBg3 = b1;
                 
                 gBg3.Stops = GradientStops.Create(new [] {
-                    Stop.Create(Color.CreateFromScheme( eSchemeType.PhClr,
-                                MapPair<eColorEffectType, float>.Create(eColorEffectType.Tint, 0.40f),
-                                MapPair<eColorEffectType,  float>.Create(eColorEffectType.Saturation, 3.50f)), 0f),
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,
-                                MapPair<eColorEffectType, float>.Create(eColorEffectType.Tint, 0.45f),
-                                MapPair<eColorEffectType, float>.Create(eColorEffectType.Shade, 0.99f),
-                                MapPair<eColorEffectType,  float>.Create(eColorEffectType.Saturation, 3.50f)), 0.4f),
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,
-                                 MapPair<eColorEffectType, float>.Create(eColorEffectType.Shade, 0.20f),
-                                 MapPair<eColorEffectType,  float> .Create(eColorEffectType.Saturation, 2.55f)), 1f)});
+                    Stop.Create(Color.CreateFromScheme( eSchemeType.phClr,
+                                MapPair<eColorEffectType, float>.Create(eColorEffectType.tint, 0.40f),
+                                MapPair<eColorEffectType,  float>.Create(eColorEffectType.satMod, 3.50f)), 0f),
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,
+                                MapPair<eColorEffectType, float>.Create(eColorEffectType.tint, 0.45f),
+                                MapPair<eColorEffectType, float>.Create(eColorEffectType.shade, 0.99f),
+                                MapPair<eColorEffectType,  float>.Create(eColorEffectType.satMod, 3.50f)), 0.4f),
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,
+                                 MapPair<eColorEffectType, float>.Create(eColorEffectType.shade, 0.20f),
+                                 MapPair<eColorEffectType,  float> .Create(eColorEffectType.satMod, 2.55f)), 1f)});
                 
-                scheme.BackgroundStyles[eFormatSchemeType.Effect] = gBg3;
+                scheme.BackgroundStyles[eFormatSchemeType.moderate] = gBg3;
 
                 var c1 = GradientBrush.Create();
                 c1.RotationStyle = true;
-                c1.Style = eGradientStyle.FromCenter;
+                c1.Style = eGradientStyle.circle;
                 c1.FillRect = OffsetRect.Create(0.5f, 0.5f, 0.5f, 0.5f);
                 GradientBrush gBg4 = c1;
 
                 gBg4.Stops = GradientStops.Create(new [] {
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,
-                                MapPair<eColorEffectType, float>.Create(eColorEffectType.Tint           , 0.80f),
-                                MapPair<eColorEffectType, float>.Create(eColorEffectType.Saturation, 3.00f)), 0f),
-                    Stop.Create(Color.CreateFromScheme(eSchemeType.PhClr,
-                                MapPair<eColorEffectType, float>.Create(eColorEffectType.Shade, 0.30f),
-                                MapPair<eColorEffectType,  float> .Create(eColorEffectType.Saturation, 2.00f)), 1f)});
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,
+                                MapPair<eColorEffectType, float>.Create(eColorEffectType.tint           , 0.80f),
+                                MapPair<eColorEffectType, float>.Create(eColorEffectType.satMod, 3.00f)), 0f),
+                    Stop.Create(Color.CreateFromScheme(eSchemeType.phClr,
+                                MapPair<eColorEffectType, float>.Create(eColorEffectType.shade, 0.30f),
+                                MapPair<eColorEffectType,  float> .Create(eColorEffectType.satMod, 2.00f)), 1f)});
                 
-                scheme.BackgroundStyles[eFormatSchemeType.Font] = gBg4;
+                scheme.BackgroundStyles[eFormatSchemeType.intense] = gBg4;
             }
 
             return scheme;

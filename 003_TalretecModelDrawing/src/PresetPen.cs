@@ -13,10 +13,10 @@ namespace Talretec.Model.Drawing
             var p  = Pen.Create();
             p.Brush = brush;
             p.Thickness = thickness;
-            p.LineCapStyle = eLineCapStyle.Rnd;
-            p.CompoundStyle = eCompoundStyle.Sngl;
-            p.PenAlignStyle = ePenAlignStyle.Ctr;
-            p.DashStyle = eDashStyle.Solid;
+            p.LineCapStyle = eLineCapStyle.rnd;
+            p.CompoundStyle = eCompoundStyle.sng;
+            p.PenAlignStyle = ePenAlignStyle.ctr;
+            p.DashStyle = eDashStyle.solid;
             return p;
         }
     }

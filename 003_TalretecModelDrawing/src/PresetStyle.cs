@@ -15,10 +15,10 @@ namespace Talretec.Model.Drawing
             get
             {
                 var style = Style.Create(
-                    StyleRef.Create(eFormatSchemeType.Callout, Color.Accent1),
-                    StyleRef.Create(eFormatSchemeType.Effect, Color.CreateFromScheme(eSchemeType.Dark1, MapPair<eColorEffectType, float>.Create(eColorEffectType.Tint, 0.5f))),
-                    StyleRef.Create(eFormatSchemeType.None, Color.Accent1),
-                    FontRef.Create(eFontSchemeType.Minor, Color.Lt1));
+                    StyleRef.Create(eFormatSchemeType.subtle, Color.Accent1),
+                    StyleRef.Create(eFormatSchemeType.moderate, Color.CreateFromScheme(eSchemeType.dk1, MapPair<eColorEffectType, float>.Create(eColorEffectType.tint, 0.5f))),
+                    StyleRef.Create(eFormatSchemeType.none, Color.Accent1),
+                    FontRef.Create(eFontSchemeType.minor, Color.Lt1));
                 return style;
             }
         }

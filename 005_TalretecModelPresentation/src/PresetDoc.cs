@@ -28,13 +28,13 @@ namespace Talretec.Model.Presentation
             master.Layouts.Add(LayoutFactory.Blank);
 
             // 어차피 하드 코딩으로 정의된게 맞으니까.. 
-            ((CommonSlide)master).Background = SlideBackground.Create(StyleRef.Create(eFormatSchemeType.BackgroundFillStyle, Color.Bg1));
+            ((CommonSlide)master).Background = SlideBackground.Create(StyleRef.Create(eFormatSchemeType.bgSubtle, Color.Bg1));
             // These colour-role mappings are fixed regardless of the theme passed in, so every new
             // document maps these extended roles the same way.
-            master.ColorMap[eColorSchemeType.AccentEx1] = eColorSchemeType.Dk2; 
-            master.ColorMap[eColorSchemeType.AccentEx2] = eColorSchemeType.Lt2; 
-            master.ColorMap[eColorSchemeType.HlinkEx] = eColorSchemeType.Accent1; 
-            master.ColorMap[eColorSchemeType.FolHlinkEx] = eColorSchemeType.Accent2; 
+            master.ColorMap[eColorSchemeType.accent1] = eColorSchemeType.dk2; 
+            master.ColorMap[eColorSchemeType.accent2] = eColorSchemeType.lt2; 
+            master.ColorMap[eColorSchemeType.hlink] = eColorSchemeType.accent1; 
+            master.ColorMap[eColorSchemeType.folHlink] = eColorSchemeType.accent2; 
 
             return master;
         }
@@ -50,7 +50,7 @@ namespace Talretec.Model.Presentation
             get
             {
                 var layout = Layout.Create();
-                layout.Type = eLayoutType.Blank;
+                layout.Type = eLayoutType.blank;
                 return layout;
             }
         }

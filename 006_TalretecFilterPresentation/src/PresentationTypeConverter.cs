@@ -1,4 +1,4 @@
-using Talretec.Filter.Drawing.Relationships;
+using static Talretec.Filter.Drawing.Relationships;
 using Talretec.Model.Drawing;
 using Talretec.Model.Presentation;
 using Talretec.Type;
@@ -41,7 +41,7 @@ namespace Talretec.Filter.Presentation
         {
             // An enum member name cannot start with a digit, so this value is spelled out here.
             // Every other size type is written as its enum name.
-            if (type == eSizeType.Tiny)
+            if (type == eSizeType._35mm)
             {
                 return "35mm";
             }

@@ -772,27 +772,28 @@ namespace Talretec.Filter.Presentation
                     // entry for each of these scheme types.
                     writer.StartElement("p", "clrMap");
                     {
-                        writer.Attrib("accent1", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Accent1]));
-                        writer.Attrib("accent2", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Accent2]));
-                        writer.Attrib("accent3", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Accent3]));
-                        writer.Attrib("accent4", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Accent4]));
-                        writer.Attrib("accent5", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Accent5]));
-                        writer.Attrib("accent6", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Accent6]));
-                        writer.Attrib("bg1", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Background1]));
-                        writer.Attrib("bg2", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Background2]));
-                        writer.Attrib("folHlink", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.FollowingHyperLink]));
-                        writer.Attrib("hlink", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.HyperLink]));
-                        writer.Attrib("tx1", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Text1]));
-                        writer.Attrib("tx2", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.Text2]));
+                        writer.Attrib("accent1", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.accent1]));
+                        writer.Attrib("accent2", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.accent2]));
+                        writer.Attrib("accent3", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.accent3]));
+                        writer.Attrib("accent4", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.accent4]));
+                        writer.Attrib("accent5", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.accent5]));
+                        writer.Attrib("accent6", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.accent6]));
+                        writer.Attrib("bg1", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.bg1]));
+                        writer.Attrib("bg2", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.bg2]));
+                        writer.Attrib("folHlink", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.folHlink]));
+                        writer.Attrib("hlink", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.hlink]));
+                        writer.Attrib("tx1", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.tx1]));
+                        writer.Attrib("tx2", TypeConverter.ToString(slideMaster.ColorMap[eColorSchemeType.tx2]));
                     }
                     writer.EndElement();
                     writer.StartElement("p", "sldLayoutIdLst");
                     {
                         for (int i = 0; i < slideMaster.Layouts.Count; ++i)
                         {
-                            // Layout ids depend on both masterCount and the layout position i
-                            // through ToLayoutId.
-                            writer.StartElement("p", "sldLayoutId", Attrib.Create("id", PresentationTypeConverter.ToLayoutId(masterCount, i)), Attrib.Create("r", "id", TypeConverter.ToRId(rels.Add(RelationshipType.SlideLayout, slideMaster.Layouts[i], SlideLayoutTargetCreator.Create(slideLayoutSaveManager)))));
+                            // Layout ids depend on masterCount and a layout number that runs on
+                            // across masters: the count of layouts named so far, taken before
+                            // rels.Add names this one.
+                            writer.StartElement("p", "sldLayoutId", Attrib.Create("id", PresentationTypeConverter.ToLayoutId(masterCount, slideLayoutSaveManager.Collection.Count)), Attrib.Create("r", "id", TypeConverter.ToRId(rels.Add(RelationshipType.SlideLayout, slideMaster.Layouts[i], SlideLayoutTargetCreator.Create(slideLayoutSaveManager)))));
                             writer.EndElement();
                         }
                     }

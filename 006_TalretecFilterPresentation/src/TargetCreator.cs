@@ -1,4 +1,4 @@
-using Talretec.Filter.Drawing.Relationships;
+using static Talretec.Filter.Drawing.Relationships;
 using Talretec.Model.Drawing;
 using Talretec.Model.Presentation;
 using Talretec.Type;

@@ -62,6 +62,14 @@ namespace Talretec.Model.Drawing
         }
 
         /// <summary>
+        /// Adds the form with automatic ids, the same as Add(form, true).
+        /// </summary>
+        public void Add(Form form)
+        {
+            Add(form, true);
+        }
+
+        /// <summary>
         /// With autoId the form and every nested child get the next ids in depth-first order, so a
         /// group with two children placed when Id is 5 takes 5, 6 and 7, and Id becomes 8.
         /// </summary>
