@@ -4,6 +4,7 @@ using System.Windows.Media;
 using Talretec.Type;
 using Talretec.Util;
 using Talretec.Model.Drawing;
+using Rect = System.Windows.Rect;
 
 namespace Talretec.ViewModel.Drawing 
 {

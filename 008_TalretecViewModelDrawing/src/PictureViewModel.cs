@@ -4,6 +4,8 @@ using Talretec.Presenter;
 using Talretec.Util;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using Geometry = System.Windows.Media.Geometry;
+using LineSegment = System.Windows.Media.LineSegment;
 
 namespace Talretec.ViewModel.Drawing
 {

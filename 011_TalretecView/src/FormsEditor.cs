@@ -11,6 +11,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using Rect = System.Windows.Rect;
+using Point = System.Windows.Point;
 
 namespace Talretec.View
 {

@@ -8,6 +8,8 @@ using System.Windows.Media;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
+using Rect = System.Windows.Rect;
+using Point = System.Windows.Point;
 
 namespace Talretec.View
 {

@@ -1,0 +1,3 @@
+namespace Talretec.View.Drawing
+{
+}
