@@ -1,0 +1,5 @@
+// Talretec.Presenter.Effector is imported by PictureStyler (BorderEffect.cs, RotateEditUndoItem.cs,
+// ViewHolder.cs), which takes no type from it; the effectors themselves live in PictureStyler.
+namespace Talretec.Presenter.Effector
+{
+}
