@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows;
 using System.Collections.Generic;
 using Talretec.Control;
-using Talretec.Frame.Control;
 
 namespace Talretec.Frame.UxXmlLoader
 {

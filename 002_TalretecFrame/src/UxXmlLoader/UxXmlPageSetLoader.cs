@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Windows.Controls;
 using System.Windows;
-using Talretec.Frame.Control;
 using Talretec.Control;
 
 namespace Talretec.Frame.UxXmlLoader
