@@ -4,7 +4,6 @@ using Talretec.Frame;
 using Talretec.Type;
 using System;
 
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -18,6 +17,8 @@ using System.Windows.Shapes;
 
 namespace Talretec.AlbumMaker.App
 {
+    using System.Collections.Generic;
+
     class AlbumPhotoList : Actor
     {
         public override bool Run(object element)
@@ -35,7 +36,7 @@ namespace Talretec.AlbumMaker.App
         public override bool Run(object element)
         {
             Talretec.AlbumMaker.View.FileDialog openDlg = null;
-            if (AlbumMaker.IsHanShowMode)
+            if (AlbumMaker.IsLorviBexMode)
             {
                 // In presentation mode an album is limited to 500 images; at or above that count
                 // nothing is added.
@@ -80,7 +81,7 @@ namespace Talretec.AlbumMaker.App
                     }
                 }
 
-                if (!Util.StringUtil.IsNullOrEmpty(abandonFileName))
+                if (!Talretec.Util.StringUtil.IsNullOrEmpty(abandonFileName))
                 {
                     Talretec.Control.AppDialog prompt = new Talretec.Control.AppDialog(
                     Manager.StringManager.GetString("IDS_AppDlg_25"),
@@ -194,7 +195,7 @@ namespace Talretec.AlbumMaker.App
             if (DataLogic.AlbumTransaction.Instance.GetImageCount(AlbumMakerView.Instance.CurrentAlbumId) == existItemIds.Count)
             {
                 Talretec.Control.AppDialog prompt = null;
-                if (AlbumMaker.IsHanShowMode)
+                if (AlbumMaker.IsLorviBexMode)
                 {
                     prompt = new Talretec.Control.AppDialog(
                    Manager.StringManager.GetString("IDS_AppDlg_07"),
@@ -217,7 +218,7 @@ namespace Talretec.AlbumMaker.App
                     
                     // In presentation mode there is no album list to return to, so the application
                     // closes.
-                    if (AlbumMaker.IsHanShowMode)
+                    if (AlbumMaker.IsLorviBexMode)
                     {
                         AlbumMaker.Shutdown(true);
                     }
@@ -289,7 +290,7 @@ namespace Talretec.AlbumMaker.App
             Debug.AssertThrow(e.Argument != null, Type.eErrorCode.ARGUMENT_NULL);
 
             string albumThemeId = e.Argument as string;
-            Debug.AssertThrow(!Util.StringUtil.IsNullOrEmpty(albumThemeId), Type.eErrorCode.OUT_OF_MEMORY);
+            Debug.AssertThrow(!Talretec.Util.StringUtil.IsNullOrEmpty(albumThemeId), Type.eErrorCode.OUT_OF_MEMORY);
 
             // The theme is applied only to the first selected album.
             DataLogic.AlbumTransaction.Instance.ChangeAlbumTheme(AlbumMakerView.Instance.SelectedAlbumIds[0], albumThemeId);

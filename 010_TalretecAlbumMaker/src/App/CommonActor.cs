@@ -9,7 +9,6 @@ namespace Talretec.AlbumMaker.App
     using Talretec.AlbumMaker.View;
     using Talretec.AlbumMaker.Model;
     using Talretec.AlbumMaker.Manager;
-    using Talretec.AlbumMaker.Filter.Presentation.Writer;
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System;

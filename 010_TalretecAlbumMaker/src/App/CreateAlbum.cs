@@ -19,7 +19,7 @@ namespace Talretec.AlbumMaker.App
         public override bool Run(object element)
         {
             FileDialog fileDialog = null;
-            if(AlbumMaker.IsHanShowMode)
+            if(AlbumMaker.IsLorviBexMode)
             {
                 fileDialog = new FileDialog(FileDialog.Mode.OpenDirectoryOnly, FileDialog.ImageExtentions);
             }
@@ -34,7 +34,7 @@ namespace Talretec.AlbumMaker.App
             // application.
             if (fileDialog.ShowDialog() == false)
             {
-                if(AlbumMaker.IsHanShowMode)
+                if(AlbumMaker.IsLorviBexMode)
                 {
                     AlbumMaker.Shutdown(true);
                 }
@@ -46,7 +46,7 @@ namespace Talretec.AlbumMaker.App
             var imagePathList = new List<string>();
             string nonExPaths = string.Empty;
 
-            if (AlbumMaker.IsHanShowMode)
+            if (AlbumMaker.IsLorviBexMode)
             {
                 foreach (PhotoListBoxItem item in fileDialog.selectedListBox.Items)
                 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using Talretec.Util;
-using Res = Talretec.AlbumMaker.Properties.Resources;
 using Talretec.AlbumMaker.Model;
 using Talretec.Frame;
 using Talretec.AlbumMaker.Service;

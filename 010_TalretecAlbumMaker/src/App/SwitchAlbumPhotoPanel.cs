@@ -78,7 +78,7 @@ namespace Talretec.AlbumMaker.App
 
         public override bool Run(object element)
         {
-            if (AlbumMaker.IsHanShowMode)
+            if (AlbumMaker.IsLorviBexMode)
             {
                 // The presentation program's frame window must exist, since the finished album is
                 // handed to it by message; without it the user may only close or cancel.
@@ -155,7 +155,7 @@ namespace Talretec.AlbumMaker.App
         { 
             Debug.AssertThrow(e.Argument != null, Type.eErrorCode.ARGUMENT_NULL);
             string showPath = e.Argument as string;
-            Debug.AssertThrow(!Util.StringUtil.IsNullOrEmpty(showPath), Type.eErrorCode.OUT_OF_MEMORY);
+            Debug.AssertThrow(!Talretec.Util.StringUtil.IsNullOrEmpty(showPath), Type.eErrorCode.OUT_OF_MEMORY);
 
             Talretec.AlbumMaker.DataLogic.AlbumTransaction.Instance.ExportToHShow(
                                             Talretec.AlbumMaker.View.AlbumMakerView.Instance.CurrentAlbumId, showPath);
@@ -170,7 +170,7 @@ namespace Talretec.AlbumMaker.App
             }
             // The window is looked up again because the presentation program may have closed while
             // the export ran.
-            if (AlbumMaker.IsHanShowMode)
+            if (AlbumMaker.IsLorviBexMode)
             {
                 int hText = (int)FindWindow("HslFrame_9", null);
                 if (hText == 0)
@@ -228,7 +228,7 @@ namespace Talretec.AlbumMaker.App
         public override bool Run(object element)
         {
             // PNG export is not offered when launched from the presentation program.
-            if (AlbumMaker.IsHanShowMode)
+            if (AlbumMaker.IsLorviBexMode)
             {
                 return false;
             }
@@ -252,7 +252,7 @@ namespace Talretec.AlbumMaker.App
         {
             Debug.AssertThrow(e.Argument != null, Type.eErrorCode.ARGUMENT_NULL);
             string savePath = e.Argument as string;
-            Debug.AssertThrow(!Util.StringUtil.IsNullOrEmpty(savePath), Type.eErrorCode.OUT_OF_MEMORY);
+            Debug.AssertThrow(!Talretec.Util.StringUtil.IsNullOrEmpty(savePath), Type.eErrorCode.OUT_OF_MEMORY);
 
             Talretec.AlbumMaker.DataLogic.AlbumTransaction.Instance.ExportToPng(
                                             Talretec.AlbumMaker.View.AlbumMakerView.Instance.CurrentAlbumId, savePath);

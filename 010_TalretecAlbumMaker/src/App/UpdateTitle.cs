@@ -56,7 +56,7 @@ namespace Talretec.AlbumMaker.App
                     // Editing is allowed only on the album edit page and not in HanShow mode;
                     // focus moves back to the view.
                     if (AlbumMakerView.Instance.CurrentPageType != PageType.AlbumEdit ||
-                        AlbumMaker.IsHanShowMode)
+                        AlbumMaker.IsLorviBexMode)
                     {
                         // The box is disabled here but never re-enabled in this method.
                         titleTextBox.IsEnabled = false;

@@ -40,7 +40,7 @@ namespace Talretec.AlbumMaker.App
         public override bool Run(object element)
         {
             // 한쇼 모드이면 한쇼로 내보내기 할 것인지 물어본 후 종료
-            if (AlbumMaker.IsHanShowMode)
+            if (AlbumMaker.IsLorviBexMode)
             {
                 AppDialog dialog = new AppDialog(StringManager.GetString("IDS_AppDlg_07"), StringManager.GetString("IDS_AppDlg_08"),
                     StringManager.GetString("IDS_ExportToShow"), StringManager.GetString("IDS_Close"), StringManager.GetString("IDS_Cancel"));
@@ -60,7 +60,7 @@ namespace Talretec.AlbumMaker.App
             }
             else
             {
-                AlbumMaker.Shutdown();
+                AlbumMaker.Shutdown(false);
             }
 
             return false;

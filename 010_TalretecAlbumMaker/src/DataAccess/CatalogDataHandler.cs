@@ -99,7 +99,7 @@ namespace Talretec.AlbumMaker.DataAccess
         /// <param name="tagName">The tagName<see cref="string"/></param>
         public void InsertTag(string imageId, string tagName)
         {
-            var list = new List<string>();
+            var list = new System.Collections.Generic.List<string>();
             list.Add(imageId);
             this.InsertTag(list, tagName);
         }

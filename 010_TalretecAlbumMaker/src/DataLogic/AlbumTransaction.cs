@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -22,9 +21,13 @@ using MatrixConverter = Talretec.AlbumMaker.Util.MatrixConverter;
 using Point = Talretec.Type.Point;
 using Rect = Talretec.Type.Rect;
 using Size = Talretec.Type.Size;
+using Path = System.IO.Path;
+using Stream = System.IO.Stream;
 
 namespace Talretec.AlbumMaker.DataLogic
 {
+    using System.Collections.Generic;
+
     #region C_AlbumDataTransaction
 
     /// <summary>
@@ -75,7 +78,7 @@ namespace Talretec.AlbumMaker.DataLogic
                 }
                 else
                 {
-                    retval.Add(imageIdOrPath);
+                    retval.Add(CatalogTransaction.Instance.GetImage(imageIdOrPath).Id);
                 }
             }
             return retval;
@@ -477,7 +480,8 @@ namespace Talretec.AlbumMaker.DataLogic
             Album album = data.SelectAlbum(id);
 
             // Creates the target folder when it is missing. Pages are written as <album
-            // name>_<page number>.png, starting at 1, for example Trip_1.png.
+            // name>_<page number>.png, starting at 1, for example Trip_1.png; characters a file
+            // name can't hold become '-'.
             Directory.CreateDirectory(dirPath);
             for (int i = 0; i < album.Pages.Count; ++i)
             {
@@ -496,7 +500,7 @@ namespace Talretec.AlbumMaker.DataLogic
                 PngBitmapEncoder picture = new PngBitmapEncoder();
                 picture.Frames.Add(BitmapFrame.Create(bmp));
 
-                Stream bitmapFileSource = File.Create(dirPath + "\\" + album.Name + "_" + (i + 1).ToString() + ".png");
+                Stream bitmapFileSource = File.Create(dirPath + "\\" + string.Join("-", album.Name.Split(Path.GetInvalidFileNameChars())) + "_" + (i + 1).ToString() + ".png");
                 try
                 {
                     picture.Save(bitmapFileSource);

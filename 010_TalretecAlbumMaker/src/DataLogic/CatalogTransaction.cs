@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Talretec.AlbumMaker.DataAccess;
 using Talretec.AlbumMaker.Model;
@@ -12,6 +11,8 @@ using Talretec.AlbumMaker.Manager;
 
 namespace Talretec.AlbumMaker.DataLogic
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// 카탈로그 내 존재하는 변수를 다른 모듈에서 사용하기 위한 트랜잭션 클래스
     /// </summary>

@@ -28,7 +28,7 @@ namespace Talretec.AlbumMaker.Filter
         {
             get
             {
-                return App.AlbumMaker.IsHanShowMode
+                return App.AlbumMaker.IsLorviBexMode
                     ? TempSaveDir + "\\Setup.xml"
                     : SaveDir + "\\Setup.xml";
             }
@@ -38,7 +38,7 @@ namespace Talretec.AlbumMaker.Filter
         {
             get
             {
-                return App.AlbumMaker.IsHanShowMode
+                return App.AlbumMaker.IsLorviBexMode
                     ? TempSaveDir + "\\Catalog.xml"
                     : SaveDir + "\\Catalog.xml";
             }
@@ -48,7 +48,7 @@ namespace Talretec.AlbumMaker.Filter
         {
             get
             {
-                return App.AlbumMaker.IsHanShowMode
+                return App.AlbumMaker.IsLorviBexMode
                     ? TempSaveDir + "\\Album.xml"
                     : SaveDir + "\\Album.xml";
             }
@@ -58,7 +58,7 @@ namespace Talretec.AlbumMaker.Filter
         {
             get
             {
-                return App.AlbumMaker.IsHanShowMode
+                return App.AlbumMaker.IsLorviBexMode
                     ? TempSaveDir + "\\Layout.xml"
                     : SaveDir + "\\Layout.xml";
             }

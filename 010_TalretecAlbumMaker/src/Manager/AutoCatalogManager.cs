@@ -1,18 +1,17 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
 
 using Talretec.AlbumMaker.DataLogic;
 using Talretec.Control;
-using Talretec.Filter.Presentation.Writer;
-using Talretec.Model.Presentation.Component.Drawing;
 using Talretec.Type;
 using Talretec.Util;
 
 namespace Talretec.AlbumMaker.Manager
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// Keeps the catalog in line with the managed folders: a background full scan plus file system
     /// watchers for later changes.

@@ -1,6 +1,5 @@
 using Talretec.AlbumMaker.Filter;
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Resources;
@@ -8,9 +7,13 @@ using System.Xml;
 using Talretec.Type;
 using Talretec.Util;
 using Microsoft.Win32;
+using Point = System.Windows.Point;
+using Size = System.Windows.Size;
 
 namespace Talretec.AlbumMaker.Manager
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// Holds the settings persisted in the setup XML file. It loads them once when the instance is
     /// first requested, and every setter rewrites the whole file.

@@ -8,6 +8,9 @@ using Talretec.AlbumMaker.DataLogic;
 using Talretec.AlbumMaker.Model;
 using Talretec.Type;
 using Talretec.Util;
+using Point = System.Windows.Point;
+using Rect = System.Windows.Rect;
+using Size = System.Windows.Size;
 
 namespace Talretec.AlbumMaker.Service
 {
@@ -366,18 +369,18 @@ namespace Talretec.AlbumMaker.Service
 						// In relative mode the mapping's values are factors applied to the slot's
 						// layout, and the angles multiply too.
 						layoutInfo = new Model.LayoutInfo(
-							layoutInfo.X * mappingInfo.ImageLayout.LayoutInfo.X * scale,
-							layoutInfo.Y * mappingInfo.ImageLayout.LayoutInfo.Y * scale,
-							layoutInfo.Width * mappingInfo.ImageLayout.LayoutInfo.Width * scale,
-							layoutInfo.Height * mappingInfo.ImageLayout.LayoutInfo.Height * scale,
+							layoutInfo.X * mappingInfo.ImageLayout.LayoutInfo.X,
+							layoutInfo.Y * mappingInfo.ImageLayout.LayoutInfo.Y,
+							layoutInfo.Width * mappingInfo.ImageLayout.LayoutInfo.Width,
+							layoutInfo.Height * mappingInfo.ImageLayout.LayoutInfo.Height,
 							layoutInfo.Angle * mappingInfo.ImageLayout.LayoutInfo.Angle,
 							true);
 					} else {
 						layoutInfo = new Model.LayoutInfo(
-							mappingInfo.ImageLayout.LayoutInfo.X * scale,
-							mappingInfo.ImageLayout.LayoutInfo.Y * scale,
-							mappingInfo.ImageLayout.LayoutInfo.Width * scale,
-							mappingInfo.ImageLayout.LayoutInfo.Height * scale,
+							mappingInfo.ImageLayout.LayoutInfo.X,
+							mappingInfo.ImageLayout.LayoutInfo.Y,
+							mappingInfo.ImageLayout.LayoutInfo.Width,
+							mappingInfo.ImageLayout.LayoutInfo.Height,
 							mappingInfo.ImageLayout.LayoutInfo.Angle,
 							false);
 					}

@@ -1,8 +1,6 @@
 using Talretec.AlbumMaker.DataAccess;
 using Talretec.AlbumMaker.DataLogic;
-using Talretec.AlbumMaker.Graphics;
 using Talretec.AlbumMaker.Model;
-using Talretec.AlbumMaker.Package;
 using Talretec.AlbumMaker.Util;
 using Talretec.AlbumMaker.View;
 using Talretec.Control;
@@ -276,11 +274,10 @@ namespace Talretec.AlbumMaker.Service
         public static PhotoListBoxItem CreateItem(Album album)
         {
             // The album item shows the cover image and a label placed 140 units down, with a
-            // height of 60. ItemName passes the album name through Path.GetFileName, so any
-            // directory part is dropped.
+            // height of 60. ItemName is the album name, as in the update handler.
             return new PhotoListBoxItem(album.Id, InitUtil.CreateImage(DrawingUtil.GetAlbumCover(album.Id)))
 			{
-				ItemName = Path.GetFileName(album.Name),
+				ItemName = album.Name,
 				DateImageTaken = album.LastWriteTime,
 				Label = DataUtil.GetAlbumLabel(album.Id),
 				LabelHeight = 60,

@@ -11,6 +11,8 @@ using Talretec.Control;
 using Talretec.AlbumMaker.Manager;
 using Talretec.Type;
 using Talretec.Util;
+using Rect = System.Windows.Rect;
+using Size = System.Windows.Size;
 
 namespace Talretec.AlbumMaker.Util
 {

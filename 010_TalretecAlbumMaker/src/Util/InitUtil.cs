@@ -1,12 +1,10 @@
 using System.Windows;
 using System.Windows.Media;
-using Talretec.AlbumMaker.BaseControl;
 using Talretec.AlbumMaker.DataLogic;
 using Talretec.AlbumMaker.Manager;
 using Talretec.AlbumMaker.Model;
 using Talretec.AlbumMaker.Service;
 using Talretec.AlbumMaker.View;
-using Talretec.AlbumMaker.View.Window;
 using Talretec.Control;
 using System.Windows.Media.Effects;
 using System.Windows.Controls;

@@ -72,7 +72,7 @@ namespace Talretec.AlbumMaker.View
 
                 // In this mode the pages are loaded directly; otherwise RefreshAlbum is expected
                 // to raise AlbumUpdated, which does the load.
-                if (App.AlbumMaker.IsHanShowMode)
+                if (App.AlbumMaker.IsLorviBexMode)
                 {
                     LoadAlbumPages(aepc, 0);
                 }
@@ -163,7 +163,7 @@ namespace Talretec.AlbumMaker.View
             // data must be a Model.Album, because album.Id is read before the null check on album.
             if ((aepc != null) && album.Id.Equals(aepc.AlbumId))
             {
-                if(type == AlbumUpdateType.ImageAdded)
+                if(type == AlbumUpdateType.PhotoAdded)
                 {
                     LoadAlbumPages(aepc, album.Pages.Count-1);
                 }

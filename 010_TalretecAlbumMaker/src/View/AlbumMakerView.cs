@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections;
-using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media.Animation;
 using System.Windows.Controls;
@@ -18,13 +17,14 @@ using Talretec.AlbumMaker.View;
 using Talretec.AlbumMaker.DataLogic;
 using Talretec.Instrument.Exif;
 using Talretec.Model.Presentation;
-using Talretec.Filter.Presentation.Writer;
 using System.Windows.Media;
 using Image = Talretec.AlbumMaker.Model.Image;
 using TextBox = Talretec.Control.TextBox;
 
 namespace Talretec.AlbumMaker.View
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// Single shared view that swaps the page shown in its Content and keeps a stack of page
     /// contexts for going back. The top of the stack is always the current page.
@@ -112,7 +112,7 @@ namespace Talretec.AlbumMaker.View
                 }
                 else if (context.Type == PageType.AlbumEdit)
                 {
-                    if (App.AlbumMaker.IsHanShowMode)
+                    if (App.AlbumMaker.IsLorviBexMode)
                     {
                         title = StringManager.GetString("IDS_HanshowModeTitle");
                     }
@@ -192,7 +192,7 @@ namespace Talretec.AlbumMaker.View
                     case PageType.AlbumList:
                         return false;
                     case PageType.AlbumEdit:
-                        if (App.AlbumMaker.IsHanShowMode)
+                        if (App.AlbumMaker.IsLorviBexMode)
                             return false;
                         else
                             return true;
@@ -246,7 +246,7 @@ namespace Talretec.AlbumMaker.View
                     break;
                 //------- 본문은 load 될 때 변경
                 case PageType.AlbumEdit:
-                    if (App.AlbumMaker.IsHanShowMode)
+                    if (App.AlbumMaker.IsLorviBexMode)
                     {
                         EnableAppBarButtons(false, appBarIds[0], 2, 3, 5);
                     }
@@ -301,7 +301,7 @@ namespace Talretec.AlbumMaker.View
 
             // The album name in the title box can be edited only while the album edit app bar is
             // open, and not in show mode. CloseAllAppBar disables it again.
-            if (isOpen && App.AlbumMaker.IsHanShowMode == false && Instance.CurrentPageType == PageType.AlbumEdit)
+            if (isOpen && App.AlbumMaker.IsLorviBexMode == false && Instance.CurrentPageType == PageType.AlbumEdit)
             {
                 IList textList = FrameManager.Instance.FindElementsById("Title");
                 TextBox UIElementTitle = textList[0] as TextBox;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -8,15 +7,17 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Talretec.AlbumMaker.Manager;
-using Talretec.AlbumMaker.Res;
 using Talretec.Control;
 using Talretec.Type;
 using Talretec.Util;
 using Talretec.Frame;
 using Microsoft.Win32;
+using Point = System.Windows.Point;
 
 namespace Talretec.AlbumMaker.View
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// DirectoryManageDialog.xaml 
     /// </summary>

@@ -52,7 +52,7 @@ namespace Talretec.AlbumMaker.View
 
             Model.Image photoEditPageImage = CatalogTransaction.Instance.GetImage(photoEditPageContext.ImageId);
             // A catalog entry whose file is gone leaves the page blank rather than failing.
-            if (IO.File.Exists(photoEditPageImage.Path))
+            if (System.IO.File.Exists(photoEditPageImage.Path))
             {
                 image.Source = DrawingUtil.GetBitmapImage(photoEditPageImage.Path);
             }

@@ -62,7 +62,7 @@ namespace Talretec.AlbumMaker.View
             AlbumMakerView.Instance.ClearSelectedPhotoId();
 
             //한샵 모드에서 태그 필터 숨김
-            if (App.AlbumMaker.IsHanShowMode)
+            if (App.AlbumMaker.IsLorviBexMode)
             {
                 searchFilterMenu.Visibility = Visibility.Collapsed;
             }
@@ -129,7 +129,7 @@ namespace Talretec.AlbumMaker.View
             }
 
             //창 타이틀 갱신
-            FrameManager.Instance.UpdateWindow();
+            Frame.FrameManager.Instance.UpdateWindow();
         }
 
         private void sortListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -21,6 +21,7 @@ using Talretec.AlbumMaker.DataLogic;
 using Talretec.AlbumMaker.Model;
 using Ext = Talretec.Control.Extensions;
 using System.Windows.Threading;
+using Point = System.Windows.Point;
 
 namespace Talretec.AlbumMaker.View
 {   

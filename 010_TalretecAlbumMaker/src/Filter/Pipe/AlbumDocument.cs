@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Resources;
@@ -16,6 +15,8 @@ using Talretec.Util;
 
 namespace Talretec.AlbumMaker.Filter.Pipe
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// 앨범 문서 클래스
     /// </summary>
@@ -203,6 +204,10 @@ namespace Talretec.AlbumMaker.Filter.Pipe
                                     double.Parse(layoutInfoNode.Attributes["Y"].Value), double.Parse(layoutInfoNode.Attributes["Width"].Value),
                                     double.Parse(layoutInfoNode.Attributes["Height"].Value), double.Parse(layoutInfoNode.Attributes["Angle"].Value),
                                     bool.Parse(layoutInfoNode.Attributes["Relative"].Value)));
+                                if (imageLayoutNode.Attributes["FrameImageId"] != null)
+                                {
+                                    mappingInfo.ImageLayout.FrameImageId = imageLayoutNode.Attributes["FrameImageId"].Value;
+                                }
                             }
                         }
                         mappingInfos.Add(mappingInfo);
@@ -282,8 +287,7 @@ namespace Talretec.AlbumMaker.Filter.Pipe
                             if (mappingInfo.ImageLayout != null)
                             {
                                 writer.WriteStartElement("ImageLayout");
-                                // FrameImageId is written only when set; Load of albums does not
-                                // read it back.
+                                // FrameImageId is written only when set.
                                 if (!StringUtil.IsNullOrEmpty(mappingInfo.ImageLayout.FrameImageId))
                                 {
                                     writer.WriteAttributeString("FrameImageId", mappingInfo.ImageLayout.FrameImageId);

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Resources;
@@ -15,6 +14,8 @@ using Talretec.Util;
 
 namespace Talretec.AlbumMaker.Filter.Pipe
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// Layout을 저장하는 문서 클래스
     /// </summary>
