@@ -1,6 +1,6 @@
 using System;
 using Talretec.PictureStyler.Service;
-using Talretec.PictureStyler.Service.ViewModel;
+using static Talretec.PictureStyler.Service.ViewModel;
 using Talretec.Type;
 using Talretec.View;
 using Talretec.Control;

@@ -1,7 +1,6 @@
 using Talretec.Frame;
 using Talretec.Frame.Manager;
 using Talretec.Control;
-using Talretec.DataLogic.Undo;
 using Talretec.PictureStyler.Service;
 using Talretec.PictureStyler.Util;
 using Talretec.PictureStyler.View;
@@ -21,6 +20,7 @@ using System.Windows.Input;
 using Debug = Talretec.Type.Debug;
 using Point = System.Windows.Point;
 using Size = System.Windows.Size;
+using ListBox = System.Windows.Controls.ListBox;
 
 namespace Talretec.PictureStyler.App
 {
@@ -290,7 +290,7 @@ namespace Talretec.PictureStyler.App
             // as the window is loaded.
             if ("pe".Equals(LinkModeName))
             {
-                string[] paths = DocumentInfo.GetLinkData().Values.ToArray();
+                string[] paths = DocumentInfo.GetLinkData()?.Values.ToArray();
                 if (null != paths && 0 < paths.Length)
                 {
                     Frame.Actor actor = AddDocActor.Create(paths);

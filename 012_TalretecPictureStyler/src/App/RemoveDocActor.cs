@@ -5,6 +5,8 @@ using Talretec.PictureStyler.Service;
 
 namespace Talretec.PictureStyler.App
 {
+    using ViewModel = Talretec.PictureStyler.Service.ViewModel;
+
     /// <summary>
     /// Closes a document, asking first when it has unsaved edits.
     /// </summary>

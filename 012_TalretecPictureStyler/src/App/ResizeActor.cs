@@ -7,6 +7,8 @@ using Talretec.Util;
 
 namespace Talretec.PictureStyler.App
 {
+    using ViewModel = Talretec.PictureStyler.Service.ViewModel;
+
 	/// <summary>
 	/// Applies the pending width and height scales to the document pixels.
 	/// </summary>

@@ -73,6 +73,7 @@ namespace Talretec.PictureStyler.App
                         Thread.Sleep(500);
                         GC.Collect();
                         GC.WaitForPendingFinalizers();
+                        PictureStyler.CurViewModel.UndoManager.End();
         
                         return false;
                     }

@@ -10,6 +10,8 @@ using Talretec.Util;
 
 namespace Talretec.PictureStyler.App
 {
+    using ViewModel = Talretec.PictureStyler.Service.ViewModel;
+
     /// <summary>
     /// Bakes pending view edits into the image and writes it out as PNG.
     /// </summary>

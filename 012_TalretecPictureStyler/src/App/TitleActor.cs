@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using Talretec.Type;
-using Talretec.View.Drawing;
 
 
 namespace Talretec.PictureStyler.App

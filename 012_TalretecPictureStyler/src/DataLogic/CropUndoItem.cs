@@ -24,7 +24,7 @@ namespace Talretec.PictureStyler.DataLogic
 
         public override void Redo()
         {
-            base.Undo();
+            base.Redo();
         }
     }
 }

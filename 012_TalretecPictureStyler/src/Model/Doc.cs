@@ -49,7 +49,7 @@ namespace Talretec.PictureStyler.Model
                 {
                     // Computed from the pixel size on first read and kept; the setter overrides
                     // it, for example after a resize.
-                    this.width = Util.UnitConverter.PxToLogical(this.Layer.Image.Pixels.Width, LogicalUnit.Dpi);
+                    this.width = Talretec.Util.UnitConverter.PxToLogical(this.Layer.Image.Pixels.Width, LogicalUnit.Dpi);
                 }
                 return this.width.Value;
             }
@@ -69,7 +69,7 @@ namespace Talretec.PictureStyler.Model
 
                 if (this.height == null)
                 {
-                    this.height = Util.UnitConverter.PxToLogical(this.Layer.Image.Pixels.Height, LogicalUnit.Dpi);
+                    this.height = Talretec.Util.UnitConverter.PxToLogical(this.Layer.Image.Pixels.Height, LogicalUnit.Dpi);
                 }
                 return this.height.Value;
             }

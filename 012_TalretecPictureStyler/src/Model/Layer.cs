@@ -52,7 +52,7 @@ namespace Talretec.PictureStyler.Model
         public static Layer Create(Image image)
         {
             Debug.AssertThrow(image != null, eErrorCode.InvalidPointer);
-            return new Layer(image, eBlendType.Standard);
+            return new Layer(image, eBlendType.normal);
         }
 
         void IDisposable.Dispose()

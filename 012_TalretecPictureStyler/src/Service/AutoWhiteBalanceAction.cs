@@ -32,7 +32,7 @@ namespace Talretec.PictureStyler.Service
 			if (ViewModel.Doc == null) return false;
 
 			// Keeps both history and storage enabled, like the other effects.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, AutoWhiteBalanceEffector.Create(), historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, AutoWhiteBalanceEffector.Create(), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

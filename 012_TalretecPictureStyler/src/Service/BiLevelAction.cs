@@ -32,7 +32,7 @@ namespace Talretec.PictureStyler.Service
 			// Without a document, nothing is applied or recorded, and Execute reports false.
 			if (ViewModel.Doc == null) return false;
 
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, BiLevelEffector.Create(), historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, BiLevelEffector.Create(), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

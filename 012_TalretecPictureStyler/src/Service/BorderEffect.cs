@@ -1,7 +1,6 @@
 namespace Talretec.PictureStyler.Service
 {
 
-    using Talretec.Presenter.Effector;
     using Talretec.Type;
     using System;
 

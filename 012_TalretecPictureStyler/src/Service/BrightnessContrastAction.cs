@@ -44,7 +44,7 @@ namespace Talretec.PictureStyler.Service
 			if (ViewModel.Doc == null) return false;
 
 			// A single undo item covers both adjustments.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, BrightnessContrastEffector.Create(Brightness, Contrast), historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, BrightnessContrastEffector.Create(Brightness, Contrast), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 			
 			return true;

@@ -41,7 +41,7 @@ namespace Talretec.PictureStyler.Service
 			if (ViewModel.Doc == null) return false;
 
 			// The value used is the clamped one.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, ColorTemperatureEffector.Create(Kelvin), historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, ColorTemperatureEffector.Create(Kelvin), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

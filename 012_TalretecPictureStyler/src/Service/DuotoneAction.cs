@@ -42,7 +42,7 @@ namespace Talretec.PictureStyler.Service
 			if (ViewModel.Doc == null) return false;
 
 			// One undo step covers the whole duotone change.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, DuotoneEffector.Create(Dark, Bright), historyEnable:   true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, DuotoneEffector.Create(Dark, Bright), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

@@ -32,7 +32,7 @@ namespace Talretec.PictureStyler.Service
 			if (ViewModel.Doc == null) return false;
 
 			// Uses the same value, 0.012, for both axes.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, MosaicEffector.Create(0.012f, 0.012f, true), historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, MosaicEffector.Create(0.012f, 0.012f, true), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

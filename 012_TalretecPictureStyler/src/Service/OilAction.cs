@@ -33,7 +33,7 @@ namespace Talretec.PictureStyler.Service
 
 			// Width over 250, truncated to int; for example, 1000 gives 4 and any width under 250
 			// gives 0.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, OilEffector.Create(32, (int)(ViewModel.LayerViewModel.ContentsWidth / 250)), historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, OilEffector.Create(32, (int)(ViewModel.LayerViewModel.ContentsWidth / 250)), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 			return true;
 		}

@@ -4,6 +4,7 @@ using Talretec.PictureStyler.DataLogic;
 using Talretec.PictureStyler.Model;
 
 using Talretec.Type;
+using Doc = Talretec.PictureStyler.Model.Doc;
 namespace Talretec.PictureStyler.Service
 {
 	/// <summary>

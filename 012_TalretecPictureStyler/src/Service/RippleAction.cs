@@ -34,7 +34,7 @@ namespace Talretec.PictureStyler.Service
 			if (ViewModel.Doc == null) return false;
 
 			// Uses the same values on both axes: 15 and 15, then 5 and 5.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, RippleEffector.Create(RippleEffector.Type.Sin, 15, 15, 5f, 5f), historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, RippleEffector.Create(RippleEffector.Type.Sin, 15, 15, 5f, 5f), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

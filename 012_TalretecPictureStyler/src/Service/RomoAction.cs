@@ -32,7 +32,7 @@ namespace Talretec.PictureStyler.Service
 			// Without a document, nothing is applied or recorded, and Execute reports false.
 			if (ViewModel.Doc == null) return false;
 
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, RomoEffector.Create(0.3f, 0.7f), historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, RomoEffector.Create(0.3f, 0.7f), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

@@ -2,7 +2,6 @@ namespace Talretec.PictureStyler.Service
 {
     using Talretec.Instrument.Exif;
     using Talretec.Model.Drawing;
-    using Talretec.Presenter.Effector;
     using Talretec.PictureStyler.App;
     using Talretec.PictureStyler.Service;
     using Talretec.Type;
@@ -13,7 +12,7 @@ namespace Talretec.PictureStyler.Service
     /// Holds one snapshot of zoom, fit-zoom flag, angle and crop rect. Each Undo swaps that
     /// snapshot with the live values of the view model.
     /// </summary>
-    internal sealed class RotateEditUndoItem : DataLogic.UndoItem
+    internal sealed class RotateEditUndoItem : Talretec.DataLogic.UndoItem
     {
         private ViewModel ViewModel { get; set; }
         private bool IsFitZoom { get; set; }

@@ -40,7 +40,7 @@ namespace Talretec.PictureStyler.Service
 			if (ViewModel.Doc == null) return false;
 
 			// The effector always receives a value within -1..1.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, SaturationEffector.Create(Saturation), historyEnable: true , storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, SaturationEffector.Create(Saturation), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

@@ -32,11 +32,11 @@ namespace Talretec.PictureStyler.Service
 		{
 			if (ViewModel.Doc == null) return false;
 
-			// All settings are fixed here, with x and y both set to 0.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, SwimEffector.Create(background : 200, frequency : 1,
-                                                                                        amplitude : 20, waveType : 1,
-                                                                                        x         : 0,  y : 0),
-                                                historyEnable: true, storageEnable: true);
+			// All settings are fixed here, with time and degree both set to 0.
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, SwimEffector.Create(scale : 200, stretch : 1,
+                                                                                        amount : 20, turbulence : 1,
+                                                                                        time   : 0,  degree : 0),
+                                                true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

@@ -93,7 +93,7 @@ namespace Talretec.PictureStyler.Service
 
         public Unit LogicalUnit
         {
-            get { return Doc.LogicalUnit; }
+            get { return Model.Doc.LogicalUnit; }
         }
 
         public int DocWidth
@@ -220,7 +220,7 @@ namespace Talretec.PictureStyler.Service
 
             set
             {
-                Debug.AssertThrow(0 < this.widthScale);
+                Debug.AssertThrow(0 < value);
 
                 this.widthScale = value;
 
@@ -248,7 +248,7 @@ namespace Talretec.PictureStyler.Service
 
             set
             {
-                Debug.AssertThrow(0 < this.heightScale);
+                Debug.AssertThrow(0 < value);
 
                 this.heightScale = value;
 

@@ -31,15 +31,15 @@ namespace Talretec.PictureStyler.Service
 		{
 			if (ViewModel.Doc == null) return false;
 
-			// x and y of 0.5 are half of each axis; timer is 0, so every run gives the same
+			// Centre ratios of 0.5 are half of each axis; phase is 0, so every run gives the same
 			// result.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, WaterEffector.Create(x    : 0.5f,
-                                                                                        y    : 0.5f,
-                                                                                        rate : 0.25f,
-                                                                                        cycle: 1.5f,
-                                                                                        delta: 0.04f,
-                                                                                        timer: 0),
-                                                historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, WaterEffector.Create(centerXRatio    : 0.5f,
+                                                                                        centerYRatio    : 0.5f,
+                                                                                        radiusRatio     : 0.25f,
+                                                                                        amplitude       : 1.5f,
+                                                                                        waveLengthRatio : 0.04f,
+                                                                                        phase           : 0),
+                                                true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

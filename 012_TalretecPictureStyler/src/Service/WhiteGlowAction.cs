@@ -35,7 +35,7 @@ namespace Talretec.PictureStyler.Service
 			if (ViewModel.Doc == null) return false;
 
 			// The type comes from the caller; the other two values, 30 and 0.3, are fixed.
-			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, WhiteGlowEffector.Create(Type, 30, 0.3f), historyEnable: true, storageEnable: true);
+			var undoItem = Transaction.ApplyEffect(ViewModel.Doc, WhiteGlowEffector.Create(Type, 30, 0.3f), true, true);
 			ViewModel.UndoManager.Record(undoItem, false);
 
 			return true;

@@ -9,6 +9,7 @@ using Talretec.Type;
 using Talretec.View;
 using Talretec.PictureStyler.Service;
 using Size = System.Windows.Size;
+using Rect = System.Windows.Rect;
 
 namespace Talretec.PictureStyler.View
 {

@@ -7,7 +7,6 @@ namespace Talretec.PictureStyler.View
     using Talretec.PictureStyler.App;
     using Talretec.PictureStyler.Service;
     using Talretec.PictureStyler.Util;
-    using Talretec.Presenter.Effector;
     using Talretec.Type;
     using Talretec.Util;
     using Talretec.View;
@@ -20,6 +19,8 @@ namespace Talretec.PictureStyler.View
     using System.Windows.Documents;
     using System.Windows.Media;
     using System.Windows.Media.Animation;
+    using Point = System.Windows.Point;
+    using Size = System.Windows.Size;
 
     internal sealed class ViewHolder : ViewModelOwner
     {
@@ -113,7 +114,7 @@ namespace Talretec.PictureStyler.View
         {
             get
             {
-                var width  = this.scrollViewer.ActualWidth  - (border.Margin.Left + border.Margin.Top);
+                var width  = this.scrollViewer.ActualWidth  - (border.Margin.Left + border.Margin.Right);
                 var height = this.scrollViewer.ActualHeight - (border.Margin.Top + border.Margin.Bottom);
                 // Clamped so margins larger than the viewport give a zero size, never a negative
                 // one.

@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Talretec.DataLogic;
+using Talretec.PictureStyler.App;
+using Talretec.PictureStyler.DataLogic;
+using Pixels = Talretec.Type.Pixels;
+using Xunit;
+
+namespace Talretec.Tests.PictureStyler
+{
+    /// <summary>
+    /// The parts of PictureStyler's core that run without WPF. (Everything that reads a picture's
+    /// pixels goes through Model.Image.Pixels, whose out-of-memory path names AppDialog and the WPF
+    /// application class, so Mono cannot compile it.)
+    /// </summary>
+    public class CoreTests
+    {
+        class Step : UndoItem
+        {
+            private readonly List<string> log;
+            private readonly string name;
+            public Step(List<string> log, string name) { this.log = log; this.name = name; }
+            public void Undo() { log.Add("undo " + name); }
+            public void Redo() { log.Add("redo " + name); }
+        }
+
+        [Fact]
+        public void CropUndoItemUndoesBackwardsAndRedoesForwards()
+        {
+            var log = new List<string>();
+            var crop = CropUndoItem.Create();
+            crop.Collection.Add(new Step(log, "zoom"));
+            crop.Collection.Add(new Step(log, "crop"));
+            crop.Undo();
+            crop.Redo();
+            Assert.Equal(new[] { "undo crop", "undo zoom", "redo zoom", "redo crop" }, log);
+        }
+
+        [Theory]
+        [InlineData(0f, 0.05f)]
+        [InlineData(250f, 0.525f)]
+        [InlineData(500f, 1f)]
+        [InlineData(750f, 5.5f)]
+        [InlineData(1000f, 10f)]
+        public void ZoomSliderRunsFrom5To100PercentOnTheLowerHalfAndTo1000OnTheUpper(float value, float zoom)
+        {
+            // ZoomActor maps the ZoomSlider of window.xml (0 to 1000) this way.
+            Assert.Equal(zoom, ZoomSliderUpdator.SliderValToZoom(value, 0f, 1000f), 4);
+        }
+
+        class NoLoader : PixelsLoader
+        {
+            public Pixels Load(Talretec.Type.Stream stream) { return null; }
+        }
+
+        [Theory]
+        [InlineData(2, 2, "b")] // the current last picture: the one before it follows
+        [InlineData(1, 1, "c")] // the current middle one: the next slides into its place
+        [InlineData(0, 2, "a")] // another one: the current stays
+        public void RemovingAPictureLeavesTheNextOrLastOneCurrent(int current, int removed, string expected)
+        {
+            Transaction transaction = Transaction.Instance;
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            var paths = new[] { "a", "b", "c" }.Select(name => Path.Combine(folder, name)).ToArray();
+            try
+            {
+                foreach (string path in paths)
+                {
+                    File.WriteAllText(path, "");
+                    transaction.AddDoc(path, new NoLoader());
+                }
+                Assert.Equal(2, transaction.Find(paths[2]) - transaction.Find(paths[0]));
+                int first = transaction.Find(paths[0]);
+                Assert.Equal(current != 2, transaction.SelectDoc(first + current));
+                Assert.True(transaction.RemoveDoc(transaction.Docs.Collection[first + removed]));
+                Assert.Equal(Path.Combine(folder, expected), transaction.CurDoc.Layer.Image.Source.PathName);
+                Assert.Equal(-1, transaction.Find(paths[removed]));
+            }
+            finally
+            {
+                foreach (string path in paths.Where(p => transaction.Find(p) != -1))
+                    transaction.RemoveDoc(transaction.Docs.Collection[transaction.Find(path)]);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
