@@ -19,8 +19,20 @@ namespace Talretec.DataLogic
 
 namespace Talretec.DataLogic.Undo
 {
+    /// <summary>
+    /// 다른 어셈블리의 using 지시문이 이 네임스페이스를 찾을 수 있도록 둔다.
+    /// </summary>
+    internal static class UndoNamespace
+    {
+    }
 }
 
 namespace Talretec.DataLogic.Drawing
 {
+    /// <summary>
+    /// 다른 어셈블리의 using 지시문이 이 네임스페이스를 찾을 수 있도록 둔다.
+    /// </summary>
+    internal static class DrawingNamespace
+    {
+    }
 }

@@ -9,9 +9,11 @@ namespace Talretec.Control
     /// Every folder string ends with a directory separator or is empty, because the callers join
     /// the pieces by plain concatenation:
     /// {RootInstalledPath|RootUserDefinedPath}{AppCurrentDirectory}{CultureCurrentDirectory|CultureDefaultDirectory}file.
-    /// The installed root is the folder of the program's exe, and the default culture folder is
-    /// empty, so a program finds themes.xml, UxXml\, Shortcuts\ and CommandImages\ right beside
-    /// its exe; a folder named after the UI culture (e.g. ko-KR\) may hold localised copies.
+    /// The installed root is the folder of the program's exe and the app folder is named after the
+    /// exe, so a program finds themes.xml, UxXml\, Shortcuts\ and CommandImages\ in {exe name}\
+    /// beside its exe, and two programs can share one install folder (AlbumMaker starts
+    /// PictureStyler.exe from its own folder); a folder named after the UI culture (e.g. ko-KR\)
+    /// inside it may hold localised copies.
     /// </summary>
     public static class PathManager
     {
@@ -26,25 +28,23 @@ namespace Talretec.Control
         }
 
         /// <summary>
-        /// The user's own folder for this program: %APPDATA%\TALRETEC\{exe name}\. It is kept per
-        /// program, so the user themes of one program never mix with those of another.
+        /// The user's own folder: %APPDATA%\TALRETEC\.
         /// </summary>
         public static string RootUserDefinedPath
         {
             get
             {
                 string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                return withSeparator(Path.Combine(Path.Combine(appData, "TALRETEC"), AppName));
+                return withSeparator(Path.Combine(appData, "TALRETEC"));
             }
         }
 
         /// <summary>
-        /// The sub folder of a root that belongs to the program. Both roots are already per
-        /// program, so it is empty.
+        /// The sub folder of a root that belongs to the program: {exe name}\.
         /// </summary>
         public static string AppCurrentDirectory
         {
-            get { return string.Empty; }
+            get { return AppName + separator; }
         }
 
         /// <summary>

@@ -152,22 +152,6 @@ namespace Talretec.Control
             }
         }
 
-        /// <summary>
-        /// Takes the item out of the list (its source collection when the list has one).
-        /// </summary>
-        internal void RemoveItem(object item)
-        {
-            IList source = ItemsSource as IList;
-            if (source != null)
-            {
-                source.Remove(item);
-            }
-            else if (ItemsSource == null)
-            {
-                Items.Remove(item);
-            }
-        }
-
         protected override DependencyObject GetContainerForItemOverride()
         {
             return new PhotoListBoxItem();
@@ -374,7 +358,9 @@ namespace Talretec.Control
             PhotoListBox list = ItemsControl.ItemsControlFromItemContainer(this) as PhotoListBox;
             if (source != null && removeButtonTag.Equals(source.Tag) && list != null)
             {
-                list.RemoveItem(list.ItemContainerGenerator.ItemFromContainer(this));
+                // The program decides how an item goes: the badge raises Delete with the item, and
+                // PictureStyler's main window binds that command to closing the picture.
+                ApplicationCommands.Delete.Execute(list.ItemContainerGenerator.ItemFromContainer(this), this);
                 e.Handled = true;
             }
         }

@@ -1,6 +1,7 @@
 using Talretec.Frame;
 using Talretec.Frame.Manager;
 using Talretec.Control;
+using Talretec.DataLogic.Undo;
 using Talretec.PictureStyler.Service;
 using Talretec.PictureStyler.Util;
 using Talretec.PictureStyler.View;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using Talretec.Type;
+using Talretec.View.Drawing;
 
 
 namespace Talretec.PictureStyler.App

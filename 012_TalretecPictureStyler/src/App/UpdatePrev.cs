@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using Talretec.Frame;
 using Talretec.Util;
 using Talretec.Type;
+using Talretec.View.Drawing;
 
 namespace Talretec.PictureStyler.App
 {

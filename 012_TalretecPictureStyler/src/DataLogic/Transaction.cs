@@ -4,6 +4,8 @@ using Talretec.Type;
 using Talretec.Util;
 using Talretec.Frame.Manager;
 using Talretec.DataLogic;
+using Talretec.DataLogic.Drawing;
+using Talretec.DataLogic.PixelsInterface;
 
 using Talretec.PictureStyler.Model;
 

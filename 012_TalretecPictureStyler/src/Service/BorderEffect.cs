@@ -1,6 +1,7 @@
 namespace Talretec.PictureStyler.Service
 {
 
+    using Talretec.Presenter.Effector;
     using Talretec.Type;
     using System;
 

@@ -2,6 +2,7 @@ namespace Talretec.PictureStyler.Service
 {
     using Talretec.Instrument.Exif;
     using Talretec.Model.Drawing;
+    using Talretec.Presenter.Effector;
     using Talretec.PictureStyler.App;
     using Talretec.PictureStyler.Service;
     using Talretec.Type;

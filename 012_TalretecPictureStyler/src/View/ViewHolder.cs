@@ -7,6 +7,7 @@ namespace Talretec.PictureStyler.View
     using Talretec.PictureStyler.App;
     using Talretec.PictureStyler.Service;
     using Talretec.PictureStyler.Util;
+    using Talretec.Presenter.Effector;
     using Talretec.Type;
     using Talretec.Util;
     using Talretec.View;

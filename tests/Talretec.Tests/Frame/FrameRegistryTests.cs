@@ -93,10 +93,11 @@ namespace Talretec.Tests.Frame
         {
             string name = "frame-test-" + System.Guid.NewGuid().ToString("N") + ".xml";
             string userPath = PathManager.RootUserDefinedPath + PathManager.AppCurrentDirectory + PathManager.CultureDefaultDirectory + name;
-            Assert.Equal(PathManager.RootInstalledPath + name, PathManager.CommandFile(name));
+            string userFolder = Path.GetDirectoryName(userPath);
+            Assert.Equal(PathManager.RootInstalledPath + PathManager.AppCurrentDirectory + name, PathManager.CommandFile(name));
 
-            bool createdFolder = Directory.Exists(PathManager.RootUserDefinedPath) == false;
-            Directory.CreateDirectory(PathManager.RootUserDefinedPath);
+            bool createdFolder = Directory.Exists(userFolder) == false;
+            Directory.CreateDirectory(userFolder);
             File.WriteAllText(userPath, "<Commands/>");
             try
             {
@@ -108,7 +109,7 @@ namespace Talretec.Tests.Frame
                 File.Delete(userPath);
                 if (createdFolder)
                 {
-                    Directory.Delete(PathManager.RootUserDefinedPath);
+                    Directory.Delete(userFolder);
                 }
             }
         }
