@@ -20,8 +20,8 @@ namespace Talretec.Control
     }
 
     /// <summary>
-    /// A notice laid over the frame's center area at the FloatType position, moved by the
-    /// offsets; IsOpen shows or hides it.
+    /// A notice laid over the frame's center area at the FloatType position, moved in from that
+    /// edge by the offsets; IsOpen shows or hides it.
     /// </summary>
     public class Toast : ContentControl
     {
@@ -68,11 +68,13 @@ namespace Talretec.Control
                 VerticalAlignment = (value == FloatPosition.Top || value == FloatPosition.UpperLeft || value == FloatPosition.UpperRight) ? VerticalAlignment.Top
                     : (value == FloatPosition.Bottom || value == FloatPosition.LowerLeft || value == FloatPosition.LowerRight) ? VerticalAlignment.Bottom
                     : VerticalAlignment.Center;
+                updateOffset();
             }
         }
 
         /// <summary>
-        /// Moves the toast right (positive) or left.
+        /// The distance from the left or right edge the toast floats at; a horizontally centred
+        /// toast moves right (positive) or left.
         /// </summary>
         public double HorizontalOffset
         {
@@ -81,7 +83,8 @@ namespace Talretec.Control
         }
 
         /// <summary>
-        /// Moves the toast down (positive) or up.
+        /// The distance from the top or bottom edge the toast floats at; a vertically centred
+        /// toast moves down (positive) or up.
         /// </summary>
         public double VerticalOffset
         {
@@ -91,7 +94,11 @@ namespace Talretec.Control
 
         private void updateOffset()
         {
-            RenderTransform = new TranslateTransform(horizontalOffset, verticalOffset);
+            // A toast at the right or bottom edge moves left or up, so a positive offset always
+            // keeps it inside the area.
+            double x = HorizontalAlignment == HorizontalAlignment.Right ? -horizontalOffset : horizontalOffset;
+            double y = VerticalAlignment == VerticalAlignment.Bottom ? -verticalOffset : verticalOffset;
+            RenderTransform = new TranslateTransform(x, y);
         }
     }
 

@@ -14,9 +14,9 @@ using System.Windows.Media;
 namespace Talretec.Control
 {
     /// <summary>
-    /// A list of photo thumbnails. Its items are PhotoListBoxItems, or data objects (with a
-    /// Content image and a LabelHeight) shown in PhotoListBoxItems. It sorts (Sort), filters
-    /// PhotoListBoxItems by tags and by the date taken (FilteringTags, FilteringStartDate,
+    /// A list of photo thumbnails. Its items are PhotoListBoxItems, or other data objects with a
+    /// Content image and a LabelHeight, each shown in a container of the list. It sorts (Sort),
+    /// filters PhotoListBoxItems by tags and by the date taken (FilteringTags, FilteringStartDate,
     /// FilteringEndDate) and sizes every item alike (ItemWidth, ItemHeight, ItemMargin).
     /// </summary>
     public class PhotoListBox : System.Windows.Controls.ListBox
@@ -154,28 +154,31 @@ namespace Talretec.Control
 
         protected override DependencyObject GetContainerForItemOverride()
         {
-            return new PhotoListBoxItem();
+            return new PhotoListBoxContainer();
         }
 
         protected override bool IsItemItsOwnContainerOverride(object item)
         {
-            return item is PhotoListBoxItem;
+            return item is PhotoListBoxContainer;
         }
 
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
         {
             base.PrepareContainerForItemOverride(element, item);
 
-            PhotoListBoxItem container = (PhotoListBoxItem)element;
+            PhotoListBoxContainer container = (PhotoListBoxContainer)element;
             container.Width = ItemWidth;
             container.Height = ItemHeight;
             container.Margin = ItemMargin;
             container.ApplyStyle(ItemStyle, IsRemovableItem);
-            if (container != item)
+
+            // The item brings its own image and label height; a PhotoListBoxItem also its label.
+            container.SetBinding(ContentControl.ContentProperty, new Binding("Content") { Source = item });
+            container.SetBinding(PhotoListBoxContainer.LabelHeightProperty, new Binding("LabelHeight") { Source = item });
+            if (item is PhotoListBoxItem)
             {
-                // A data item brings its own image and label height.
-                container.SetBinding(ContentControl.ContentProperty, new Binding("Content") { Source = item });
-                container.SetBinding(PhotoListBoxItem.LabelHeightProperty, new Binding("LabelHeight") { Source = item });
+                container.SetBinding(PhotoListBoxContainer.LabelProperty, new Binding("Label") { Source = item });
+                container.SetBinding(PhotoListBoxContainer.LabelMarginProperty, new Binding("LabelMargin") { Source = item });
             }
         }
 
@@ -212,38 +215,33 @@ namespace Talretec.Control
     }
 
     /// <summary>
-    /// A photo of a PhotoListBox: the image (Content) with, over it, an optional label, a check
-    /// mark (Check style) and a remove button (removable items).
+    /// A photo of a PhotoListBox: its image (Content), an optional label shown over it, and what
+    /// the list sorts and filters by. It is plain data, so a program may build items on a worker
+    /// thread as long as the image itself is made on the UI thread; the list shows each item in a
+    /// container of its own.
     /// </summary>
-    public class PhotoListBoxItem : ListBoxItem
+    public class PhotoListBoxItem : INotifyPropertyChanged
     {
-        public static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), typeof(PhotoListBoxItem));
-        public static readonly DependencyProperty LabelHeightProperty = DependencyProperty.Register("LabelHeight", typeof(double), typeof(PhotoListBoxItem), new PropertyMetadata(0.0));
-        public static readonly DependencyProperty LabelMarginProperty = DependencyProperty.Register("LabelMargin", typeof(Thickness), typeof(PhotoListBoxItem));
-
-        private const string removeButtonTag = "PhotoListBoxItem.Remove";
-
-        internal PhotoListBoxItem()
-        {
-            Tags = new List<string>();
-            HorizontalContentAlignment = HorizontalAlignment.Stretch;
-            VerticalContentAlignment = VerticalAlignment.Stretch;
-            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(removeButton_Click));
-        }
+        private object content;
+        private string label;
+        private double labelHeight;
+        private Thickness labelMargin;
 
         public PhotoListBoxItem(string id, Image image)
-            : this()
         {
             Id = id;
-            Content = image;
+            content = image;
+            Tags = new List<string>();
         }
 
         public PhotoListBoxItem(string id, Image image, string label, double labelHeight)
             : this(id, image)
         {
-            Label = label;
-            LabelHeight = labelHeight;
+            this.label = label;
+            this.labelHeight = labelHeight;
         }
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         public string Id { get; set; }
         public string Path { get; set; }
@@ -252,10 +250,19 @@ namespace Talretec.Control
         public List<string> Tags { get; set; }
         public int Index { get; set; }
 
+        /// <summary>
+        /// The image shown; a new one replaces the old in the list.
+        /// </summary>
+        public object Content
+        {
+            get { return content; }
+            set { content = value; notify("Content"); }
+        }
+
         public string Label
         {
-            get { return (string)GetValue(LabelProperty); }
-            set { SetValue(LabelProperty, value); }
+            get { return label; }
+            set { label = value; notify("Label"); }
         }
 
         /// <summary>
@@ -263,8 +270,8 @@ namespace Talretec.Control
         /// </summary>
         public double LabelHeight
         {
-            get { return (double)GetValue(LabelHeightProperty); }
-            set { SetValue(LabelHeightProperty, value); }
+            get { return labelHeight; }
+            set { labelHeight = value; notify("LabelHeight"); }
         }
 
         /// <summary>
@@ -272,21 +279,50 @@ namespace Talretec.Control
         /// </summary>
         public Thickness LabelMargin
         {
-            get { return (Thickness)GetValue(LabelMarginProperty); }
-            set { SetValue(LabelMarginProperty, value); }
+            get { return labelMargin; }
+            set { labelMargin = value; notify("LabelMargin"); }
         }
 
         /// <summary>
-        /// The width the image is shown at (the item width less padding and border), the size to
-        /// decode its thumbnail for.
+        /// The width the image is shown at, the size to decode its thumbnail for; 0 while it is
+        /// not shown. Read it on the UI thread.
         /// </summary>
         public double ContentWidth
         {
             get
             {
-                double width = double.IsNaN(Width) ? ActualWidth : Width;
-                return Math.Max(0, width - Padding.Left - Padding.Right - BorderThickness.Left - BorderThickness.Right);
+                FrameworkElement element = content as FrameworkElement;
+                return element != null ? element.ActualWidth : 0;
             }
+        }
+
+        private void notify(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+
+    /// <summary>
+    /// The container a PhotoListBox shows an item in: the item's image with, over it, an optional
+    /// label, a check mark (Check style) and a remove button (removable items).
+    /// </summary>
+    internal sealed class PhotoListBoxContainer : ListBoxItem
+    {
+        public static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), typeof(PhotoListBoxContainer));
+        public static readonly DependencyProperty LabelHeightProperty = DependencyProperty.Register("LabelHeight", typeof(double), typeof(PhotoListBoxContainer), new PropertyMetadata(0.0));
+        public static readonly DependencyProperty LabelMarginProperty = DependencyProperty.Register("LabelMargin", typeof(Thickness), typeof(PhotoListBoxContainer));
+
+        private const string removeButtonTag = "PhotoListBoxItem.Remove";
+
+        public PhotoListBoxContainer()
+        {
+            HorizontalContentAlignment = HorizontalAlignment.Stretch;
+            VerticalContentAlignment = VerticalAlignment.Stretch;
+            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(removeButton_Click));
         }
 
         /// <summary>
@@ -301,13 +337,13 @@ namespace Talretec.Control
                 BorderThickness = new Thickness(1);
             }
 
-            RelativeSource owner = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(PhotoListBoxItem), 1);
+            RelativeSource owner = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(PhotoListBoxContainer), 1);
             FrameworkElementFactory image = new FrameworkElementFactory(typeof(ContentPresenter));
             image.SetBinding(ContentPresenter.ContentProperty, new Binding());
             FrameworkElementFactory label = new FrameworkElementFactory(typeof(TextBlock));
-            label.SetBinding(TextBlock.TextProperty, new Binding("Label") { RelativeSource = owner });
-            label.SetBinding(FrameworkElement.HeightProperty, new Binding("LabelHeight") { RelativeSource = owner });
-            label.SetBinding(FrameworkElement.MarginProperty, new Binding("LabelMargin") { RelativeSource = owner });
+            label.SetBinding(TextBlock.TextProperty, new Binding { Path = new PropertyPath(LabelProperty), RelativeSource = owner });
+            label.SetBinding(FrameworkElement.HeightProperty, new Binding { Path = new PropertyPath(LabelHeightProperty), RelativeSource = owner });
+            label.SetBinding(FrameworkElement.MarginProperty, new Binding { Path = new PropertyPath(LabelMarginProperty), RelativeSource = owner });
             label.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Top);
             label.SetValue(TextBlock.TextAlignmentProperty, TextAlignment.Center);
             label.SetValue(TextBlock.TextWrappingProperty, TextWrapping.Wrap);
@@ -318,7 +354,7 @@ namespace Talretec.Control
             if (style == PhotoListBox.ItemStyles.Check)
             {
                 FrameworkElementFactory check = new FrameworkElementFactory(typeof(CheckBox));
-                check.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsSelected") { RelativeSource = owner, Mode = BindingMode.OneWay });
+                check.SetBinding(ToggleButton.IsCheckedProperty, new Binding { Path = new PropertyPath(IsSelectedProperty), RelativeSource = owner, Mode = BindingMode.OneWay });
                 check.SetValue(UIElement.IsHitTestVisibleProperty, false);
                 check.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Left);
                 check.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Top);
