@@ -93,10 +93,19 @@ namespace Talretec.Instrument
         /// </param>
         public ExifInfo(Uri uri)
         {
+            // The metadata panels and the photo lists call this for every file they show and catch
+            // nothing, so a file that can't be read as an image is treated as one without EXIF.
             IReadOnlyList<Directory> directories;
-            using (FileStream stream = File.OpenRead(uri.LocalPath))
+            try
             {
-                directories = ImageMetadataReader.ReadMetadata(stream);
+                using (FileStream stream = File.OpenRead(uri.LocalPath))
+                {
+                    directories = ImageMetadataReader.ReadMetadata(stream);
+                }
+            }
+            catch (Exception e) when (e is ImageProcessingException || e is IOException)
+            {
+                directories = new Directory[0];
             }
             ExifIfd0Directory ifd0 = directories.OfType<ExifIfd0Directory>().FirstOrDefault();
             ExifSubIfdDirectory subIfd = directories.OfType<ExifSubIfdDirectory>().FirstOrDefault();

@@ -84,11 +84,14 @@ namespace Talretec.Tests.Instrument
             File.Delete(path);
         }
 
-        [Fact]
-        public void ExifInfoOfAnImageWithoutExifIsEmpty()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ExifInfoOfAnImageWithoutExifIsEmpty(bool corrupt)
         {
-            string path = Path.Combine(dir, "plain.png");
-            File.WriteAllBytes(path, Png);
+            // A broken file in a watched folder must not stop the photo list that reads it.
+            string path = Path.Combine(dir, corrupt ? "broken.jpg" : "plain.png");
+            File.WriteAllBytes(path, corrupt ? new byte[] { 0xFF, 0xD8, 0x00 } : Png);
 
             ExifInfo info = new ExifInfo(new Uri(path));
 
