@@ -348,14 +348,15 @@ namespace Talretec.Control
     }
 
     /// <summary>
-    /// The menu form of a split button: its items form a sub menu.
+    /// A menu item with an image and a text, the menu form of the split and combo buttons: its items
+    /// form a sub menu.
     /// </summary>
-    public class TwoPartButtonItem : MenuItem
+    public class ImageMenuItem : MenuItem
     {
         private readonly Image image = new Image { Stretch = Stretch.Uniform };
         private string imageSource;
 
-        public TwoPartButtonItem()
+        public ImageMenuItem()
         {
             Icon = image;
         }
@@ -385,39 +386,16 @@ namespace Talretec.Control
     }
 
     /// <summary>
-    /// The menu form of a combo button: its items form a sub menu.
+    /// The menu form of a split button.
     /// </summary>
-    public class ComboButtonItem : MenuItem
+    public class TwoPartButtonItem : ImageMenuItem
     {
-        private readonly Image image = new Image { Stretch = Stretch.Uniform };
-        private string imageSource;
+    }
 
-        public ComboButtonItem()
-        {
-            Icon = image;
-        }
-
-        public double ImageMargin
-        {
-            get { return image.Margin.Left; }
-            set { image.Margin = new Thickness(value); }
-        }
-
-        public string ImageSource
-        {
-            get { return imageSource; }
-            set { imageSource = value; image.Source = ControlUtility.LoadImage(value); }
-        }
-
-        public string Text
-        {
-            get { return Header as string; }
-            set { Header = value; }
-        }
-
-        public void AddItem(object item)
-        {
-            Items.Add(item);
-        }
+    /// <summary>
+    /// The menu form of a combo button.
+    /// </summary>
+    public class ComboButtonItem : ImageMenuItem
+    {
     }
 }

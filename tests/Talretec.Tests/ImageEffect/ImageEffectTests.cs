@@ -13,7 +13,7 @@ namespace Talretec.Tests.ImageEffect
     public class ImageEffectTests
     {
         // Opaque, with every channel varying in both directions.
-        static Pixels Pattern(int w, int h)
+        internal static Pixels Pattern(int w, int h)
         {
             var data = new uint[w * h];
             for (int y = 0; y < h; y++)
@@ -22,7 +22,7 @@ namespace Talretec.Tests.ImageEffect
             return Pixels.Create(data, w, h, 96, 72);
         }
 
-        static Pixels Fill(int w, int h, Func<int, int, uint> color)
+        internal static Pixels Fill(int w, int h, Func<int, int, uint> color)
         {
             var data = new uint[w * h];
             for (int i = 0; i < data.Length; i++)

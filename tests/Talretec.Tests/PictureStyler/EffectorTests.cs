@@ -5,6 +5,7 @@ using Talretec.PictureStyler.Service;
 using Talretec.Presenter.ImageEffect;
 using Talretec.Type;
 using Xunit;
+using static Talretec.Tests.ImageEffect.ImageEffectTests;
 
 namespace Talretec.Tests.PictureStyler
 {
@@ -15,24 +16,6 @@ namespace Talretec.Tests.PictureStyler
     /// </summary>
     public class EffectorTests
     {
-        // Opaque, with every channel varying in both directions.
-        static Pixels Pattern(int w, int h)
-        {
-            var data = new uint[w * h];
-            for (int y = 0; y < h; y++)
-                for (int x = 0; x < w; x++)
-                    data[y * w + x] = Pixels.ToPixel(255, (x * 37 + y * 11) % 256, (x * 5 + y * 23) % 256, (x * x + y * 7) % 256);
-            return Pixels.Create(data, w, h, 96, 72);
-        }
-
-        static Pixels Fill(int w, int h, Func<int, int, uint> color)
-        {
-            var data = new uint[w * h];
-            for (int i = 0; i < data.Length; i++)
-                data[i] = color(i % w, i / w);
-            return Pixels.Create(data, w, h, 96, 96);
-        }
-
         static Pixels Apply(Pixels pixels, Effector effector)
         {
             effector.Apply(pixels);
