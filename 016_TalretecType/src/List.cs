@@ -1,6 +1,5 @@
 namespace Talretec.Type {
     using System;
-    using System.Collections;
     using System.Collections.Generic;
 
     /// <summary>
@@ -11,7 +10,7 @@ namespace Talretec.Type {
     /// <see cref="Dispose"/>は、IDisposableを実装する要素をすべて破棄してからリストを空にします。
     /// <see cref="Clear"/>は要素を破棄せずに取り除きます。
     /// </remarks>
-    public sealed class List<T> : IEnumerable<T>, IDisposable {
+    public sealed class List<T> : IDisposable {
         #region メンバ
         /// <summary>
         /// 要素
@@ -148,14 +147,6 @@ namespace Talretec.Type {
         /// <returns>列挙子</returns>
         public IEnumerator<T> GetEnumerator() {
             return this.items.GetEnumerator();
-        }
-
-        /// <summary>
-        /// 列挙子を取得します。
-        /// </summary>
-        /// <returns>列挙子</returns>
-        IEnumerator IEnumerable.GetEnumerator() {
-            return this.GetEnumerator();
         }
         #endregion
     }

@@ -3,7 +3,7 @@ namespace Talretec.Type {
     /// 整数の大きさを表すクラス
     /// </summary>
     /// <remarks>
-    /// ピクセルもしくは論理単位の幅・高さを保持します。値で比較します。
+    /// ピクセルもしくは論理単位の幅・高さを保持します。
     /// </remarks>
     public sealed class Size {
         #region メンバ
@@ -42,41 +42,6 @@ namespace Talretec.Type {
         /// <returns>生成したインスタンス</returns>
         public static Size Create(int cx, int cy) {
             return new Size(cx, cy);
-        }
-        #endregion
-
-        #region 比較
-
-        /// <summary>
-        /// 値が等しいかどうかを判定します。
-        /// </summary>
-        /// <param name="obj">比較対象</param>
-        /// <returns>等しい場合はtrue</returns>
-        public override bool Equals(object obj) {
-            var other = obj as Size;
-            return !ReferenceEquals(other, null) && this.CX == other.CX && this.CY == other.CY;
-        }
-
-        /// <summary>
-        /// ハッシュ値を取得します。
-        /// </summary>
-        /// <returns>ハッシュ値</returns>
-        public override int GetHashCode() {
-            return this.CX * 397 ^ this.CY;
-        }
-
-        /// <summary>
-        /// 値が等しいかどうかを判定します。
-        /// </summary>
-        public static bool operator ==(Size left, Size right) {
-            return ReferenceEquals(left, null) ? ReferenceEquals(right, null) : left.Equals(right);
-        }
-
-        /// <summary>
-        /// 値が異なるかどうかを判定します。
-        /// </summary>
-        public static bool operator !=(Size left, Size right) {
-            return !(left == right);
         }
         #endregion
     }

@@ -1,6 +1,6 @@
 // Stand-in for the native video library that Talretec.Instrument.VideoCLI wraps. It is not that
-// library: it decodes and encodes nothing. It keeps what it is given (output file info, timeline
-// entries, export state, progress, the cancel flag) and answers from it; video info is taken from
+// library: it decodes and encodes nothing. It keeps what VideoCLI reads back (whether output file
+// info was given, export state, progress, the cancel flag) and answers from it; video info is taken from
 // the file it is pointed at (full path and file name only). Only the members VideoCLI calls exist.
 using System;
 using System.Collections.Generic;
@@ -25,28 +25,9 @@ public unsafe struct VideoLib
     private const int InfoPathLength = 1024;
     #endregion
 
-    private sealed class OutputfileInfo
-    {
-        public string FilePath;
-        public int Width;
-        public int Height;
-        public int FrameRate;
-        public int VideoCodecID;
-        public int AudioCodecID;
-    }
-
-    private sealed class TimelineInfo
-    {
-        public string FilePath;
-        public int Effect;
-        public int StartFrame;
-        public int EndFrame;
-    }
-
     private sealed class State
     {
-        public OutputfileInfo Output;
-        public readonly List<TimelineInfo> Timeline = new List<TimelineInfo>();
+        public bool HasOutput;
         public int ExportState;
         public int ExportProgress;
         public bool ExportIsCancel;
@@ -143,50 +124,34 @@ public unsafe struct VideoLib
         return 0.0;
     }
 
-    /// <summary>Keeps the output file info (the codec IDs as their integer values).</summary>
+    /// <summary>Notes that output file info was given (nothing encodes it).</summary>
     public static int CreateOutputfileInfo(VideoLib* p, sbyte* filePath, int width, int height, int frameRate, Enum videoCodecID, Enum audioCodecID)
     {
-        Get(p).Output = new OutputfileInfo
-        {
-            FilePath = ToString(filePath),
-            Width = width,
-            Height = height,
-            FrameRate = frameRate,
-            VideoCodecID = Convert.ToInt32(videoCodecID),
-            AudioCodecID = Convert.ToInt32(audioCodecID),
-        };
+        Get(p).HasOutput = true;
         return ResultOk;
     }
 
-    /// <summary>Drops the output file info; an error when none was kept.</summary>
+    /// <summary>Drops the output file info; an error when none was given.</summary>
     public static int DeleteOutputfileInfo(VideoLib* p)
     {
         State state = Get(p);
-        if (state.Output == null)
+        if (!state.HasOutput)
         {
             return ResultError;
         }
-        state.Output = null;
+        state.HasOutput = false;
         return ResultOk;
     }
 
-    /// <summary>Adds a clip to the timeline.</summary>
+    /// <summary>Takes a clip for the timeline; nothing plays it.</summary>
     public static int AddTimelineInfo(VideoLib* p, sbyte* filePath, Enum effect, int startFrame, int endFrame)
     {
-        Get(p).Timeline.Add(new TimelineInfo
-        {
-            FilePath = ToString(filePath),
-            Effect = Convert.ToInt32(effect),
-            StartFrame = startFrame,
-            EndFrame = endFrame,
-        });
         return ResultOk;
     }
 
     /// <summary>Starts an empty timeline.</summary>
     public static void NewTimeline(VideoLib* p)
     {
-        Get(p).Timeline.Clear();
     }
 
     /// <summary>The stand-in has no encoder: an error, and nothing is written.</summary>

@@ -43,17 +43,6 @@ namespace Talretec.Presenter.ImageEffect
       return channel;
     }
 
-    /// <summary>A deep copy, for effects that read the original while they write.</summary>
-    internal ArgbChannel Clone()
-    {
-      ArgbChannel channel = new ArgbChannel(Width, Height);
-      Array.Copy(A, channel.A, A.Length);
-      Array.Copy(R, channel.R, R.Length);
-      Array.Copy(G, channel.G, G.Length);
-      Array.Copy(B, channel.B, B.Length);
-      return channel;
-    }
-
     /// <summary>The colour planes, R, G and B, for effects that treat them alike.</summary>
     internal float[][] Colors
     {

@@ -6,10 +6,8 @@ namespace Talretec.Presenter.ImageEffect
   /// <summary>
   /// The pixels as hue (degrees, 0..360), saturation and lightness (0..1), plus alpha (0..1).
   /// </summary>
-  public sealed class HslChannel : IDisposable
+  public sealed class HslChannel
   {
-    public int Width { get; private set; }
-    public int Height { get; private set; }
     public float[] A { get; private set; }
     public float[] H { get; private set; }
     public float[] S { get; private set; }
@@ -17,8 +15,6 @@ namespace Talretec.Presenter.ImageEffect
 
     private HslChannel(int width, int height)
     {
-      Width = width;
-      Height = height;
       A = new float[width * height];
       H = new float[width * height];
       S = new float[width * height];
@@ -90,11 +86,6 @@ namespace Talretec.Presenter.ImageEffect
         data[i] = EffectUtil.Pack(EffectUtil.ToByte(A[i]), EffectUtil.ToByte(r + m), EffectUtil.ToByte(g + m), EffectUtil.ToByte(b + m));
       }
       return data;
-    }
-
-    public void Dispose()
-    {
-      A = H = S = L = null;
     }
   }
 }

@@ -14,7 +14,6 @@ namespace Talretec.Presenter.ImageEffect
     public float Amount { get; private set; }
     public float Turbulence { get; private set; }
     public float Time { get; private set; }
-    public float Angle { get; private set; }
     private readonly Noise noise = new Noise(1);
     private float cos, sin;
 
@@ -25,7 +24,6 @@ namespace Talretec.Presenter.ImageEffect
       Amount = amount;
       Turbulence = turbulence;
       Time = time;
-      Angle = angle;
       cos = (float)Math.Cos(angle * Math.PI / 180);
       sin = (float)Math.Sin(angle * Math.PI / 180);
     }

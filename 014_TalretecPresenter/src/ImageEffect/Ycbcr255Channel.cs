@@ -7,7 +7,7 @@ namespace Talretec.Presenter.ImageEffect
   /// The pixels as full-range YCbCr (BT.601, as in JPEG): Y, Cb and Cr in 0..255 with the chroma
   /// centred on 128, plus alpha, also in 0..255.
   /// </summary>
-  public sealed class Ycbcr255Channel : IDisposable
+  public sealed class Ycbcr255Channel
   {
     public int Width { get; private set; }
     public int Height { get; private set; }
@@ -57,11 +57,6 @@ namespace Talretec.Presenter.ImageEffect
                                   EffectUtil.ToByte((y + 1.772f * cb) / 255f));
       }
       return data;
-    }
-
-    public void Dispose()
-    {
-      A = Y = Cb = Cr = null;
     }
   }
 }

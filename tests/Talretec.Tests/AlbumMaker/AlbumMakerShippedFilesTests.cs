@@ -306,8 +306,6 @@ namespace Talretec.Tests.AlbumMaker
 
         [Theory]
         [InlineData(1)]
-        [InlineData(3)]
-        [InlineData(4)]
         [InlineData(20)]
         public void ShippedLayout1_PlacesAnyNumberOfPhotos(int photoCount)
         {

@@ -78,11 +78,11 @@ namespace Talretec.Tests.DataLogic
             AddShape();
             Move(20);
             undo.End();
-            Assert.Single(undo.Collection);
+            Assert.Equal(1, undo.Collection.Count);
 
             undo.Undo();
             Assert.Equal(0, X);
-            Assert.Single(forms.Collection);
+            Assert.Equal(1, forms.Collection.Count);
             Assert.False(undo.IsEnableUndo);
             undo.Redo();
             Assert.Equal(20, X);
@@ -101,9 +101,9 @@ namespace Talretec.Tests.DataLogic
             undo.Begin();
             Move(20);
             undo.End();
-            Assert.Empty(undo.Collection);
+            Assert.Equal(0, undo.Collection.Count);
             undo.End();
-            Assert.Single(undo.Collection);
+            Assert.Equal(1, undo.Collection.Count);
             undo.Undo();
             Assert.Equal(0, X);
 
@@ -120,12 +120,12 @@ namespace Talretec.Tests.DataLogic
         public void RemoveFirst_DropsOldestStep_AndIsNoOpWhenEmpty()
         {
             undo.RemoveFirst();
-            Assert.Empty(undo.Collection);
+            Assert.Equal(0, undo.Collection.Count);
 
             Move(10);
             Move(20);
             undo.RemoveFirst();
-            Assert.Single(undo.Collection);
+            Assert.Equal(1, undo.Collection.Count);
             undo.Undo();
             Assert.Equal(10, X);
             Assert.False(undo.IsEnableUndo);
@@ -147,9 +147,9 @@ namespace Talretec.Tests.DataLogic
             undo.RemoveAllPrev("TransformUndoItem");
 
             // The plain step and the group left empty are gone; the mixed group keeps its list step.
-            Assert.Single(undo.Collection);
+            Assert.Equal(1, undo.Collection.Count);
             undo.Undo();
-            Assert.Single(forms.Collection);
+            Assert.Equal(1, forms.Collection.Count);
             Assert.Equal(30, X);
             Assert.False(undo.IsEnableUndo);
         }
@@ -162,7 +162,7 @@ namespace Talretec.Tests.DataLogic
             undo.Record(TransformUndoItem.Create(shape), true);
             shape.Transformation = At(20);
 
-            Assert.Single(undo.Collection);
+            Assert.Equal(1, undo.Collection.Count);
             undo.Undo();
             Assert.Equal(0, X);
             undo.Redo();

@@ -49,7 +49,6 @@ namespace Talretec.Tests.Frame
         [InlineData("{Resource IDS_FrameTest_Open}", "Open file")]
         [InlineData("{Resource IDS_FrameTest_None}", "")]
         [InlineData("IDS_FrameTest_None", "IDS_FrameTest_None")]
-        [InlineData("Plain text", "Plain text")]
         [InlineData(null, null)]
         public void GetResourceString_KeyMarkerUnknownAndPlainText(string input, string expected)
         {

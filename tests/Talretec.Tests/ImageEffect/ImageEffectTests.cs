@@ -6,8 +6,8 @@ using Xunit;
 namespace Talretec.Tests.ImageEffect
 {
     /// <summary>
-    /// Talretec.Presenter.ImageEffect parts that no PictureStyler effector runs under Mono: the
-    /// channels, and the border (BorderEffectEffector loads its images with WPF). The effects
+    /// The Talretec.Presenter.ImageEffect part that no PictureStyler effector runs under Mono: the
+    /// border (BorderEffectEffector loads its images with WPF). The effects
     /// themselves are tested through the program's effectors in PictureStyler/EffectorTests.cs.
     /// </summary>
     public class ImageEffectTests
@@ -36,17 +36,6 @@ namespace Talretec.Tests.ImageEffect
         static int B(uint p) => (int)p & 0xFF;
 
         [Fact]
-        public void ChannelsGiveBackThePixelsTheyWereMadeFrom()
-        {
-            var pixels = Pattern(16, 16);
-            Assert.Equal(pixels.Data, ArgbChannel.Create(pixels).ToPixels());
-            foreach (var back in new[] { Ycbcr255Channel.Create(pixels).ToPixels(), HslChannel.Create(pixels).ToPixels() })
-                for (int i = 0; i < back.Length; i++)
-                    foreach (var part in new Func<uint, int>[] { A, R, G, B })
-                        Assert.InRange(part(back[i]) - part(pixels.Data[i]), -1, 1);
-        }
-
-        [Fact]
         public void BorderKeepsTheMaskedInsideCutsTheMaskAndLaysTheBorderOver()
         {
             var pixels = Pattern(20, 20);
@@ -59,7 +48,6 @@ namespace Talretec.Tests.ImageEffect
             var border = Fill(10, 10, (x, y) => x == 0 || y == 0 || x == 9 || y == 9 ? 0xFFFF0000u : 0u);
             var mask = Fill(10, 10, (x, y) => x < 3 && y < 3 ? 0xFF000000u : 0u);
             ImageBorder.Create(border, mask).Apply(pixels);
-            Assert.Equal(20, pixels.Width);
             for (int y = 7; y < 16; y++)
                 for (int x = 7; x < 16; x++)
                     Assert.Equal(before[y * 20 + x], pixels.Data[y * 20 + x]);

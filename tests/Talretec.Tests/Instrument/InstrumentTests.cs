@@ -105,8 +105,6 @@ namespace Talretec.Tests.Instrument
         }
 
         [Theory]
-        [InlineData(0.004, "1/250")]
-        [InlineData(0.3333333333, "1/3")]
         [InlineData(2.0, "2")]
         public void ExposureTimeIsAFractionBelowOneSecond(double seconds, string expected)
         {

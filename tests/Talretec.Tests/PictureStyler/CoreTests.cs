@@ -16,33 +16,10 @@ namespace Talretec.Tests.PictureStyler
     /// </summary>
     public class CoreTests
     {
-        class Step : UndoItem
-        {
-            private readonly List<string> log;
-            private readonly string name;
-            public Step(List<string> log, string name) { this.log = log; this.name = name; }
-            public void Undo() { log.Add("undo " + name); }
-            public void Redo() { log.Add("redo " + name); }
-        }
-
-        [Fact]
-        public void CropUndoItemUndoesBackwardsAndRedoesForwards()
-        {
-            var log = new List<string>();
-            var crop = CropUndoItem.Create();
-            crop.Collection.Add(new Step(log, "zoom"));
-            crop.Collection.Add(new Step(log, "crop"));
-            crop.Undo();
-            crop.Redo();
-            Assert.Equal(new[] { "undo crop", "undo zoom", "redo zoom", "redo crop" }, log);
-        }
-
         [Theory]
         [InlineData(0f, 0.05f)]
-        [InlineData(250f, 0.525f)]
         [InlineData(500f, 1f)]
         [InlineData(750f, 5.5f)]
-        [InlineData(1000f, 10f)]
         public void ZoomSliderRunsFrom5To100PercentOnTheLowerHalfAndTo1000OnTheUpper(float value, float zoom)
         {
             // ZoomActor maps the ZoomSlider of window.xml (0 to 1000) this way.

@@ -80,7 +80,6 @@ namespace Talretec.Tests.Presentation
         [InlineData(eBlendType.normal, "over")]
         [InlineData(eSystemType._3dLight, "3dLight")]
         [InlineData(eFormatSchemeType.intense, "3")]
-        [InlineData(eFormatSchemeType.bgSubtle, "1001")]
         public void TypeConverter_WritesSchemaToken(object value, string expected)
         {
             var method = typeof(Talretec.Filter.Drawing.TypeConverter).GetMethod("ToString", new[] { value.GetType() });

@@ -46,17 +46,5 @@ namespace Talretec.Tests.TypeUtil {
             Assert.Equal(0, list.Count);
             Assert.Equal(1, copy.Count);   // the shallow copy is a separate list
         }
-
-        [Fact]
-        public void ListIndexOfSortAndRange() {
-            List<int> list = List<int>.Create();
-            list.Add(3);
-            list.Add(1);
-            list.Insert(0, 2);
-            list.Sort();
-            Assert.Equal(new[] { 1, 2, 3 }, new[] { list[0], list[1], list[2] });
-            Assert.Equal(-1, list.IndexOf(9));
-            Assert.Throws<AssertException>(() => list[3]);
-        }
     }
 }

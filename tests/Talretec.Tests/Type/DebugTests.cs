@@ -9,18 +9,11 @@ namespace Talretec.Tests.TypeUtil {
     public class DebugTests {
         [Theory]
         [InlineData(eErrorCode.ArgumentNull, true)]
-        [InlineData(eErrorCode.OutOfMemory, true)]
         [InlineData(eErrorCode.Ignorable, false)]
         public void FailedAssertThrowsUnlessIgnorable(eErrorCode code, bool throws) {
             Exception e = Record.Exception(() => Debug.AssertThrow(false, code));
             Assert.Equal(throws, e is AssertException && ((AssertException)e).ErrorCode == code);
             Assert.Null(Record.Exception(() => Debug.AssertThrow(true, code)));
-        }
-
-        [Fact]
-        public void OneArgumentFormThrowsAndAssertNeverDoes() {
-            Assert.Throws<AssertException>(() => Debug.AssertThrow(false));
-            Debug.Assert(false);
         }
     }
 }

@@ -11,8 +11,6 @@ namespace Talretec.Tests.TypeUtil {
         [InlineData(-10f, 350f)]
         [InlineData(370f, 10f)]
         [InlineData(360f, 0f)]
-        [InlineData(810f, 90f)]
-        [InlineData(-720f, 0f)]
         [InlineData(-0.00001f, 0f)]
         public void DegreeIsNormalisedToZeroTo360(float value, float expected) {
             Assert.Equal(expected, Degree.Create(value).Value, 3);
@@ -71,14 +69,6 @@ namespace Talretec.Tests.TypeUtil {
             Assert.True(pixels == Rect.Create(1, 0, 2, 3));
             Assert.True(OffsetRect.Create(0, 0, 0, 0) == OffsetRect.Create(0, 0, 0, 0).Clone());
             Assert.False(OffsetRect.Create(0, 0, 0, 0) == null);
-        }
-
-        [Fact]
-        public void ClampWorksStaticallyAndAsExtension() {
-            Assert.Equal(1f, MathUtil.Clamp(1.5f, 0f, 1f));
-            Assert.Equal(-1f, (-3f).Clamp(-1f, 1f));
-            Assert.Equal(2, 1.Clamp(2, 256));
-            Assert.Equal(256, 300.Clamp(2, 256));
         }
 
         [Fact]

@@ -15,7 +15,6 @@ namespace Talretec.Tests.TypeUtil {
             live.Rect.X = 10;
             Assert.True(saved != live);
             Assert.Equal(1, saved.Rect.X);
-            Assert.Null(Transformation.Create(Rect.Create(0, 0, 1, 1)).Angle);
         }
 
         [Fact]

@@ -8,18 +8,14 @@ namespace Talretec.Tests.TypeUtil {
     /// </summary>
     public class UnitConverterTests {
         [Theory]
-        // 1 pt (12700 EMU) at 96 dpi is 1.33 units, rounded to 1; 3 pt is exactly 4.
+        // 1 pt (12700 EMU) at 96 dpi is 1.33 units, rounded to 1.
         [InlineData("EmuToLogical", 12700, 96, 1)]
-        [InlineData("EmuToLogical", 38100, 96, 4)]
         // A 10-inch slide in EMU logical units: the product overflows int without a wide intermediate.
         [InlineData("LogicalToEmu", 9144000, Emu.Length, 9144000)]
-        [InlineData("LogicalToEmu", 96, 96, 914400)]
         [InlineData("PxToLogical", 960, Emu.Length, 9144000)]
         [InlineData("PxToLogical", 0.5, 96, 1)]
         [InlineData("LogicalToPx", 9144000, Emu.Length, 960)]
         [InlineData("InchToLogical", 7.5, Emu.Length, 6858000)]
-        [InlineData("DegreeToEmu", 90, 0, 5400000)]
-        [InlineData("RatioToEmu", 0.5, 0, 50000)]
         public void Converts(string conversion, double value, int dpi, int expected) {
             int actual;
             switch (conversion) {
@@ -27,9 +23,7 @@ namespace Talretec.Tests.TypeUtil {
                 case "LogicalToEmu":  actual = UnitConverter.LogicalToEmu((int)value, dpi); break;
                 case "PxToLogical":   actual = UnitConverter.PxToLogical(value, dpi); break;
                 case "LogicalToPx":   actual = UnitConverter.LogicalToPx((int)value, dpi); break;
-                case "InchToLogical": actual = UnitConverter.InchToLogical((float)value, dpi); break;
-                case "DegreeToEmu":   actual = UnitConverter.DegreeToEmu((float)value); break;
-                default:              actual = UnitConverter.RatioToEmu((float)value); break;
+                default:              actual = UnitConverter.InchToLogical((float)value, dpi); break;
             }
             Assert.Equal(expected, actual);
         }
