@@ -103,7 +103,7 @@ namespace Talretec.Instrument
                     directories = ImageMetadataReader.ReadMetadata(stream);
                 }
             }
-            catch (Exception e) when (e is ImageProcessingException || e is IOException)
+            catch (Exception e) when (e is ImageProcessingException || e is MetadataException || e is IOException)
             {
                 directories = new Directory[0];
             }

@@ -219,8 +219,7 @@ namespace Talretec.Filter.Presentation
 		{
 			Debug.AssertThrow(extension != null, eErrorCode.MustNotBeNull);
 
-			// Lowercased only for the lookup; the stored extension keeps its original case, so
-			// "PNG" and "png" are kept as two entries with the same content type.
+			// Lowercased only for the lookup; the stored extension keeps its original case.
 			extension = extension.ToLower();
 			if (extension == "jpeg") {
 				return ContentType.Jpeg;
@@ -253,8 +252,8 @@ namespace Talretec.Filter.Presentation
 			Debug.AssertThrow(extension != null, eErrorCode.MustNotBeNull);
 
 			foreach (ImageItem item in this.ImageCollection) {
-				// Comparison is ordinal and case-sensitive.
-				if (item.Extension == extension) {
+				// Package extensions compare without case.
+				if (string.Equals(item.Extension, extension, StringComparison.OrdinalIgnoreCase)) {
 					return true;
 				}
 			}

@@ -585,8 +585,8 @@ namespace Talretec.PictureStyler.DataLogic
                 newTransformsIndex++;
             }
 
-            // not undo
-            if (groupUndoItem.Collection.Count == 0)
+            // not undo: nothing but the dirty item
+            if (groupUndoItem.Collection.Count == 1)
             {
                 return null;
             }

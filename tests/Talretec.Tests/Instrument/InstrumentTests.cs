@@ -85,13 +85,16 @@ namespace Talretec.Tests.Instrument
         }
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void ExifInfoOfAnImageWithoutExifIsEmpty(bool corrupt)
+        [InlineData("plain.png")]
+        [InlineData("broken.jpg")]
+        [InlineData("damaged.jpg")]
+        public void ExifInfoOfAnImageWithoutExifIsEmpty(string name)
         {
-            // A broken file in a watched folder must not stop the photo list that reads it.
-            string path = Path.Combine(dir, corrupt ? "broken.jpg" : "plain.png");
-            File.WriteAllBytes(path, corrupt ? new byte[] { 0xFF, 0xD8, 0x00 } : Png);
+            // A broken file in a watched folder must not stop the photo list that reads it:
+            // a cut-off JPEG, and one whose DHT segment holds an SOS marker.
+            string path = Path.Combine(dir, name);
+            File.WriteAllBytes(path, name == "plain.png" ? Png : name == "broken.jpg" ? new byte[] { 0xFF, 0xD8, 0x00 }
+                : new byte[] { 0xFF, 0xD8, 0xFF, 0xC4, 0x00, 0x08, 0x00, 0xFF, 0xDA, 0x00, 0x00, 0x00, 0xFF, 0xD9 });
 
             ExifInfo info = new ExifInfo(new Uri(path));
 

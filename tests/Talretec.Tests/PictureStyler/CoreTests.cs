@@ -5,6 +5,8 @@ using Talretec.DataLogic;
 using Talretec.PictureStyler.App;
 using Talretec.PictureStyler.DataLogic;
 using Pixels = Talretec.Type.Pixels;
+using Rect = Talretec.Type.Rect;
+using Transformation = Talretec.Type.Transformation;
 using Xunit;
 
 namespace Talretec.Tests.PictureStyler
@@ -60,6 +62,33 @@ namespace Talretec.Tests.PictureStyler
                 foreach (string path in paths.Where(p => transaction.Find(p) != -1))
                     transaction.RemoveDoc(transaction.Docs.Collection[transaction.Find(path)]);
                 Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void StickerSetToItsOwnPlaceRecordsNothing()
+        {
+            // A click on a sticker that doesn't drag: TransformStickerAction expects null.
+            Transaction transaction = Transaction.Instance;
+            string path = Path.GetTempFileName();
+            try
+            {
+                transaction.AddDoc(path, new NoLoader());
+                var doc = transaction.Docs.Collection[transaction.Find(path)];
+                Transaction.AddSticker(doc, path, Transformation.Create(Rect.Create(10, 20, 30, 40)));
+                doc.IsDirty = false;
+                var same = Talretec.Type.List<Transformation>.Create();
+                same.Add(doc.Layer.Forms[0].Transformation.Clone());
+                var target = Talretec.Type.List<int>.Create();
+                target.Add(0);
+
+                Assert.Null(Transaction.TransformSticker(doc, same, target));
+                Assert.False(doc.IsDirty);
+            }
+            finally
+            {
+                transaction.RemoveDoc(transaction.Docs.Collection[transaction.Find(path)]);
+                File.Delete(path);
             }
         }
     }

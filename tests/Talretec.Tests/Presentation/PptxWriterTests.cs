@@ -92,6 +92,10 @@ namespace Talretec.Tests.Presentation
             Doc doc = BlankDoc();
             Picture pic = Picture.CreateFromFile(true, png, Transformation.Create(Rect.Create(914400, 457200, 3657600, 2743200)));
             doc.Slides[0].Forms.Add(pic);
+            // AlbumMaker keeps a photo's own extension: one in capitals is the same Default.
+            string upper = IOPath.Combine(dir, "other.PNG");
+            IOFile.WriteAllBytes(upper, Png);
+            doc.Slides[0].Forms.Add(Picture.CreateFromFile(true, upper, Transformation.Create(Rect.Create(0, 0, 914400, 914400))));
 
             using (ZipArchive zip = ZipFile.OpenRead(Save(doc)))
             {
@@ -100,7 +104,8 @@ namespace Talretec.Tests.Presentation
                     && (string)e.Attribute("ContentType") == "application/vnd.openxmlformats-officedocument.presentationml.slide+xml");
                 Assert.Contains(types.Root.Elements(Ct + "Override"), e => (string)e.Attribute("PartName") == "/ppt/presentation.xml"
                     && (string)e.Attribute("ContentType") == "application/vnd.openxmlformats-officedocument.presentationml.presentation.main+xml");
-                Assert.Contains(types.Root.Elements(Ct + "Default"), e => (string)e.Attribute("Extension") == "png" && (string)e.Attribute("ContentType") == "image/png");
+                Assert.Single(types.Root.Elements(Ct + "Default"), e => ((string)e.Attribute("Extension")).ToLower() == "png"
+                    && (string)e.Attribute("ContentType") == "image/png");
 
                 XDocument rootRels = Part(zip, "_rels/.rels");
                 Assert.Contains(rootRels.Root.Elements(Rel + "Relationship"), e => (string)e.Attribute("Target") == "ppt/presentation.xml"
@@ -110,7 +115,7 @@ namespace Talretec.Tests.Presentation
                 string slideRId = (string)pres.Descendants(P + "sldId").Single().Attribute(R + "id");
                 Assert.Equal("slides/slide1.xml", Target(Part(zip, "ppt/_rels/presentation.xml.rels"), slideRId));
 
-                XElement picElement = Part(zip, "ppt/slides/slide1.xml").Descendants(P + "pic").Single();
+                XElement picElement = Part(zip, "ppt/slides/slide1.xml").Descendants(P + "pic").First();
                 Assert.Equal("2", (string)picElement.Descendants(P + "cNvPr").Single().Attribute("id"));
                 XElement xfrm = picElement.Element(P + "spPr").Element(A + "xfrm");
                 Assert.Equal(new[] { "914400", "457200" }, new[] { (string)xfrm.Element(A + "off").Attribute("x"), (string)xfrm.Element(A + "off").Attribute("y") });
