@@ -110,7 +110,9 @@ namespace Talretec.Control
 
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
-            base.OnMouseLeftButtonDown(e);
+            // Focus as ScrollViewer does, without marking the press handled: the window's
+            // MouseDown handler still sees it and can count a tap.
+            Focus();
             if (IsFixedViewport || (ScrollableWidth <= 0 && ScrollableHeight <= 0))
             {
                 return;
@@ -184,7 +186,7 @@ namespace Talretec.Control
             Cancel = Button3
         }
 
-        private ResultType result = ResultType.None;
+        private ResultType result;
 
         public AppDialog(string title, string message, string button1)
             : this(title, message, new[] { button1 })
@@ -221,6 +223,8 @@ namespace Talretec.Control
                 WindowStartupLocation = WindowStartupLocation.CenterScreen;
             }
 
+            // Closed by its X or Alt+F4, the dialog reports its last button: the cancel callers test.
+            result = ResultType.Button1 + buttons.Length - 1;
             StackPanel buttonPanel = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
             for (int i = 0; i < buttons.Length; i++)
             {
@@ -242,7 +246,7 @@ namespace Talretec.Control
         }
 
         /// <summary>
-        /// The pressed button; None when the dialog was closed without one.
+        /// The pressed button; the last one when the dialog was closed without one.
         /// </summary>
         public ResultType Result
         {

@@ -126,8 +126,8 @@ namespace Talretec.Control
     }
 
     /// <summary>
-    /// A text box that, in numeric mode, takes only number characters and keeps its number
-    /// within Minimum..Maximum when the user leaves it.
+    /// A text box that, in numeric mode, takes only number characters (a minus only where Minimum
+    /// is below 0) and keeps its number within Minimum..Maximum when the user leaves it.
     /// </summary>
     public class TextBox : System.Windows.Controls.TextBox
     {
@@ -141,7 +141,7 @@ namespace Talretec.Control
             {
                 foreach (char c in e.Text)
                 {
-                    if (char.IsDigit(c) == false && c != '-' && NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.IndexOf(c) < 0)
+                    if (char.IsDigit(c) == false && (c != '-' || Minimum >= 0) && NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.IndexOf(c) < 0)
                     {
                         e.Handled = true;
                         return;

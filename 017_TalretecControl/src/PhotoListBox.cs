@@ -39,16 +39,20 @@ namespace Talretec.Control
         private DateTime filteringStartDate = DateTime.MinValue;
         private DateTime filteringEndDate = DateTime.MaxValue;
         private Orientation orientation;
+        private bool isOrientationGiven;
 
         public PhotoListBox()
         {
-            // Unless sizes are given, the items take the size of their images.
-            ItemWidth = double.NaN;
-            ItemHeight = double.NaN;
+            // Unless sizes are given, the items get one thumbnail size, with room for the album
+            // list's label (140 down, 60 high).
+            ItemWidth = 200;
+            ItemHeight = 200;
             ItemMargin = new Thickness(0, 5, 0, 5);
             IsEnableToggle = true;
             Orientation = Orientation.Vertical;
+            isOrientationGiven = false;
             filteringTags.CollectionChanged += (sender, e) => refilter();
+            Loaded += (sender, e) => runAcrossAppBar();
         }
 
         public ItemStyles ItemStyle { get; set; }
@@ -82,6 +86,7 @@ namespace Talretec.Control
             set
             {
                 orientation = value;
+                isOrientationGiven = true;
                 FrameworkElementFactory panel = new FrameworkElementFactory(typeof(WrapPanel));
                 panel.SetValue(WrapPanel.OrientationProperty, value == Orientation.Vertical ? Orientation.Horizontal : Orientation.Vertical);
                 ItemsPanel = new ItemsPanelTemplate(panel);
@@ -188,6 +193,24 @@ namespace Talretec.Control
             if (AutoScroll && e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add && e.NewItems != null && e.NewItems.Count > 0)
             {
                 ScrollIntoView(e.NewItems[e.NewItems.Count - 1]);
+            }
+        }
+
+        /// <summary>
+        /// Where no orientation is given, a list in an app bar along the top or bottom runs across.
+        /// </summary>
+        private void runAcrossAppBar()
+        {
+            DependencyObject node = this;
+            while (node != null && (node is AppBar) == false)
+            {
+                node = VisualTreeHelper.GetParent(node);
+            }
+
+            AppBar bar = node as AppBar;
+            if (isOrientationGiven == false && bar != null && (bar.DockType == Dock.Top || bar.DockType == Dock.Bottom))
+            {
+                Orientation = Orientation.Horizontal;
             }
         }
 
