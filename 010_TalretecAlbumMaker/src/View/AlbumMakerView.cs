@@ -523,6 +523,12 @@ namespace Talretec.AlbumMaker.View
             // The first page is never popped, so there is always a current page to show.
             if (contextHistory.Count <= 1) return;
             contextHistory.Pop();
+            // The pages of albums deleted since are passed over.
+            while (contextHistory.Count > 1 && contextHistory.Peek() is AlbumEditPageContext
+                && AlbumTransaction.Instance.GetAllAlbums().ContainsKey((contextHistory.Peek() as AlbumEditPageContext).AlbumId) == false)
+            {
+                contextHistory.Pop();
+            }
             // isNewPage is false here, so the page is not pushed again.
             OpenPage(contextHistory.Peek(), false);
         }
