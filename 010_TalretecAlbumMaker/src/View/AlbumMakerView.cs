@@ -525,7 +525,7 @@ namespace Talretec.AlbumMaker.View
             contextHistory.Pop();
             // The pages of albums deleted since are passed over.
             while (contextHistory.Count > 1 && contextHistory.Peek() is AlbumEditPageContext
-                && AlbumTransaction.Instance.GetAllAlbums().ContainsKey((contextHistory.Peek() as AlbumEditPageContext).AlbumId) == false)
+                && AlbumTransaction.Instance.GetAlbum((contextHistory.Peek() as AlbumEditPageContext).AlbumId) == null)
             {
                 contextHistory.Pop();
             }
