@@ -201,6 +201,11 @@ namespace Talretec.Control
         /// </summary>
         private void runAcrossAppBar()
         {
+            if (isOrientationGiven)
+            {
+                return;
+            }
+
             DependencyObject node = this;
             while (node != null && (node is AppBar) == false)
             {
@@ -208,7 +213,7 @@ namespace Talretec.Control
             }
 
             AppBar bar = node as AppBar;
-            if (isOrientationGiven == false && bar != null && (bar.DockType == Dock.Top || bar.DockType == Dock.Bottom))
+            if (bar != null && (bar.DockType == Dock.Top || bar.DockType == Dock.Bottom))
             {
                 Orientation = Orientation.Horizontal;
             }
