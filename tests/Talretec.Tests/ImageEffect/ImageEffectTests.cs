@@ -30,11 +30,6 @@ namespace Talretec.Tests.ImageEffect
             return Pixels.Create(data, w, h, 96, 96);
         }
 
-        static int A(uint p) => (int)(p >> 24);
-        static int R(uint p) => (int)(p >> 16) & 0xFF;
-        static int G(uint p) => (int)(p >> 8) & 0xFF;
-        static int B(uint p) => (int)p & 0xFF;
-
         [Fact]
         public void BorderKeepsTheMaskedInsideCutsTheMaskAndLaysTheBorderOver()
         {
