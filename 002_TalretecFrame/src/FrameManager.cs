@@ -858,6 +858,7 @@ namespace Talretec.Frame
             {
                 return false;
             }
+            this.viewBorder.Margin = margin;
             this.viewBorder.Child = v.GetContent();
             views.Add(v);
             docs.Add(d);
