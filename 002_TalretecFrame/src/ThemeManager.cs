@@ -123,8 +123,10 @@ namespace Talretec.Frame
             {
                 currentThemeIndex = themeIndex;
 
-                // Applying a stored theme only re-applies its skin; isModifing is left as it is,
-                // so a later SetSkin may still create a copy.
+                // Applying a stored theme re-applies its skin and resets isModifing, so a later
+                // SetSkin creates a copy instead of editing the stored theme.
+                isModifing = false;
+
                 SkinManager.SetSkin(Current.SkinIndex);
             }
         }
