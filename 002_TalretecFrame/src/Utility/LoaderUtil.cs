@@ -2244,7 +2244,7 @@ namespace Talretec.Frame.Utility
                     element = CreateToast("false", string.Empty, string.Empty, string.Empty, string.Empty, "center", string.Empty, string.Empty);
                     break;
                 case "ToggleSwitch":
-                    element = CreateToggleSwitch(command, string.Empty, string.Empty);
+                    element = CreateToggleSwitch(command, "false", string.Empty);
                     break;
                 case "Image":
                     element = CreateImage(command, string.Empty);
