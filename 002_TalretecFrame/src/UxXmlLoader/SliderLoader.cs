@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using Talretec.Frame.Utility;
 using System.Windows.Controls;
@@ -86,11 +87,11 @@ namespace Talretec.Frame.UxXmlLoader
                     break;
             }
 
-            // Double.Parse uses the current culture, so "100.0" can fail or misread where the
-            // decimal separator is a comma. Min and max are not checked against each other here.
+            // Bounds are parsed with the invariant culture, so "100.0" reads the same under any
+            // current culture. Min and max are not checked against each other here.
             Element = LoaderUtil.CreateSlider(Command, realOrientation, realTickPlacement,
-                                            Double.Parse(maximum), 
-                                            Double.Parse(minimum),
+                                            Double.Parse(maximum, CultureInfo.InvariantCulture), 
+                                            Double.Parse(minimum, CultureInfo.InvariantCulture),
                                             tickFrequency,
                                             true,
                                             Boolean.Parse(animationEnabled),
