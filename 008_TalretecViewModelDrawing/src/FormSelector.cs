@@ -380,7 +380,7 @@ namespace Talretec.ViewModel.Drawing
         public void Dispose()
         {
             FormsViewModel.PropertyChanged -= new PropertyChangedEventHandler(FormsViewModel_PropertyChanged);
-            FormsViewModel = null;
+            formsViewModel = null;
             Collection.Dispose();
         }
 
@@ -414,7 +414,7 @@ namespace Talretec.ViewModel.Drawing
             {
                 // The old items refer to forms from the previous collection, so the selection is
                 // dropped. No "Collection" notification is raised here.
-                Collection.Clear();
+                Collection.Dispose();
             }
         }
 
@@ -450,16 +450,16 @@ namespace Talretec.ViewModel.Drawing
         public void Select(FormViewModel formViewModel)
         {
             Debug.AssertThrow(formViewModel != null);
-            // Clear removes items without disposing them here, so their PropertyChanged
-            // subscriptions remain on the form view models.
-            Collection.Clear();
+            // Existing items are disposed before removal, so their PropertyChanged
+            // subscriptions are released from the form view models.
+            Collection.Dispose();
             Collection.Add(FormSelectItem.Create(formViewModel, Scale));
             NotifyPropertyChanged("Collection");
         }
 
         public void UnselectAll()
         {
-            Collection.Clear();
+            Collection.Dispose();
             NotifyPropertyChanged("Collection");
         }
 
@@ -470,7 +470,7 @@ namespace Talretec.ViewModel.Drawing
         public void Select(List<Int32> formIndexList)
         {
             Debug.AssertThrow(formIndexList != null);
-            Collection.Clear();
+            Collection.Dispose();
             foreach (Int32 i in formIndexList)
             {
                 Collection.Add(FormSelectItem.Create(this.FormsViewModel.Collection[i], Scale));
