@@ -54,6 +54,7 @@ namespace Talretec.ViewModel.Drawing
                 {
                     InternalTransformation = Form.Transformation.Clone();
                 }
+                cachedRect = null;
             }
         }
 
