@@ -173,12 +173,13 @@ namespace Talretec.AlbumMaker.App
                 WaitDialog waitDlg = new WaitDialog();
                 waitDlg.Show();
                 
+                var items = dlg.selectedListBox.Items.Cast<PhotoListBoxItem>().ToList();
                 var bw = new BackgroundWorker();
                 // The loop runs on a worker thread, so the two lists are only read back in the
                 // completed handler, after the loop has finished.
                 bw.DoWork += (s, args) =>
                 {
-                    foreach (PhotoListBoxItem p in dlg.selectedListBox.Items)
+                    foreach (PhotoListBoxItem p in items)
                     {
                         // Paths that vanished between picking and adding are collected apart and
                         // reported in their own dialog.
@@ -201,6 +202,11 @@ namespace Talretec.AlbumMaker.App
 
                 bw.RunWorkerCompleted += (sender, args) =>
                 {
+                    if (args.Error != null)
+                    {
+                        AppDialog edlg = new AppDialog(StringManager.GetString("IDS_AddPhoto"), args.Error.Message, StringManager.GetString("IDS_Confirm"));
+                        edlg.ShowDialog();
+                    }
                     if (registeredFiles.Count != 0)
                     {
                         // Each path goes on its own line under the message heading; one dialog
