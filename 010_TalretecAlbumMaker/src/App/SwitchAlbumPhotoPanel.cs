@@ -168,6 +168,15 @@ namespace Talretec.AlbumMaker.App
             {
                 waitDlg.Close();
             }
+            if (e.Error != null)
+            {
+                Talretec.Control.AppDialog errorPrompt = new Talretec.Control.AppDialog(
+                    Manager.StringManager.GetString("IDS_ExportToShow"),
+                    e.Error.Message,
+                    Manager.StringManager.GetString("IDS_Confirm"));
+                errorPrompt.ShowDialog();
+                return;
+            }
             // The window is looked up again because the presentation program may have closed while
             // the export ran.
             if (AlbumMaker.IsLorviBexMode)
@@ -265,8 +274,11 @@ namespace Talretec.AlbumMaker.App
             {
                 waitDlg.Close();
             }
-            // e.Result is null if the worker threw, and Directory.Exists(null) is false, so no
-            // folder opens.
+            // No folder opens if the worker threw.
+            if (e.Error != null)
+            {
+                return;
+            }
             string path = e.Result as string;
             
             //打开导出png图片存放的文件夹
