@@ -119,12 +119,11 @@ namespace Talretec.AlbumMaker.DataAccess
 
             foreach (string imageId in imageIds)
             {
-                // The first id not in the catalog ends the whole call: the ids after it get no tag
-                // and the catalog is not saved, though ids before it were already changed in
-                // memory.
+                // An id not in the catalog is skipped; the other ids are still tagged and the
+                // catalog is saved.
                 if (!this.IsExistImage(imageId))
                 {
-                    return;
+                    continue;
                 }
 
                 // A tag already on an image is not added twice and raises no update for that
