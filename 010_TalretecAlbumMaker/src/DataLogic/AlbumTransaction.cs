@@ -95,8 +95,8 @@ namespace Talretec.AlbumMaker.DataLogic
             Queue<string> imageIdQueue = new Queue<string>(imageIds);
             Album album = new Album(id, name, description, DateTime.Now, DateTime.Now);
             AlbumLayout albumLayout = LayoutDataHandler.Instance.SelectAlbumLayout(albumLayoutId);
-            // Page layout 0 is used only for the first page. The while loop below never returns to
-            // it.
+            // Page layout 0 is used only for the first page. The while loop below returns to it
+            // only when it is the only page layout.
             Page page = new Page(albumLayoutId, 0);
             int layoutIndex = 0;
             foreach (ImageLayout info in albumLayout.PageLayouts[0].ImageLayouts)
@@ -113,7 +113,8 @@ namespace Talretec.AlbumMaker.DataLogic
             // of 1, 2, 3 and 1 photos, using layouts 0, 1, 2 and 1.
             while (imageIdQueue.Count != 0)
             {
-                for (int i = 1; i < albumLayout.PageLayouts.Count; i++)
+                int queueCountBefore = imageIdQueue.Count;
+                for (int i = Math.Min(1, albumLayout.PageLayouts.Count - 1); i < albumLayout.PageLayouts.Count; i++)
                 {
                     page = new Page(albumLayoutId, i);
                     int pageLayoutIndex = 0;
@@ -131,6 +132,10 @@ namespace Talretec.AlbumMaker.DataLogic
                     {
                         album.Pages.Add(page);
                     }
+                }
+                if (imageIdQueue.Count == queueCountBefore)
+                {
+                    break;
                 }
             }
             return album;
@@ -312,7 +317,8 @@ namespace Talretec.AlbumMaker.DataLogic
                         // bitmap2 is used only for its pixel dimensions in the crop test below.
                         BitmapImage bitmap2 = DrawingUtil.GetBitmapImage(imagePath, ImageLayoutInfo.Width);
                         Transformation transform = Transformation.Create(Rect.Create(UnitConverter.PxToLogical(ImageLayoutInfo.X, doc.LogicalUnit.Dpi), UnitConverter.PxToLogical(ImageLayoutInfo.Y, doc.LogicalUnit.Dpi),
-                            UnitConverter.PxToLogical(ImageLayoutInfo.Width, doc.LogicalUnit.Dpi), UnitConverter.PxToLogical(ImageLayoutInfo.Height, doc.LogicalUnit.Dpi)));
+                            UnitConverter.PxToLogical(ImageLayoutInfo.Width, doc.LogicalUnit.Dpi), UnitConverter.PxToLogical(ImageLayoutInfo.Height, doc.LogicalUnit.Dpi)),
+                            Degree.Create((float)(resFramePic == null ? layoutInfo.Angle : 0)));
 
                         Bitmap orgBitmap = new Bitmap(imagePath);
                         try
@@ -649,9 +655,11 @@ namespace Talretec.AlbumMaker.DataLogic
                 ++layoutIndex;
             }
             int idx = 0;
+            int pagesAtWrap = -1;
             // Continues the layout cycle from the last page. When the last page used the final
-            // layout, the cycle wraps to 1, because layout 0 is kept for the first page only.
-            int tmepIndex = (temp.PageLayoutIndex + 1 == albumLayout.PageLayouts.Count ? 1 : temp.PageLayoutIndex + 1);
+            // layout, the cycle wraps to 1, because layout 0 is kept for the first page only,
+            // unless it is the only layout.
+            int tmepIndex = (temp.PageLayoutIndex + 1 == albumLayout.PageLayouts.Count ? Math.Min(1, albumLayout.PageLayouts.Count - 1) : temp.PageLayoutIndex + 1);
             for (int i = tmepIndex; i < albumLayout.PageLayouts.Count; i++)
             {
                 if (queue.Count == 0)
@@ -673,11 +681,18 @@ namespace Talretec.AlbumMaker.DataLogic
                     album.Pages.Add(temp);
                     ++idx;
                 }
-                // Setting i to 0 lets the loop increment bring it back to 1. The loop then keeps
-                // cycling layouts 1 to Count-1 until the queue is empty.
+                // Setting i one below the wrap index lets the loop increment bring it back to 1
+                // (or 0 for a single layout). The loop then keeps cycling until the queue is empty.
                 if (i == albumLayout.PageLayouts.Count - 1)
                 {
-                    i = 0;
+                    // A whole cycle that added no page means the layouts have no slots, as in
+                    // CreateAlbum.
+                    if (idx == pagesAtWrap)
+                    {
+                        break;
+                    }
+                    pagesAtWrap = idx;
+                    i = Math.Min(1, albumLayout.PageLayouts.Count - 1) - 1;
                 }
             }
 
@@ -737,7 +752,7 @@ namespace Talretec.AlbumMaker.DataLogic
             {
                 // minMapping ends as the last slot index that received an image. For a page of 4
                 // slots that has 2 images left, slots 2 and 3 are removed.
-                int minMapping = album.Pages[i].MappingInfos.Count - 1;
+                int minMapping = -1;
                 for (int j = 0; j < album.Pages[i].MappingInfos.Count; ++j)
                 {
                     if (queue.Count != 0)
