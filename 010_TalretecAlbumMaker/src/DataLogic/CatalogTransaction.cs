@@ -426,8 +426,11 @@ namespace Talretec.AlbumMaker.DataLogic
         /// <param name="e"></param>
         private void rotateWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // If DoWork threw, reading e.Result throws the stored exception here instead of
-            // updating.
+            // If DoWork threw, e.Result is not read and the catalog entry is left as it is.
+            if (e.Error != null)
+            {
+                return;
+            }
             data.UpdateImage(e.Result as string);
         }
 
