@@ -72,9 +72,7 @@ namespace Talretec.AlbumMaker.Manager
                 try
                 {
                     // Matching by extension, e.g. "A.JPG" matches after ToLower.
-                    pathes = Directory.GetFiles(dir, "*.*", SearchOption.AllDirectories)
-                                     .Where(f => ImageExtensions.Contains(Path.GetExtension(f).ToLower()))
-                                     .ToArray();
+                    pathes = GetImageFiles(dir).ToArray();
 
                     foreach (string path in pathes)
                     {
@@ -91,6 +89,30 @@ namespace Talretec.AlbumMaker.Manager
         void addWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             isRunningAddWorker = false;
+
+            if (isRestartPending == true)
+            {
+                isRestartPending = false;
+                addWorker.RunWorkerAsync();
+            }
+        }
+
+        private bool isRestartPending = false;
+
+        private List<string> GetImageFiles(string dir)
+        {
+            List<string> result = new List<string>();
+            try
+            {
+                result.AddRange(Directory.GetFiles(dir)
+                                         .Where(f => ImageExtensions.Contains(Path.GetExtension(f).ToLower())));
+                foreach (string sub in Directory.GetDirectories(dir))
+                    result.AddRange(GetImageFiles(sub));
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
+            return result;
         }
 
         private void InitWatchers()
@@ -135,8 +157,8 @@ namespace Talretec.AlbumMaker.Manager
         }
 
         /// <summary>
-        /// A rename is forwarded only when both the old and new names are images; switching to or
-        /// from a non-image extension is dropped.
+        /// A rename is forwarded when both the old and new names are images; switching to an image
+        /// extension adds the file, switching from one is dropped.
         /// </summary>
         void watcher_Renamed(object sender, RenamedEventArgs e)
         {
@@ -147,6 +169,10 @@ namespace Talretec.AlbumMaker.Manager
             if (IsImageExtension(e.FullPath) == true && IsImageExtension(e.OldFullPath) == true)
             {
                 CatalogTransaction.Instance.RenameImage(e.OldFullPath, e.FullPath);
+            }
+            else if (IsImageExtension(e.FullPath) == true)
+            {
+                CatalogTransaction.Instance.AddImage(e.FullPath);
             }
             #endregion
         }
@@ -192,7 +218,16 @@ namespace Talretec.AlbumMaker.Manager
                 watcher.Dispose();
             }
             InitWatchers();
-            StartWork();
+            if (addWorker.IsBusy)
+            {
+                isRestartPending = true;
+                foreach (FileSystemWatcher watcher in watchers)
+                {
+                    watcher.EnableRaisingEvents = true;
+                }
+            }
+            else
+                StartWork();
         }
 
         #endregion
