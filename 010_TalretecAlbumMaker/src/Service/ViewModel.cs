@@ -120,6 +120,9 @@ namespace Talretec.AlbumMaker.Service
             if (waitDlg != null)
                 waitDlg.Close();
 
+            if (e.Error != null)
+                new AppDialog(Manager.StringManager.GetString("IDS_Catalog"), e.Error.Message, Manager.StringManager.GetString("IDS_Confirm")).ShowDialog();
+
             if (loadCompleted != null)
                 loadCompleted(this, null);
         }
