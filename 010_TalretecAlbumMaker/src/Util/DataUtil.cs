@@ -43,13 +43,13 @@ namespace Talretec.AlbumMaker.Util
             {
                 if (sortDesc.Direction == ListSortDirection.Ascending)
                 {
-                    // GetDirectoryName yields the parent path, so "C:\A\B" sorts by "C:\A".
-                    // Siblings therefore compare equal and keep their input order.
-                    sorts = directories.OrderBy(directory => Path.GetDirectoryName(directory));
+                    // GetFileName yields the last segment, so "C:\A\B" sorts by "B".
+                    // Siblings therefore compare by their own folder names.
+                    sorts = directories.OrderBy(directory => Path.GetFileName(directory));
                 }
                 else
                 {
-                    sorts = directories.OrderByDescending(directory => Path.GetDirectoryName(directory));
+                    sorts = directories.OrderByDescending(directory => Path.GetFileName(directory));
                 }
             }
 
