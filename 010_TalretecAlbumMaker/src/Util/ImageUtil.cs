@@ -66,9 +66,9 @@ namespace Talretec.AlbumMaker.Util
 
             /* 6. 캔버스의 크기 설정 */
             Size size = new Size(source.PixelWidth, source.PixelHeight); // 기존 사이즈
-            // Width and height swap only for ±90. For 180, 270 or -270 the canvas keeps the source
-            // size.
-            if (angle == 90 || angle == -90)
+            // Width and height swap for odd multiples of 90 (±90, ±270). For multiples of 180 the
+            // canvas keeps the source size.
+            if (angle % 180 != 0)
             {
                 //이미지가 90도 회전한다.
                 size.Width = source.PixelHeight;
@@ -91,8 +91,8 @@ namespace Talretec.AlbumMaker.Util
                 TranslateTransform translateTransform = new TranslateTransform(); // 이동 변형
                 // For ±90 the rotation about the centre leaves the picture offset by half the size
                 // difference. For example, 400x300 gives moveX = moveY = 50.
-                Double moveX = Math.Abs(source.PixelWidth - source.PixelHeight) / 2.0;
-                Double moveY = Math.Abs(source.PixelWidth - source.PixelHeight) / 2.0;
+                Double moveX = (angle % 180 != 0) ? Math.Abs(source.PixelWidth - source.PixelHeight) / 2.0 : 0.0;
+                Double moveY = (angle % 180 != 0) ? Math.Abs(source.PixelWidth - source.PixelHeight) / 2.0 : 0.0;
 
                 //캔버스 크기가 이미지 크기 차이의 절반의 값으로 움직임
                 if (source.PixelWidth > source.PixelHeight)
