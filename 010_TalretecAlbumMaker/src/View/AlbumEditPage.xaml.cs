@@ -208,11 +208,13 @@ namespace Talretec.AlbumMaker.View
                         this.albumBook.AlbumPageInfos[targetPageIndex] = new AlbumPageInfo(this.aepc.AlbumId, targetPageIndex);
                         // Reassigning the same index reloads the current slide so the new photo
                         // appears; lastUpdatedPageIndex stops the same page from being reloaded
-                        // again and again.
+                        // again and again until the dispatcher goes idle.
                         if (albumBook.CurrentSlideIndex == targetPageIndex && lastUpdatedPageIndex != targetPageIndex)
                         {
                             albumBook.CurrentSlideIndex = targetPageIndex;
                             lastUpdatedPageIndex = targetPageIndex;
+                            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.SystemIdle,
+                                new Action(delegate { lastUpdatedPageIndex = -1; }));
                         }
                     }),
                     System.Windows.Threading.DispatcherPriority.ApplicationIdle);
