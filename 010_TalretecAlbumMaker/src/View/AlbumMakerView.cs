@@ -603,8 +603,7 @@ namespace Talretec.AlbumMaker.View
 
         /// <summary>
         /// Toggles every app bar of the current page. The button states are set before the bars
-        /// open. Returns early when there is no page; Start is not handled here, and its null id
-        /// list would throw in the loop.
+        /// open. Returns early when there is no page or the page has no app bar, such as Start.
         /// </summary>
         public void SwitchAppBarState()
         {
@@ -613,6 +612,7 @@ namespace Talretec.AlbumMaker.View
             SwitchAppBarButtonState();
 
             string[] appBarIds = GetAppBarId(contextHistory.Peek().Type);
+            if (appBarIds == null) return;
 
             foreach (string id in appBarIds)
             {
