@@ -513,7 +513,7 @@ namespace Talretec.AlbumMaker.View
                     }
                     else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Replace)
                     {
-                        string path = e.OldItems[0] as string;                        
+                        string path = e.NewItems[0] as string;                        
                         slides[e.OldStartingIndex].Source = DrawingUtil.GetBitmapImage(path);
                     }
                     else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
