@@ -107,7 +107,7 @@ namespace Talretec.AlbumMaker.View
                 items.Add(ViewModel.CreateItem(CatalogTransaction.Instance.GetImage(imageId)));
 
             }
-            // The loader reads the ids from thumbnailList.Items, so ItemsSource has to be set
+            // The loader's ids are read from thumbnailList.Items, so ItemsSource has to be set
             // before the thread starts.
             thumbnailList.ItemsSource = items;
 
@@ -121,9 +121,9 @@ namespace Talretec.AlbumMaker.View
 			// 이미지들을 비동기로 읽어들인다.
 			loadThread = new Thread(LoadImages);
 			loadThread.IsBackground = true;
-			// The Select query is lazy and is enumerated on the loader thread, where it reads
-			// thumbnailList.Items.
-			loadThread.Start(thumbnailList.Items.Cast<PhotoListBoxItem>().Select(item => item.Id));
+			// The ids are copied into a list here on the UI thread, so the loader thread never
+			// reads thumbnailList.Items.
+			loadThread.Start(thumbnailList.Items.Cast<PhotoListBoxItem>().Select(item => item.Id).ToList());
         }
 
         private void LoadSlides(IEnumerable<String> imageIds)
@@ -151,7 +151,7 @@ namespace Talretec.AlbumMaker.View
             // 이미지들을 비동기로 읽어들인다.
 			loadThread = new Thread(LoadImages);
 			loadThread.IsBackground = true;
-            loadThread.Start(thumbnailList.Items.Cast<PhotoListBoxItem>().Select(item=>item.Id));
+            loadThread.Start(thumbnailList.Items.Cast<PhotoListBoxItem>().Select(item=>item.Id).ToList());
         }
 
         /// <summary>
@@ -186,8 +186,8 @@ namespace Talretec.AlbumMaker.View
         {
 			Debug.AssertThrow(selectedImages != null, eErrorCode.NullArgument);
 
-			// The ids are enumerated again on every pass: Count() and ElementAt(i) each walk the
-			// sequence, so n ids cost about n squared steps.
+			// Count() and ElementAt(i) are called on every pass; for a lazy sequence each walks
+			// it, so n ids cost about n squared steps.
 			IEnumerable<String> selectedImageIds = selectedImages as IEnumerable<String>;
 		
 			// 이미지 로딩을 시작한다.
