@@ -17,6 +17,7 @@ namespace Talretec.AlbumMaker.View
         public StartPage()
         {
             InitializeComponent();
+            ViewModel.Instance.LoadCompleted += delegate { isLoaded = true; };
         }
 
         /// <summary>
