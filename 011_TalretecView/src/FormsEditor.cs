@@ -648,7 +648,7 @@ namespace Talretec.View
             return;
 
          // UnSelect
-         if (HitTestMode == eHitTestMode.None && IsDragStarted == false)
+         if (HitTestMode == eHitTestMode.None && IsDragStarted == false && FormSelector != null)
          {
             FormSelector.UnselectAll();
          }
@@ -741,7 +741,7 @@ namespace Talretec.View
       /// </summary>
       private bool HitTest(PointF pt)
       {
-         HitTestMode = eHitTestMode.Inner;
+         HitTestMode = eHitTestMode.None;
          Debug.AssertThrow(pt != null, eErrorCode.stack_pointer);
 
          if (FormSelector == null)
