@@ -105,6 +105,8 @@ namespace Talretec.View
                 Double.IsNaN(this.Height) == true ||
                 Zoom == 0)
             {
+                this.BeginAnimation(FrameworkElement.WidthProperty, null);
+                this.BeginAnimation(FrameworkElement.HeightProperty, null);
                 this.Width = ContentsWidth * Zoom;
                 this.Height = ContentsHeight * Zoom;
                 return;
@@ -140,9 +142,9 @@ namespace Talretec.View
 
             widthAnimation.To = ContentsWidth * Zoom;
 
-            // Compose hands off from any running size animation, so quick zoom changes continue
+            // SnapshotAndReplace hands off from any running size animation, so quick zoom changes continue
             // from the current animated value.
-            this.BeginAnimation(FrameworkElement.WidthProperty, widthAnimation, HandoffBehavior.Compose);
+            this.BeginAnimation(FrameworkElement.WidthProperty, widthAnimation, HandoffBehavior.SnapshotAndReplace);
 
 
 
@@ -162,7 +164,7 @@ namespace Talretec.View
 
             heightAnimation.To = ContentsHeight * Zoom;
 
-            this.BeginAnimation(FrameworkElement.HeightProperty, heightAnimation, HandoffBehavior.Compose);
+            this.BeginAnimation(FrameworkElement.HeightProperty, heightAnimation, HandoffBehavior.SnapshotAndReplace);
         }
     }
 }
