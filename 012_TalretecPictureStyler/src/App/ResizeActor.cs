@@ -21,7 +21,11 @@ namespace Talretec.PictureStyler.App
 
         protected override bool OnRun(object element)
         {
-            return Resize(PictureStyler.CurViewModel, PictureStyler.CurViewModel.WidthScale, PictureStyler.CurViewModel.HeightScale);
+            ViewModel viewModel = PictureStyler.CurViewModel;
+            if (viewModel == null) {
+                return false;
+            }
+            return Resize(viewModel, viewModel.WidthScale, viewModel.HeightScale);
         }
 
         /// <summary>
