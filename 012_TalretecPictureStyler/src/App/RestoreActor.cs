@@ -29,8 +29,8 @@ namespace Talretec.PictureStyler.App
             // 리스토어에 걸리는 시간이 커서 리스토어 하기 전에 외곽선을 삭제함.
             // 즉 리스토어를 하고 외곽선을 지우면 외곽선 이펙트가 꺼지는 문제가 있다.
             ResizeActor.Create().Run(null); // 리사이즈를 초기값으로 되돌림
-            // Begin opens a grouped undo step that End closes after the restore. If
-            // OriginDocAction.Create returns null, End is not called.
+            // Begin opens a grouped undo step that End closes after the restore, whether
+            // the restore succeeds or is abandoned.
             PictureStyler.CurViewModel.UndoManager.Begin(Talretec.ViewModel.Drawing.FormSelectorUndoItem.Create(PictureStyler.CurViewModel.LayerViewModel.FormsViewModel.FormSelector));
             // The border state is recorded before it is cleared, so undo can bring it back.
             PictureStyler.CurViewModel.UndoManager.Record(BorderEffectViewModelUndoItem.Create(PictureStyler.CurViewModel, PictureStyler.ViewHolder), false); // 전체 저장
@@ -49,10 +49,10 @@ namespace Talretec.PictureStyler.App
                     {
                         // 문서 지우기 ( 크기까지 )
                         ActionManager.Instance.Excute(originDocAction);
-
-                        // 선택된 형태 복구
-                        PictureStyler.CurViewModel.UndoManager.End();
                     }
+
+                    // 선택된 형태 복구
+                    PictureStyler.CurViewModel.UndoManager.End();
                     break;
                 }
                 catch (OutOfMemoryException)
