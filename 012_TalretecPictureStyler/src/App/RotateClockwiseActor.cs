@@ -42,7 +42,8 @@ namespace Talretec.PictureStyler.App
                 editor.RenderLock = true;
             }
 
-            float angle = (float)(((System.Windows.Media.RotateTransform)PictureStyler.ViewHolder.LayerView.LayoutTransform).Angle);
+            System.Windows.Media.RotateTransform curTransform = PictureStyler.ViewHolder.LayerView.LayoutTransform as System.Windows.Media.RotateTransform;
+            float angle = curTransform != null ? (float)curTransform.Angle : 0.0f;
             Degree nextAngle = Degree.Create(angle);
             angle = nextAngle.Value;
             float toAngle = 90.0f;
