@@ -657,6 +657,10 @@ namespace Talretec.PictureStyler.DataLogic
                 forms.Collection.Clear();
                 groupUndoItem.Collection.Add(foundUndo);
             }
+            else
+            {
+                forms.Collection.Clear();
+            }
 
             // 안내자에게 바뀌었음을 알린다.
             if (notify)
