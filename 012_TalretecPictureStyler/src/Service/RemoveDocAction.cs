@@ -13,10 +13,9 @@ namespace Talretec.PictureStyler.Service
 	internal sealed class RemoveDocAction : IAction
 	{
 		/// <summary>
-		/// Static, so each Create call overwrites the target for every instance, and Execute closes
-		/// whichever target the latest Create set.
+		/// Per instance, so each action closes the target given to its own Create call.
 		/// </summary>
-		private static Doc targetDoc;
+		private Doc targetDoc;
 
 
 		private RemoveDocAction()
@@ -26,17 +25,16 @@ namespace Talretec.PictureStyler.Service
 
 		public static RemoveDocAction Create()
 		{
-			targetDoc = null;
-
 			return new RemoveDocAction();
 		}
 
 
 		public static RemoveDocAction Create(Doc doc)
 		{
-			targetDoc = doc;
+			RemoveDocAction action = new RemoveDocAction();
+			action.targetDoc = doc;
 
-			return new RemoveDocAction();
+			return action;
 		}
 		
 
