@@ -114,7 +114,8 @@ namespace Talretec.PictureStyler.Util
             // A doubled backslash is collapsed so the path matches the single-backslash form
             // stored in the file.
             int start = link.IndexOf(path.Replace("\\\\", "\\"));
-            int end = link.IndexOf('\n', start) - 1;
+            int newLine = link.IndexOf('\n', start);
+            int end = (newLine < 0 ? link.Length : newLine) - 1;
 
             link = link.Remove(start, end - start + 1);
             link = link.Insert(start, copyPath);
