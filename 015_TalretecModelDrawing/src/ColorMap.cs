@@ -32,16 +32,16 @@ namespace Talretec.Model.Drawing {
 		private Map<eColorSchemeType, eColorSchemeType> collection = Map<eColorSchemeType, eColorSchemeType>.Create();
 
 		/// <summary>
-		/// The default mapping sends the background slots to the dark colours and the text slots to
-		/// the light ones.
+		/// The default mapping sends the background slots to the light colours and the text slots to
+		/// the dark ones.
 		/// </summary>
 		private ColorMap() {
-			this[eColorSchemeType.bg1] = eColorSchemeType.dk1;
-			this[eColorSchemeType.bg2] = eColorSchemeType.dk2;
+			this[eColorSchemeType.bg1] = eColorSchemeType.lt1;
+			this[eColorSchemeType.bg2] = eColorSchemeType.lt2;
 
 
-			this[eColorSchemeType.tx1] = eColorSchemeType.lt1;
-			this[eColorSchemeType.tx2] = eColorSchemeType.lt2;
+			this[eColorSchemeType.tx1] = eColorSchemeType.dk1;
+			this[eColorSchemeType.tx2] = eColorSchemeType.dk2;
 		}
 		public static ColorMap Create() {
 			return new ColorMap();

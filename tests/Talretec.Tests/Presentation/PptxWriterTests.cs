@@ -115,6 +115,10 @@ namespace Talretec.Tests.Presentation
                 string slideRId = (string)pres.Descendants(P + "sldId").Single().Attribute(R + "id");
                 Assert.Equal("slides/slide1.xml", Target(Part(zip, "ppt/_rels/presentation.xml.rels"), slideRId));
 
+                // The slides' background takes the light colour and their text the dark one.
+                XElement clrMap = Part(zip, "ppt/slideMasters/slideMaster1.xml").Descendants(P + "clrMap").Single();
+                Assert.Equal(new[] { "lt1", "dk1" }, new[] { (string)clrMap.Attribute("bg1"), (string)clrMap.Attribute("tx1") });
+
                 XElement picElement = Part(zip, "ppt/slides/slide1.xml").Descendants(P + "pic").First();
                 Assert.Equal("2", (string)picElement.Descendants(P + "cNvPr").Single().Attribute("id"));
                 XElement xfrm = picElement.Element(P + "spPr").Element(A + "xfrm");
