@@ -119,7 +119,6 @@ namespace Talretec.Model.Drawing
 			{
 				source = BinarySource.CreateFromEmbed( pathName, PathUtil.GetExt( pathName ), this );
 				this.Collection.Add( source );
-				source.RefCount++;
 			}
 			else
 			{
