@@ -21,6 +21,7 @@ namespace Talretec.Model.Drawing
 		brown,
 		burlyWood,
 		cadetBlue,
+		chartreuse,
 		chocolate,
 		coral,
 		cornflowerBlue,
