@@ -1595,9 +1595,9 @@ namespace Talretec.Frame.Utility
                 (edit as Control.TextBox).MaxLength = int.Parse(limitLength);
             }
 
-            // All string arguments are parsed with the current culture and throw on empty or
-            // invalid input.
-            edit.FontSize = double.Parse(fontSize);
+            // The font size is parsed with the invariant culture, as its default "15.0" is written;
+            // the other arguments with the current culture. All throw on empty or invalid input.
+            edit.FontSize = double.Parse(fontSize, System.Globalization.CultureInfo.InvariantCulture);
             edit.IsEnabled = bool.Parse(isEnabled);
 
             CommandsManager.Instance.BindCommand(command, (UIElement)edit, typeof(CheckBox));
