@@ -313,7 +313,7 @@ namespace Talretec.AlbumMaker.App
 		}
 
 		/// <summary>
-		/// [Track133023]ダブルクリックだと編集が終わらないTextBoxがあったので仕方なく追加。
+		/// ダブルクリックだと編集が終わらないTextBoxがあったので仕方なく追加。
 		/// </summary>
 		static void titleTextBox_LostFocus(object sender, RoutedEventArgs e)
 		{
@@ -323,7 +323,7 @@ namespace Talretec.AlbumMaker.App
 		}
 
 		/// <summary>
-		/// [Track133023]ダブルクリックだと編集が終わらないTextBoxがあったので仕方なく追加。
+		/// ダブルクリックだと編集が終わらないTextBoxがあったので仕方なく追加。
 		/// アルバム名変更時はModelも変更する。
 		/// </summary>
 		static void titleTextBox_IsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)
