@@ -19,7 +19,7 @@ namespace Talretec.Tests.AlbumMaker
 {
     /// <summary>
     /// The files AlbumMaker ships and starts with: the theme folder (window.xml, commands.xml,
-    /// strings.xml) in 010_TalretecAlbumMaker/Theme, and the data templates and resources compiled
+    /// strings.xml) in Talretec.AlbumMaker/Theme, and the data templates and resources compiled
     /// into AlbumMaker.exe. The Frame's control loaders cannot run under Mono (their overridden
     /// members are typed with PresentationFramework types), so window.xml is read as XML against
     /// the ids and kinds the code looks up; the data elements (Command, String) go through the
@@ -39,7 +39,7 @@ namespace Talretec.Tests.AlbumMaker
             {
                 dir = dir.Parent;
             }
-            return Path.Combine(new[] { dir.FullName, "010_TalretecAlbumMaker" }.Concat(parts).ToArray());
+            return Path.Combine(new[] { dir.FullName, "Talretec.AlbumMaker" }.Concat(parts).ToArray());
         }
 
         private static XmlDocument LoadXml(params string[] parts)

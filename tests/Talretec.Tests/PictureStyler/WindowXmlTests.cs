@@ -13,7 +13,7 @@ using Xunit;
 namespace Talretec.Tests.PictureStyler
 {
     /// <summary>
-    /// PictureStyler's shipped theme folder (012_TalretecPictureStyler/Theme, copied beside the exe):
+    /// PictureStyler's shipped theme folder (Talretec.PictureStyler/Theme, copied beside the exe):
     /// window.xml and the files it names, read with the Frame's own loaders, against the classes
     /// and ids of the PictureStyler assembly. Loader.LoadXmlFile cannot run under Mono (its
     /// dispatcher names WPF types), so the data elements are parsed by their own loaders and the
@@ -22,7 +22,7 @@ namespace Talretec.Tests.PictureStyler
     public class WindowXmlTests
     {
         static readonly string Root = FindRoot();
-        static readonly string Theme = Path.Combine(Root, "012_TalretecPictureStyler", "Theme");
+        static readonly string Theme = Path.Combine(Root, "Talretec.PictureStyler", "Theme");
         static readonly XmlDocument Window = Load(Path.Combine(Theme, "UxXml", "Default", "window.xml"));
 
         static string FindRoot()
@@ -167,7 +167,7 @@ namespace Talretec.Tests.PictureStyler
         }
 
         // The code of the program, for the ids and strings it looks up.
-        static readonly string Code = string.Concat(Directory.GetFiles(Path.Combine(Root, "012_TalretecPictureStyler", "src"), "*.cs", SearchOption.AllDirectories).Select(File.ReadAllText));
+        static readonly string Code = string.Concat(Directory.GetFiles(Path.Combine(Root, "Talretec.PictureStyler", "src"), "*.cs", SearchOption.AllDirectories).Select(File.ReadAllText));
 
         // Each id the code looks up, with the element that makes the control the code casts it to.
         static readonly Dictionary<string, string> IdElements = new Dictionary<string, string>
