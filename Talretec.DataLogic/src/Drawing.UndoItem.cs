@@ -30,7 +30,7 @@ namespace Talretec.DataLogic
             this.Form = form;
             // The saved transformation is a copy, so later edits to the live transformation do not
             // change the saved state. A null transformation is kept as null and restored as null.
-            this.Transformation = form.Transformation == null ? null : (Transformation)form.Transformation.Clone();
+            this.Transformation = form.Transformation == null ? null : form.Transformation.Clone();
         }
 
         /// <summary>

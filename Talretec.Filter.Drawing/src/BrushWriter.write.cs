@@ -211,7 +211,7 @@ namespace Talretec.Filter.Drawing
                             Relationships.Add(
                                 RelationshipType.Image,
                                 brush.ImageSource,
-                                (Relationships.TargetCreator)ImageTargetCreator.Create(ImageSaveManager))));
+                                ImageTargetCreator.Create(ImageSaveManager))));
                 }
                 else
                 {
@@ -222,7 +222,7 @@ namespace Talretec.Filter.Drawing
                             Relationships.Add(
                                 RelationshipType.Image,
                                 brush.ImageSource,
-                                (Relationships.TargetCreator)ImageTargetCreator.Create(ImageSaveManager))));
+                                ImageTargetCreator.Create(ImageSaveManager))));
                 }
 
                 // Effects go inside the blip element, so they must be written before it is closed.

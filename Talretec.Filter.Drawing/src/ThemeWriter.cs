@@ -402,11 +402,11 @@ namespace Talretec.Filter.Drawing {
             // charset and pitchFamily are written as their integer values. An unset charset,
             // panose or pitch family omits the attribute, but typeface is always written.
             if( font.Charset != null )
-                Writer.Attrib("charset", TypeConverter.ToString((int)font.Charset.Value));
+                Writer.Attrib("charset", TypeConverter.ToString(font.Charset.Value));
             if( font.Panose != null )
                 Writer.Attrib("panose", TypeConverter.ToString(font.Panose.Value));
             if( font.PitchFamily != null )
-                Writer.Attrib("pitchFamily", TypeConverter.ToString((int)font.PitchFamily.Value));
+                Writer.Attrib("pitchFamily", TypeConverter.ToString(font.PitchFamily.Value));
             Writer.Attrib("typeface", font.Typeface);
             Writer.EndElement();
         }

@@ -19,16 +19,16 @@ namespace Talretec.Model.Drawing
                 var scheme = ColorScheme.Create("DrawingMLWriter.Default",
 	                    /* Text.Dark	*/ Color.WindowText,
 	                    /* Background.Dark	*/ Color.Window,
-	                    /* Text.Light	*/ Color.CreateFromRgb((byte)0x1C, (byte)0x3D, (byte)0x62),
-	                    /* Background.Light	*/ Color.CreateFromRgb((byte)0xE3, (byte)0xDC, (byte)0xC1),
-	                    /* Accent1	*/ Color.CreateFromRgb((byte)0x31, (byte)0x5F, (byte)0x97),
-	                    /* Accent2	*/ Color.CreateFromRgb((byte)0xC7, (byte)0x52, (byte)0x52),
-	                    /* Accent3	*/ Color.CreateFromRgb((byte)0xE9, (byte)0xAE, (byte)0x2B),
-	                    /* Accent4	*/ Color.CreateFromRgb((byte)0x69, (byte)0x9B, (byte)0x37),
-	                    /* Accent5	*/ Color.CreateFromRgb((byte)0x35, (byte)0x87, (byte)0x91),
-	                    /* Accent6	*/ Color.CreateFromRgb((byte)0xCA, (byte)0x56, (byte)0xA7),
-                        /* HyperLink */ Color.CreateFromRgb((byte)0x00, (byte)0x00, (byte)0xFF),
-                        /* Visted HyperLink */ Color.CreateFromRgb((byte)0x80, (byte)0x00, (byte)0x80)
+	                    /* Text.Light	*/ Color.CreateFromRgb(0x1C, 0x3D, 0x62),
+	                    /* Background.Light	*/ Color.CreateFromRgb(0xE3, 0xDC, 0xC1),
+	                    /* Accent1	*/ Color.CreateFromRgb(0x31, 0x5F, 0x97),
+	                    /* Accent2	*/ Color.CreateFromRgb(0xC7, 0x52, 0x52),
+	                    /* Accent3	*/ Color.CreateFromRgb(0xE9, 0xAE, 0x2B),
+	                    /* Accent4	*/ Color.CreateFromRgb(0x69, 0x9B, 0x37),
+	                    /* Accent5	*/ Color.CreateFromRgb(0x35, 0x87, 0x91),
+	                    /* Accent6	*/ Color.CreateFromRgb(0xCA, 0x56, 0xA7),
+                        /* HyperLink */ Color.CreateFromRgb(0x00, 0x00, 0xFF),
+                        /* Visted HyperLink */ Color.CreateFromRgb(0x80, 0x00, 0x80)
                         );
                 
                 return scheme;
@@ -45,16 +45,16 @@ namespace Talretec.Model.Drawing
                 var scheme = ColorScheme.Create("DrawingMLWriter.Default",
 	                    /* Text.Dark	*/ Color.WindowText,
 	                    /* Background.Dark	*/ Color.Window,
-	                    /* Text.Light	*/ Color.CreateFromRgb((byte)0x1F, (byte)0x49, (byte)0x7D),
-	                    /* Background.Light	*/ Color.CreateFromRgb((byte)0xEE, (byte)0xEC, (byte)0xE1),
-	                    /* Accent1	*/ Color.CreateFromRgb((byte)0x4F, (byte)0x81, (byte)0xBD),
-	                    /* Accent2	*/ Color.CreateFromRgb((byte)0xC0, (byte)0x50, (byte)0x4D),
-	                    /* Accent3	*/ Color.CreateFromRgb((byte)0x9B, (byte)0xBB, (byte)0x59),
-	                    /* Accent4	*/ Color.CreateFromRgb((byte)0x80, (byte)0x64, (byte)0xA2),
-	                    /* Accent5	*/ Color.CreateFromRgb((byte)0x4B, (byte)0xAC, (byte)0xC6),
-	                    /* Accent6	*/ Color.CreateFromRgb((byte)0xF7, (byte)0x96, (byte)0x46),
-                        /* HyperLink */ Color.CreateFromRgb((byte)0x00, (byte)0x00, (byte)0xFF),
-                        /* Visted HyperLink */ Color.CreateFromRgb((byte)0x80, (byte)0x00, (byte)0x80)
+	                    /* Text.Light	*/ Color.CreateFromRgb(0x1F, 0x49, 0x7D),
+	                    /* Background.Light	*/ Color.CreateFromRgb(0xEE, 0xEC, 0xE1),
+	                    /* Accent1	*/ Color.CreateFromRgb(0x4F, 0x81, 0xBD),
+	                    /* Accent2	*/ Color.CreateFromRgb(0xC0, 0x50, 0x4D),
+	                    /* Accent3	*/ Color.CreateFromRgb(0x9B, 0xBB, 0x59),
+	                    /* Accent4	*/ Color.CreateFromRgb(0x80, 0x64, 0xA2),
+	                    /* Accent5	*/ Color.CreateFromRgb(0x4B, 0xAC, 0xC6),
+	                    /* Accent6	*/ Color.CreateFromRgb(0xF7, 0x96, 0x46),
+                        /* HyperLink */ Color.CreateFromRgb(0x00, 0x00, 0xFF),
+                        /* Visted HyperLink */ Color.CreateFromRgb(0x80, 0x00, 0x80)
                         );
 
                 return scheme;

@@ -28,7 +28,7 @@ namespace Talretec.Model.Presentation
             master.Layouts.Add(LayoutFactory.Blank);
 
             // 어차피 하드 코딩으로 정의된게 맞으니까.. 
-            ((CommonSlide)master).Background = SlideBackground.Create(StyleRef.Create(eFormatSchemeType.bgSubtle, Color.Bg1));
+            master.Background = SlideBackground.Create(StyleRef.Create(eFormatSchemeType.bgSubtle, Color.Bg1));
             // These colour-role mappings are fixed regardless of the theme passed in, so every new
             // document maps these extended roles the same way.
             master.ColorMap[eColorSchemeType.accent1] = eColorSchemeType.dk2; 

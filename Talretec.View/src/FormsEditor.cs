@@ -559,7 +559,7 @@ namespace Talretec.View
                // Calc New Rect
                RectF rect = TransformUtil.Resize(
                   RectF.Create(
-                  (int)orgTransform.Rect.X, (int)orgTransform.Rect.Y,
+                  orgTransform.Rect.X, orgTransform.Rect.Y,
                   orgTransform.Rect.Width, orgTransform.Rect.Height),
                   angle,
                   newSize,
@@ -629,8 +629,8 @@ namespace Talretec.View
                // The offset is measured from the press position, not the previous move, and
                // converted to logical units with the axis scale before being added to the original
                // position.
-               transformation.Rect.X = transformation.Rect.X + MathUtil.Round((float)DeviceToLogical(dragSize.CX, Scale.Value1));
-               transformation.Rect.Y = transformation.Rect.Y + MathUtil.Round((float)DeviceToLogical(dragSize.CY, Scale.Value2));
+               transformation.Rect.X = transformation.Rect.X + MathUtil.Round(DeviceToLogical(dragSize.CX, Scale.Value1));
+               transformation.Rect.Y = transformation.Rect.Y + MathUtil.Round(DeviceToLogical(dragSize.CY, Scale.Value2));
                viewModel.Transformation = transformation;
                ++index;
             }

@@ -106,7 +106,7 @@ namespace Talretec.ViewModel.Drawing
                     Transform2D tmpTransform = Transform2D.Create();
                     // A null angle counts as 0 degrees, so an unrotated rect gives an axis-aligned
                     // outline.
-                    tmpTransform.Rotate(Transformation.Angle == null ? Degree.Create(0) : Transformation.Angle, (float)Transformation.Rect.Center.X, (float)Transformation.Rect.Center.Y);
+                    tmpTransform.Rotate(Transformation.Angle == null ? Degree.Create(0) : Transformation.Angle, Transformation.Rect.Center.X, Transformation.Rect.Center.Y);
                     Point tmpLeftTop = tmpTransform.GetTransformPoint(Transformation.Rect.LeftTop);
                     Point tmpRightTop = tmpTransform.GetTransformPoint(Transformation.Rect.RightTop);
                     Point tmpLeftBottom = tmpTransform.GetTransformPoint(Transformation.Rect.LeftBottom);

@@ -123,7 +123,7 @@ namespace Talretec.AlbumMaker.View
                 }
                 else if (context.Type == PageType.PhotoEdit)
                 {
-                    Image photo = CatalogTransaction.Instance.GetImage((context as PhotoEditPageContext).ImageId) as Image;
+                    Image photo = CatalogTransaction.Instance.GetImage((context as PhotoEditPageContext).ImageId);
                     if (photo != null)
                     {
                         title = DataUtil.GetFileName(photo, true);
@@ -717,7 +717,7 @@ namespace Talretec.AlbumMaker.View
             {
                 selectedImageIds.Add(id);
 
-                Image photo = CatalogTransaction.Instance.GetImage(id) as Image;
+                Image photo = CatalogTransaction.Instance.GetImage(id);
                 ViewModel.Instance.SelectedImages.Add(ViewModel.CreateItem(photo));
             }
         }

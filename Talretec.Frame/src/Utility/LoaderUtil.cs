@@ -1600,7 +1600,7 @@ namespace Talretec.Frame.Utility
             edit.FontSize = double.Parse(fontSize, System.Globalization.CultureInfo.InvariantCulture);
             edit.IsEnabled = bool.Parse(isEnabled);
 
-            CommandsManager.Instance.BindCommand(command, (UIElement)edit, typeof(CheckBox));
+            CommandsManager.Instance.BindCommand(command, edit, typeof(CheckBox));
 
             Control.ToolTip toolTip = CreateToolTip(command, string.Empty, edit);
             if (toolTip != null)

@@ -209,11 +209,11 @@ namespace Talretec.Frame.UxXmlLoader
 			{
 				if (Width != null && Width != "")
 				{
-					((FrameworkElement)b).Width = double.Parse(Width);
+					b.Width = double.Parse(Width);
 				}
 				if (Height != null && Height != "")
 				{
-					((FrameworkElement)b).Height = double.Parse(Height);
+					b.Height = double.Parse(Height);
 				}
 				if (ImageWidth != null && ImageWidth != "")
 				{
@@ -225,7 +225,7 @@ namespace Talretec.Frame.UxXmlLoader
 				}
 				if (borderThickness != "0")
 				{
-					((System.Windows.Controls.Control)b).BorderThickness = new Thickness(double.Parse(borderThickness));
+					b.BorderThickness = new Thickness(double.Parse(borderThickness));
 				}
 			}
 			return base.Create();
@@ -342,11 +342,11 @@ namespace Talretec.Frame.UxXmlLoader
 			{
 				if (Width != null && Width != "")
 				{
-					((FrameworkElement)button).Width = double.Parse(Width);
+					button.Width = double.Parse(Width);
 				}
 				if (Height != null && Height != "")
 				{
-					((FrameworkElement)button).Height = double.Parse(Height);
+					button.Height = double.Parse(Height);
 				}
 				if (ImageWidth != null && ImageWidth != "")
 				{
@@ -684,7 +684,7 @@ namespace Talretec.Frame.UxXmlLoader
 				object control = child.Create();
 				if (control != null)
 				{
-					((ItemsControl)c).Items.Add(control);
+					c.Items.Add(control);
 				}
 			}
 			return base.Create();

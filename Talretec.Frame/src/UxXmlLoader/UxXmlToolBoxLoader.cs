@@ -37,7 +37,7 @@ namespace Talretec.Frame.UxXmlLoader
 
                 if (obj != null && loader is ToolBoxPanelLoader)
                 {
-                    toolBox.Add(obj as UIElement);
+                    toolBox.Add(obj);
                 }
             }
 

@@ -137,8 +137,8 @@ namespace Talretec.PictureStyler.App
 
             // Example: a 1000 px wide layer with Left 0.1 and Right 0.2 leaves 1000 - (100 + 200)
             // = 700 px.
-            double xp = width - (float)((float)PictureStyler.CurViewModel.LayerViewModel.PixelWidth * PictureStyler.CurViewModel.CropRect.Left + (float)PictureStyler.CurViewModel.LayerViewModel.PixelWidth * PictureStyler.CurViewModel.CropRect.Right);
-            double yp = height - (float)((float)PictureStyler.CurViewModel.LayerViewModel.PixelHeight * PictureStyler.CurViewModel.CropRect.Top + (float)PictureStyler.CurViewModel.LayerViewModel.PixelHeight * PictureStyler.CurViewModel.CropRect.Bottom);
+            double xp = width - (float)(PictureStyler.CurViewModel.LayerViewModel.PixelWidth * PictureStyler.CurViewModel.CropRect.Left + PictureStyler.CurViewModel.LayerViewModel.PixelWidth * PictureStyler.CurViewModel.CropRect.Right);
+            double yp = height - (float)(PictureStyler.CurViewModel.LayerViewModel.PixelHeight * PictureStyler.CurViewModel.CropRect.Top + PictureStyler.CurViewModel.LayerViewModel.PixelHeight * PictureStyler.CurViewModel.CropRect.Bottom);
 
             // If less than one pixel would remain in width or height, a notice is shown and the
             // crop is not applied. Abs also catches margins that add up to more than the full

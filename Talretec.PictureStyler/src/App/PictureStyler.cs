@@ -195,7 +195,7 @@ namespace Talretec.PictureStyler.App
             app.ShutdownMode = ShutdownMode.OnMainWindowClose;
             app.Resources.Source = new Uri("Resources/PictureStyler.xaml", UriKind.Relative);
 
-            Window mainWindow = Loader.Load(ThemeManager.Current.UxXml.DirectoryPath + "window.xml") as Window;
+            Window mainWindow = Loader.Load(ThemeManager.Current.UxXml.DirectoryPath + "window.xml");
             // String resources are added after the resource dictionary source is set, so these
             // keys sit alongside the dictionary's own entries.
             SetPictureStylerResource(app);

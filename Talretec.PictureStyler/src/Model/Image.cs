@@ -119,7 +119,7 @@ namespace Talretec.PictureStyler.Model
             }
             if (this.pixels != null)
             {
-                ((IDisposable)this.pixels).Dispose();
+                pixels.Dispose();
             }
         }
     }

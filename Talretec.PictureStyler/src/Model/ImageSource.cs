@@ -55,7 +55,7 @@ namespace Talretec.PictureStyler.Model
             // Disposes the stream only if it was opened, so disposal never opens the file.
             if (this.stream != null)
             {
-                ((IDisposable)this.Stream).Dispose();
+                Stream.Dispose();
             }
         }
     }

@@ -22,7 +22,7 @@ namespace Talretec.PictureStyler.Service
         {
             Debug.AssertThrow(pixels.Data != null, eErrorCode.NullReferenceException);
 
-            ((Presenter.ImageEffect.TransformEffect)Presenter.ImageEffect.Diffuse.Create(pixels.Width * this.OffsetScale)).Apply(pixels);
+            Presenter.ImageEffect.Diffuse.Create(pixels.Width * this.OffsetScale).Apply(pixels);
         }
         #endregion
 

@@ -41,14 +41,14 @@ namespace Talretec.PictureStyler.Service
             if(r == 0)
                 return;
 
-            ((Presenter.ImageEffect.TransformEffect)Presenter.ImageEffect.Sphere.Create(
+            Presenter.ImageEffect.Sphere.Create(
                 pixels.Width * this.CenterRatio,
                 pixels.Height * this.CenterRatio,
                 r,
                 r,
                 this.RefractionIndex,
                 this.IsBall)
-                ).Apply(pixels);
+                .Apply(pixels);
         }
         #endregion
 

@@ -76,7 +76,7 @@ namespace Talretec.Util {
         /// <returns>ピクセル</returns>
         public static int LogicalToPx(int logical, int dpi) {
             Debug.AssertThrow(0 < dpi, eErrorCode.InvalidArgument);
-            return ToInt((double)logical * PixelsPerInch / dpi);
+            return ToInt(logical * PixelsPerInch / dpi);
         }
 
         /// <summary>
