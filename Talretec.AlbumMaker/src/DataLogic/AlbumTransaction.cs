@@ -659,7 +659,8 @@ namespace Talretec.AlbumMaker.DataLogic
             // Continues the layout cycle from the last page. When the last page used the final
             // layout, the cycle wraps to 1, because layout 0 is kept for the first page only,
             // unless it is the only layout.
-            int nextLayoutIndex = (temp.PageLayoutIndex + 1 == albumLayout.PageLayouts.Count ? Math.Min(1, albumLayout.PageLayouts.Count - 1) : temp.PageLayoutIndex + 1);
+            int wrapIndex = Math.Min(1, albumLayout.PageLayouts.Count - 1);
+            int nextLayoutIndex = (temp.PageLayoutIndex + 1 == albumLayout.PageLayouts.Count ? wrapIndex : temp.PageLayoutIndex + 1);
             for (int i = nextLayoutIndex; i < albumLayout.PageLayouts.Count; i++)
             {
                 if (queue.Count == 0)
@@ -692,7 +693,7 @@ namespace Talretec.AlbumMaker.DataLogic
                         break;
                     }
                     pagesAtWrap = idx;
-                    i = Math.Min(1, albumLayout.PageLayouts.Count - 1) - 1;
+                    i = wrapIndex - 1;
                 }
             }
 
