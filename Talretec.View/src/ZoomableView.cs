@@ -142,8 +142,8 @@ namespace Talretec.View
 
             widthAnimation.To = ContentsWidth * Zoom;
 
-            // SnapshotAndReplace hands off from any running size animation, so quick zoom changes continue
-            // from the current animated value.
+            // SnapshotAndReplace hands off from any running size animation, so quick zoom changes
+            // continue from the current animated value.
             this.BeginAnimation(FrameworkElement.WidthProperty, widthAnimation, HandoffBehavior.SnapshotAndReplace);
 
 
