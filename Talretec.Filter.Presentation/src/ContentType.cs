@@ -118,6 +118,12 @@ namespace Talretec.Filter.Presentation
 
 
 		/// <summary>
+		/// TIFF 파일을 나타냅니다.
+		/// </summary>
+		public static string Tiff = "image/tiff";
+
+
+		/// <summary>
 		/// Rels 파일을 나타냅니다.
 		/// </summary>
 		public static string Rels =

@@ -239,6 +239,9 @@ namespace Talretec.Filter.Presentation
 			if (extension == "gif") {
 				return ContentType.Gif;
 			}
+			if (extension == "tif" || extension == "tiff") {
+				return ContentType.Tiff;
+			}
 			// Unrecognised extensions are still recorded, with this literal as their content type.
 			return "unknown";
 		}

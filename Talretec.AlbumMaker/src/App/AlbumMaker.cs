@@ -333,9 +333,9 @@ namespace Talretec.AlbumMaker.App
 			// 編集OFF
 			if ((bool)e.NewValue == false) {
 				if (AlbumMakerView.Instance.CurrentPageType == PageType.AlbumEdit) {
-					// An empty title restores the previous text. A non-empty title is trimmed, and
-					// it is stored only while the current album still exists.
-					if (StringUtil.IsNullOrEmpty(textBox.Text) == false) {
+					// An empty title, or one of only spaces, restores the previous text. A non-empty
+					// title is trimmed, and it is stored only while the current album still exists.
+					if (StringUtil.IsNullOrEmpty(textBox.Text.Trim()) == false) {
 						if (AlbumTransaction.Instance.GetAlbum(AlbumMakerView.Instance.CurrentAlbumId) != null) {
 							AlbumTransaction.Instance.ChangeAlbumName(AlbumMakerView.Instance.CurrentAlbumId, textBox.Text.Trim());
 						}

@@ -56,7 +56,7 @@ namespace Talretec.AlbumMaker.App
             if (elements != null && elements.Count != 0)
             {
                 var tb = elements[0] as TextBox;
-                if (!StringUtil.IsNullOrEmpty(tb.Text))
+                if (!StringUtil.IsNullOrEmpty(tb.Text.Trim()))
                 {
                     // The text is trimmed before it is stored, so " sea " and "sea" give the same
                     // tag; the tag goes to every selected image at once.

@@ -115,9 +115,9 @@ namespace Talretec.AlbumMaker.View
             if(null != selectedFolder)
             {
                 string path = selectedFolder.Tag as string;
-                // Paths of four characters or fewer, such as a drive root like "C:\", are refused
-                // along with the excluded system folders.
-                if (path.Length <= 4 || this.excludeDirectories.Contains(path))
+                // A drive root such as "C:\" (three characters) is refused along with the excluded
+                // system folders.
+                if (path.Length <= 3 || this.excludeDirectories.Contains(path))
                 {
                     AppDialog warning = new AppDialog(StringManager.GetString("IDS_AddDirectory"), StringManager.GetString("IDS_AppDlg_16"), StringManager.GetString("IDS_Confirm"));
                     warning.ShowDialog();

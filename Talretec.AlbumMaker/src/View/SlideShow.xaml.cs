@@ -388,9 +388,7 @@ namespace Talretec.AlbumMaker.View
 
             // loadedEndIndex 이후의 모든 슬라이드를 리셋한다.
             int maxIndex = (sourceType == ImageSourceType.AlbumPage) ? albumPageInfos.Count : bitmapInfos.Count;
-            // This starts at loadedEndIndex itself, so that slide is cleared and then loaded again
-            // by the loop below.
-            for (int index = loadedEndIndex; index < maxIndex; index++)
+            for (int index = loadedEndIndex + 1; index < maxIndex; index++)
             {
                 this.Dispatcher.Invoke(new Action(
                     delegate

@@ -17,7 +17,10 @@ namespace Talretec.AlbumMaker.View
         public StartPage()
         {
             InitializeComponent();
-            ViewModel.Instance.LoadCompleted += delegate { isLoaded = true; };
+
+            // The page is built before app.Run, so the view model (which starts its load) is
+            // first asked for once the dispatcher runs, before any load can complete.
+            Dispatcher.BeginInvoke(new System.Action(() => ViewModel.Instance.LoadCompleted += delegate { isLoaded = true; }));
         }
 
         /// <summary>

@@ -96,6 +96,10 @@ namespace Talretec.Tests.Presentation
             string upper = IOPath.Combine(dir, "other.PNG");
             IOFile.WriteAllBytes(upper, Png);
             doc.Slides[0].Forms.Add(Picture.CreateFromFile(true, upper, Transformation.Create(Rect.Create(0, 0, 914400, 914400))));
+            // A small .tiff photo keeps its own file too.
+            string tiff = IOPath.Combine(dir, "scan.tiff");
+            IOFile.WriteAllBytes(tiff, Png);
+            doc.Slides[0].Forms.Add(Picture.CreateFromFile(true, tiff, Transformation.Create(Rect.Create(0, 0, 914400, 914400))));
 
             using (ZipArchive zip = ZipFile.OpenRead(Save(doc)))
             {
@@ -106,6 +110,8 @@ namespace Talretec.Tests.Presentation
                     && (string)e.Attribute("ContentType") == "application/vnd.openxmlformats-officedocument.presentationml.presentation.main+xml");
                 Assert.Single(types.Root.Elements(Ct + "Default"), e => ((string)e.Attribute("Extension")).ToLower() == "png"
                     && (string)e.Attribute("ContentType") == "image/png");
+                Assert.Single(types.Root.Elements(Ct + "Default"), e => (string)e.Attribute("Extension") == "tiff"
+                    && (string)e.Attribute("ContentType") == "image/tiff");
 
                 XDocument rootRels = Part(zip, "_rels/.rels");
                 Assert.Contains(rootRels.Root.Elements(Rel + "Relationship"), e => (string)e.Attribute("Target") == "ppt/presentation.xml"
