@@ -185,8 +185,8 @@ namespace Talretec.PictureStyler.App
     #region =====================================================================================================================
 
     /// <summary>
-    /// Leaves rotate/crop mode without applying anything. The crop rect and angle in the view model
-    /// are not reset here.
+    /// Leaves rotate/crop mode without applying anything. The pending crop rect is discarded; the
+    /// angle is reset when the mode goes back to normal.
     /// </summary>
     internal sealed class CropCancelActor : PictureStylerActor
     {
@@ -211,6 +211,7 @@ namespace Talretec.PictureStyler.App
                 return false;
 
             PictureStyler.CurViewModel.EditMode = eEditMode.Normal;
+            PictureStyler.CurViewModel.CropRect = OffsetRect.Create(0f, 0f, 0f, 0f);
 
             return true;
         }

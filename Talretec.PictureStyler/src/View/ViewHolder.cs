@@ -565,8 +565,9 @@ namespace Talretec.PictureStyler.View
                 offsetAnimation.DecelerationRatio = 0.33;
                 offsetAnimation.From = scrollViewer.Margin;
                 offsetAnimation.To = margin;
-                // Compose hands off smoothly from any margin animation still running.
-                this.scrollViewer.BeginAnimation(FrameworkElement.MarginProperty, offsetAnimation, HandoffBehavior.Compose);
+                // SnapshotAndReplace starts from the current margin and drops the earlier clock, so
+                // the animations don't pile up.
+                this.scrollViewer.BeginAnimation(FrameworkElement.MarginProperty, offsetAnimation, HandoffBehavior.SnapshotAndReplace);
              }
 
              toast.IsOpen = isOpen;
