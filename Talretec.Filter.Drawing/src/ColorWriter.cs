@@ -115,7 +115,6 @@ namespace Talretec.Filter.Drawing
                     case eColorEffectType.alpha:
                     case eColorEffectType.alphaOff:
                     case eColorEffectType.alphaMod:
-                    case eColorEffectType.hueOff:
                     case eColorEffectType.hueMod:
                     case eColorEffectType.sat:
                     case eColorEffectType.satOff:
@@ -141,7 +140,8 @@ namespace Talretec.Filter.Drawing
 
                     // 각도 값을 갖는 색효과
                     case eColorEffectType.hue:
-                        // Hue is the only effect scaled as an angle.
+                    case eColorEffectType.hueOff:
+                        // Hue and hue offset are the effects scaled as angles.
                         writer.StartElement(drawingMLPrefix, TypeConverter.ToString(effect.Key),
 						Attrib.Create("val", TypeConverter.ToString(UnitConverter.DegreeToEmu(effect.Value))));
                         writer.EndElement();

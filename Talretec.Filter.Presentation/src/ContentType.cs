@@ -124,6 +124,12 @@ namespace Talretec.Filter.Presentation
 
 
 		/// <summary>
+		/// BMP 파일을 나타냅니다.
+		/// </summary>
+		public static string Bmp = "image/bmp";
+
+
+		/// <summary>
 		/// Rels 파일을 나타냅니다.
 		/// </summary>
 		public static string Rels =

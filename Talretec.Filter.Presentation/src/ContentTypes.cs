@@ -242,8 +242,11 @@ namespace Talretec.Filter.Presentation
 			if (extension == "tif" || extension == "tiff") {
 				return ContentType.Tiff;
 			}
-			// Unrecognised extensions are still recorded, with this literal as their content type.
-			return "unknown";
+			if (extension == "bmp") {
+				return ContentType.Bmp;
+			}
+			// Unrecognised extensions are still recorded, with the generic binary content type.
+			return "application/octet-stream";
 		}
 
 

@@ -144,12 +144,14 @@ namespace Talretec.ViewModel.Drawing
         protected FormViewModel(FormViewModel other)
         {
             Form = other.Form;
-            // The internal transformation is shared with the source, not cloned here. Setting
-            // IsInternalTransform to true on the next line re-clones it from the form, replacing
-            // the shared value.
-            InternalTransformation = other.InternalTransformation;
             // This must follow the Form assignment, because the setter reads Form.Transformation.
             IsInternalTransform = other.IsInternalTransform;
+            // The setter re-cloned from the form; a copy of a view model that works internally
+            // keeps the source's internal edits instead, in a clone of its own.
+            if (IsInternalTransform == true)
+            {
+                InternalTransformation = other.InternalTransformation.Clone();
+            }
             FormUnitConverter = other.FormUnitConverter;
             Form.AddObserver(this);
         }

@@ -96,10 +96,12 @@ namespace Talretec.Tests.Presentation
             string upper = IOPath.Combine(dir, "other.PNG");
             IOFile.WriteAllBytes(upper, Png);
             doc.Slides[0].Forms.Add(Picture.CreateFromFile(true, upper, Transformation.Create(Rect.Create(0, 0, 914400, 914400))));
-            // A small .tiff photo keeps its own file too.
-            string tiff = IOPath.Combine(dir, "scan.tiff");
-            IOFile.WriteAllBytes(tiff, Png);
-            doc.Slides[0].Forms.Add(Picture.CreateFromFile(true, tiff, Transformation.Create(Rect.Create(0, 0, 914400, 914400))));
+            // Small .tiff and .bmp photos keep their own files too.
+            foreach (string name in new[] { "scan.tiff", "paint.bmp" })
+            {
+                IOFile.WriteAllBytes(IOPath.Combine(dir, name), Png);
+                doc.Slides[0].Forms.Add(Picture.CreateFromFile(true, IOPath.Combine(dir, name), Transformation.Create(Rect.Create(0, 0, 914400, 914400))));
+            }
 
             using (ZipArchive zip = ZipFile.OpenRead(Save(doc)))
             {
@@ -112,6 +114,8 @@ namespace Talretec.Tests.Presentation
                     && (string)e.Attribute("ContentType") == "image/png");
                 Assert.Single(types.Root.Elements(Ct + "Default"), e => (string)e.Attribute("Extension") == "tiff"
                     && (string)e.Attribute("ContentType") == "image/tiff");
+                Assert.Single(types.Root.Elements(Ct + "Default"), e => (string)e.Attribute("Extension") == "bmp"
+                    && (string)e.Attribute("ContentType") == "image/bmp");
 
                 XDocument rootRels = Part(zip, "_rels/.rels");
                 Assert.Contains(rootRels.Root.Elements(Rel + "Relationship"), e => (string)e.Attribute("Target") == "ppt/presentation.xml"
@@ -179,7 +183,8 @@ namespace Talretec.Tests.Presentation
 
             Shape shape = Shape.Create(eShapeType.rect, Transformation.Create(Rect.Create(5000, 100, 1000, 1000)));
             shape.Style = PresetStyle.Shape;
-            shape.Brush = HatchBrush.Create(eHatchStyle.cross, Color.Accent1, Color.Bg1);
+            shape.Brush = HatchBrush.Create(eHatchStyle.cross, Color.Accent1,
+                Color.CreateFromScheme(eSchemeType.bg1, MapPair<eColorEffectType, float>.Create(eColorEffectType.hueOff, 90f)));
             Pen pen = Pen.Create(Color.Accent2, 12700);
             pen.DashStyle = eDashStyle.dash;
             pen.LineJoinStyle = eLineJoinStyle.round;
@@ -212,6 +217,9 @@ namespace Talretec.Tests.Presentation
                     .Concat(Part(zip, "ppt/presentation.xml").Descendants(P + "sldMasterId"))
                     .Select(e => (string)e.Attribute("id")).ToArray();
                 Assert.Equal(4, ids.Distinct().Count());
+
+                // A hue offset is an angle: 90 degrees is 5400000.
+                Assert.Equal("5400000", (string)Part(zip, "ppt/slides/slide1.xml").Descendants(A + "hueOff").Single().Attribute("val"));
             }
         }
     }

@@ -74,6 +74,12 @@ namespace Talretec.Tests.View
             Assert.Equal(1, shape.Transformation.Rect.X);
             Assert.Equal(2f, vm.Rect.X);
 
+            // A copy of the preview keeps its edits, in a transformation of its own.
+            FormViewModel copy = preview.Clone();
+            Assert.Equal(18f, copy.Rect.X);
+            copy.Transformation.Rect.X = 3;
+            Assert.Equal(9, preview.Transformation.Rect.X);
+
             // Turning the internal transform on again starts over from the form.
             preview.IsInternalTransform = true;
             Assert.Equal(1, preview.Transformation.Rect.X);
